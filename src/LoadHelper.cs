@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Loads one resource for ResManager.
+/// </summary>
+public class LoadHelper : MonoBehaviour
+{
+}
