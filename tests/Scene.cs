@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -8,12 +11,33 @@ using Xunit;
 // before Awake, then Start() wakes them the way loading the scene would.
 public static class Scene
 {
+    static string mServerUrl;
+
     public static void Reset()
     {
         Host.Reset();
         typeof(Global).TypeInitializer.Invoke(null, null);
         typeof(WindowConstans).TypeInitializer.Invoke(null, null);
         AudioController.Played.Clear();
+        if (mServerUrl != null)
+        {
+            Global.ServerSource = mServerUrl;
+        }
+    }
+
+    // Starts the game server stand-in once per test run on a free port and points Global at it.
+    public static void StartServer()
+    {
+        if (mServerUrl == null)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            GameServer.Start(port, Path.Combine(AppContext.BaseDirectory, "data"));
+            mServerUrl = "http://127.0.0.1:" + port + "/";
+        }
+        Global.ServerSource = mServerUrl;
     }
 
     public static GameObject Root(string name)
