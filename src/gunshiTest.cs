@@ -381,7 +381,7 @@ public class gunshiTest : MonoBehaviour
 	{
 		if(val == "-1")
 		{
-			Global.GiftFashionId.Clear();
+			Global.GiftFashionId = new List<int>();
 			return;
 		}
 		
@@ -579,7 +579,7 @@ public class gunshiTest : MonoBehaviour
 					break;
 		}
 		
-		Global.GiftFashionId.Clear();
+		Global.GiftFashionId = new List<int>();
 		
 		if (diamondNum == 0)
 		{
@@ -601,7 +601,7 @@ public class gunshiTest : MonoBehaviour
 			}
 		}
 		
-		sharing = true;
+		sharing = false;
 		
 		if(mTransform != null)
 		{

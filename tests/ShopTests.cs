@@ -1,0 +1,541 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// J7 outfit shop, J8 scene shop, J9 item and gift shop, J22 billing and share answers, and the rules
+// they rest on.
+public class ShopTests
+{
+    const string GiftCode = "30000824934006";
+    static int sRoles;
+
+    GameObject mDigit;
+    mainviewUI mMain;
+
+    public ShopTests()
+    {
+        Scene.Reset();
+        Scene.StartServer();
+        mDigit = Scene.Prefab("digit");
+        mDigit.AddComponent<UISprite>();
+        Fashion("101", "0", "300", "0", "1");
+        Fashion("201", "1", "100", "0", "2");
+        Fashion("202", "1", "0", "5", "3");
+        Fashion("203", "1", "200", "0", "4");
+        Global.AnimationPrefabInShop["1"] = Scene.Prefab("TieAnimation");
+    }
+
+    static void Fashion(string id, string type, string price, string diamond, string gold)
+    {
+        Global.Fashions[id] = new UiFashion { ID = id, Type = type, Price = price, Diamond = diamond, SpriteName = "s" + id,
+            Description = "d" + id, Gold = gold, Life = "1", Slow = "0", Speed = "0" };
+    }
+
+    StringToNumimage Digits(GameObject go)
+    {
+        StringToNumimage s = go.AddComponent<StringToNumimage>();
+        s.PrefabGameObject = mDigit;
+        s.TargeTransform = Scene.Child(go, "num").transform;
+        return s;
+    }
+
+    static string Num(StringToNumimage s)
+    {
+        string text = string.Empty;
+        for (int i = 0; i < s.TargeTransform.childCount; i++)
+        {
+            text += s.TargeTransform.GetChild(i).GetComponent<UISprite>().spriteName;
+        }
+        return text;
+    }
+
+    static T Find<T>(string name) where T : Component
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+
+    // A role the server holds; the client's copy is Global.CurrentRole.
+    static Role NewRole(int money, int diamonds, params string[] owned)
+    {
+        Role role = new Role { _id = "shop" + ++sRoles, name = "shop" + sRoles, owner = "o" + sRoles, money = money, DiamondNum = diamonds };
+        foreach (string id in owned)
+        {
+            role.Entitys[id] = id;
+        }
+        GameServer.Roles[role._id] = JObject.FromObject(role);
+        Global.CurrentRole = role;
+        return role;
+    }
+
+    static JObject Saved(Role role)
+    {
+        return GameServer.Roles[role._id];
+    }
+
+    // The main view scene: the camera the billing answers go to, the bundle loader, the main view.
+    void MainView()
+    {
+        PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear);
+        GameObject root = Scene.Root("03mainView");
+        GameObject cam = Scene.Child(root, "Main Camera2");
+        cam.AddComponent<GlobalMethod>();
+        Scene.Child<DownloadUpdatePanelScript>(root, "download");
+        GameObject view = Scene.Child(root, "mainview");
+        mMain = view.AddComponent<mainviewUI>();
+        mMain.mGunshiTest = cam.AddComponent<gunshiTest>();
+        Digits(view);
+        foreach (string f in new[] { "ExpectWindowsYesBtn", "btnMainViewStart", "btnMainviewShop", "btnMainviewChallenge",
+            "btnMainSystem", "btnMoney", "btnRanking", "btnAddPower", "btnAddDiamond", "btnAddGold" })
+        {
+            typeof(mainviewUI).GetField(f).SetValue(mMain, Scene.Child(view, f));
+        }
+        mMain.DiamondStringToNumimage = Digits(Scene.Child(view, "diamond"));
+        mMain.DiamondStringToNumimage_PK = Digits(Scene.Child(view, "pk"));
+        mMain.PowerStringToNumimage = Digits(Scene.Child(view, "power"));
+        mMain.CountdownLabel = Scene.Child<UILabel>(view, "countdown");
+        mMain.contectsTransform = Scene.Child(root, "Contents").transform;
+        mMain.rechargeViewWindows = Scene.Prefab("recharge");
+        Scene.Start(root);
+    }
+
+    string Gold()
+    {
+        return Num(mMain.GetComponent<StringToNumimage>());
+    }
+
+    string Diamonds()
+    {
+        return Num(mMain.DiamondStringToNumimage);
+    }
+
+    #region Outfit shop
+
+    // The outfit category window as the shop opens it; its prefab holds the outfit window's.
+    GameObject OpenFashionCategories()
+    {
+        GameObject item = Scene.Prefab("FashionItem");
+        FashionManager fm = item.AddComponent<FashionManager>();
+        Digits(item);
+        item.AddComponent<GlobalMethod>();
+        fm.itemUiSprite = Scene.Child<UISprite>(item, "item");
+        fm.itemUiSprite.atlas = Scene.Prefab("atlas").AddComponent<UIAtlas>();
+        fm.chooseUiSprite = Scene.Child<UISprite>(item, "choose");
+        fm.DiamondStringToNumimage = Digits(Scene.Child(item, "diamond"));
+        fm.mSkeletonAnimation = Scene.Child<UISprite>(item, "look");
+        fm.redLineUiSprite = Scene.Child<UISprite>(item, "owned");
+        fm.mUiCheckbox = Scene.Child<UICheckbox>(item, "wear");
+        fm.buyBtnGameObject = Scene.Child(item, "buy");
+        fm.EffectGO = Scene.Child(item, "effect");
+        fm.gos = new[] { Scene.Child(item, "goldIcon"), Scene.Child(item, "diamondIcon") };
+
+        GameObject items = Scene.Prefab("mainView_006_panel_fashion_new");
+        mainView_006_panel_fashion_new shop = items.AddComponent<mainView_006_panel_fashion_new>();
+        shop.FashionPrefab = item;
+        shop.FashionGrid = Scene.Child<UIGrid>(Scene.Child(items, "panel"), "grid");
+        shop.AnimationTransform = Scene.Child(items, "preview").transform;
+        shop.BuffLabels = new[] { Scene.Child<UILabel>(items, "b0"), Scene.Child<UILabel>(items, "b1"),
+            Scene.Child<UILabel>(items, "b2"), Scene.Child<UILabel>(items, "b3") };
+        shop.DescriptionLabel = Scene.Child<UILabel>(items, "text");
+
+        GameObject picker = Scene.Prefab("mainView_006_panel_fashion");
+        picker.AddComponent<mainView_006_panel_fashion>().mainViewFashionNewWindows = items;
+        GameObject hats = Scene.Child(picker, "hats");
+        HatClick hat = hats.AddComponent<HatClick>();
+        GameObject panel = Scene.Child(picker, "panel");
+        panel.transform.localPosition = new Vector3(280, 0, 0);
+        hat.DraggablePanel = panel.AddComponent<UIDraggablePanel>();
+        panel.AddComponent<SpringPanel>().target = panel.transform.localPosition;
+        GameObject grids = Scene.Child(panel, "grids");
+        grids.AddComponent<UIGrid>();
+        hat.GameObjects = new GameObject[7];
+        hat.gameObjUiSprites = new UISprite[7];
+        for (int i = 0; i < 7; i++)
+        {
+            hat.GameObjects[i] = Scene.Child(grids, "c" + i);
+            hat.GameObjects[i].AddComponent<UISprite>();
+        }
+        hats.AddComponent<fashionCenter>().NorGameUiDraggablePanel = hat.DraggablePanel;
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(picker);
+        go.transform.parent = mMain.contectsTransform;
+        Host.Frame();
+        return go;
+    }
+
+    // Centres the tie category, then opens it.
+    void OpenTies()
+    {
+        GameObject ties = OpenFashionCategories().transform.FindChild("panel/grids/c1").gameObject;
+        Scene.Click(ties);
+        Host.Run(3);
+        Scene.Click(ties);
+        Host.Frame();
+    }
+
+    static FashionManager Item(string id)
+    {
+        return Find<FashionManager>(id);
+    }
+
+    static GameObject Part(string id, string part)
+    {
+        return GameObject.Find(id).transform.FindChild(part).gameObject;
+    }
+
+    [Fact]
+    public void OutfitShopListsTheCentredCategoryBuysAndDresses()
+    {
+        Role role = NewRole(1000, 10, "201");
+        MainView();
+        OpenTies();
+
+        Assert.True(GameObject.Find("mainView_006_panel_fashion(Clone)") == null);
+        Assert.Null(GameObject.Find("101"));
+        Assert.Equal("s201", Part("201", "item").GetComponent<UISprite>().spriteName);
+        Assert.Equal("100", Num(Item("201").GetComponent<StringToNumimage>()));
+        Assert.Equal("5", Num(Item("202").DiamondStringToNumimage));
+        Assert.True(Item("201").redLineUiSprite.enabled);
+        Assert.False(Item("202").redLineUiSprite.enabled);
+        Assert.True(Part("202", "buy").activeSelf);
+        Assert.False(Part("202", "wear").activeSelf);
+
+        Scene.Click(Part("202", "buy"));
+        Host.Run(1);
+        Assert.Equal(5, role.DiamondNum);
+        Assert.Equal(5, (int)Saved(role)["DiamondNum"]);
+        Assert.NotNull(Saved(role)["Entitys"]["202"]);
+        Assert.NotNull(Saved(role)["achievements"]["202"]);
+        Assert.True(Item("202").redLineUiSprite.enabled);
+        Assert.False(Part("202", "buy").activeSelf);
+        Assert.Equal("5", Diamonds());
+
+        Item("202").mUiCheckbox.isChecked = true;
+        Host.Frame();
+        Assert.Equal("202", role.HoldEntitys["1"]);
+        Assert.Equal(3, Global.goldBuff);
+        Assert.True(Global.isTie);
+        Assert.NotNull(Find<mainView_006_panel_fashion_new>("mainView_006_panel_fashion_new(Clone)").AnimationTransform.FindChild("TieAnimation(Clone)"));
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void BuyingTakesGoldAndTooLittleGoldOrDiamondsOpensTheRecharge()
+    {
+        Role role = NewRole(150, 2);
+        MainView();
+        OpenTies();
+
+        Scene.Click(Part("203", "buy"));
+        Scene.Click(Part("202", "buy"));
+        Host.Run(1);
+        int recharges = 0;
+        for (int i = 0; i < mMain.contectsTransform.childCount; i++)
+        {
+            recharges += mMain.contectsTransform.GetChild(i).name == "recharge(Clone)" ? 1 : 0;
+        }
+        Assert.Equal(2, recharges);
+        Assert.Equal(150, (int)Saved(role)["money"]);
+
+        Scene.Click(Part("201", "buy"));
+        Host.Run(1);
+        Assert.Equal(50, role.money);
+        Assert.Equal(50, (int)Saved(role)["money"]);
+        Assert.Equal(2, (int)Saved(role)["DiamondNum"]);
+        Assert.True(Item("201").redLineUiSprite.enabled);
+        Assert.Equal("50", Gold());
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void WearingAnOutfitTakesOffTheOtherOfItsTypeAndUndressingClearsIt()
+    {
+        Role role = NewRole(0, 0, "201", "203");
+        role.HoldEntitys["1"] = "201";
+        MainView();
+        OpenTies();
+        Assert.True(Item("201").mUiCheckbox.isChecked);
+        Assert.Equal(2, Global.goldBuff);
+
+        Item("203").mUiCheckbox.isChecked = true;
+        Assert.False(Item("201").mUiCheckbox.isChecked);
+        Assert.Equal("203", role.HoldEntitys["1"]);
+        Assert.Equal("203", Global.HaveFashions["1"].ID);
+        Assert.Equal(4, Global.goldBuff);
+
+        Item("203").mUiCheckbox.isChecked = false;
+        Assert.False(role.HoldEntitys.ContainsKey("1"));
+        Assert.False(Global.HaveFashions.ContainsKey("1"));
+        Assert.Equal(0, Global.goldBuff + Global.lifeBuff);
+        Assert.False(Global.isTie);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void ClickingAnItemPreviewsItsLookAndBuffsAndAgainTakesTheLookOff()
+    {
+        NewRole(0, 0);
+        MainView();
+        OpenTies();
+        mainView_006_panel_fashion_new shop = mainView_006_panel_fashion_new.Init;
+
+        Scene.Click(Part("202", "item"));
+        Assert.Equal("d202", shop.DescriptionLabel.text);
+        Assert.Equal("3", shop.BuffLabels[0].text);
+        Assert.Equal(0, Global.goldBuff);
+        Assert.True(Part("202", "look").activeSelf);
+        Assert.Equal(1, shop.AnimationTransform.childCount);
+
+        Scene.Click(Part("201", "item"));
+        Assert.False(Part("202", "look").activeSelf);
+        Assert.Equal(1, shop.AnimationTransform.childCount);
+        Scene.Click(Part("201", "item"));
+        Assert.Equal(0, shop.AnimationTransform.childCount);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void DraggingAnItemPagesTheListOneItemAtATime()
+    {
+        NewRole(0, 0);
+        MainView();
+        OpenTies();
+        Transform panel = mainView_006_panel_fashion_new.Init.FashionGrid.transform.parent;
+        float[] seen = new float[4];
+        Vector2[] drags = { new Vector2(-1, 0), new Vector2(-0.1f, 0), new Vector2(-1, 0), new Vector2(-1, 0) };
+        for (int i = 0; i < drags.Length; i++)
+        {
+            UIEventListener.Get(Part("201", "item")).onDrag(null, drags[i]);
+            Host.Run(3);
+            seen[i] = panel.localPosition.x;
+        }
+        Assert.Equal(new float[] { -200, -200, -400, -400 }, seen);
+        Scene.NoErrors();
+    }
+
+    #endregion
+
+    #region Scene shop
+
+    [Fact]
+    public void SceneShopTilesShowTheLevelPriceAndBuyOnlyWhileLocked()
+    {
+        UIAtlas atlas4 = Scene.Prefab("atlas4").AddComponent<UIAtlas>();
+        Global.LevelCustomAtlases["4"] = atlas4;
+        for (int i = 1; i <= 4; i++)
+        {
+            Global.Levels[i.ToString()] = new UiLevel { ID = i.ToString(), Level = i, Name = "L" + i, SpriteName = "p" + i, Diamond = 10 * i };
+        }
+        NewRole(0, 0).completeList["1"] = new List<int> { 1, 2, 3 };
+
+        GameObject tile = Scene.Prefab("tile");
+        ShopLevelsManager slm = tile.AddComponent<ShopLevelsManager>();
+        slm.MUiSprite = Scene.Child<UISprite>(tile, "sprite");
+        slm.MUiSprite.atlas = Scene.Prefab("atlas").AddComponent<UIAtlas>();
+        slm.MUiLabel = Scene.Child<UILabel>(tile, "name");
+        slm.BuyBtn = Scene.Child(tile, "buyBtn");
+        slm.MStringToNumimage = Digits(Scene.Child(tile, "price"));
+        GameObject prefab = Scene.Prefab("mainView_007_panel_scene_new2");
+        mainView_007_panel_scene_new2 window = prefab.AddComponent<mainView_007_panel_scene_new2>();
+        window.LevelPrefab = tile;
+        window.LevelGrid = Scene.Child<UIGrid>(prefab, "grid");
+        window.LevelSprite = Scene.Child<UISprite>(prefab, "big");
+        window.LevelLabel = Scene.Child<UILabel>(prefab, "title");
+        window = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<mainView_007_panel_scene_new2>();
+        Host.Run(0.1f);
+
+        string buy = string.Empty;
+        for (int i = 1; i <= 4; i++)
+        {
+            buy += GameObject.Find(i.ToString()).transform.FindChild("buyBtn").gameObject.activeSelf ? "1" : "0";
+        }
+        Assert.Equal("0011", buy);
+        Assert.Equal("L3", Find<ShopLevelsManager>("3").MUiLabel.text);
+        Assert.Equal("30", Num(Find<ShopLevelsManager>("3").MStringToNumimage));
+        Assert.Same(atlas4, Find<ShopLevelsManager>("4").MUiSprite.atlas);
+
+        Scene.Click(GameObject.Find("3").transform.FindChild("buyBtn").gameObject);
+        Assert.Equal("p3", window.LevelSprite.spriteName);
+        Assert.Equal("L3", window.LevelLabel.text);
+        Scene.Click(GameObject.Find("4").transform.FindChild("sprite").gameObject);
+        Assert.Same(atlas4, window.LevelSprite.atlas);
+        Assert.Equal("L4", window.LevelLabel.text);
+        Scene.NoErrors();
+    }
+
+    #endregion
+
+    #region Item and gift shop, billing
+
+    // The item window as the main view opens it, with a gift of two outfits and one already had.
+    void OpenGifts()
+    {
+        Global.Gifts["1"] = new UiGift { ID = "1", Name = "Big", Price = 10, Diamond = 60, Gold = 5000, YdmmId = GiftCode, Equips = new List<int> { 201, 203 } };
+        Global.Gifts["2"] = new UiGift { ID = "2", Name = "Had", Price = 5, YdmmId = "30000824934014", Equips = new List<int> { 101 } };
+        Global.HaveGiftNum = "30000824934014_";
+        GameObject gift = Scene.Prefab("gift");
+        GiftManager gm = gift.AddComponent<GiftManager>();
+        gift.AddComponent<GlobalMethod>();
+        gm.StringToNumimages = new[] { Digits(Scene.Child(gift, "diamond")), Digits(Scene.Child(gift, "gold")) };
+        gm.BuyBtn = Scene.Child(gift, "buy");
+        gm.BuyBtn.AddComponent<UIImageButton>();
+        gm.Labels = new[] { Scene.Child<UILabel>(gift, "name"), Scene.Child<UILabel>(gift, "price") };
+        gm.equitGo = Scene.Child<UISprite>(gift, "equip");
+        gm.equitGo.gameObject.SetActive(false);
+        gm.EquitGrid = Scene.Child<UIGrid>(gift, "equips");
+        GameObject prefab = Scene.Prefab("mainView_008_panel_gold");
+        mainView_008_panel_tool tool = prefab.AddComponent<mainView_008_panel_tool>();
+        tool.GiftPrefab = gift;
+        tool.GiftGrid = Scene.Child<UIGrid>(prefab, "grid");
+        UnityEngine.Object.Instantiate(prefab);
+        Host.Run(0.1f);
+    }
+
+    static GameObject Buy(string code)
+    {
+        return GameObject.Find(code).transform.FindChild("buy").gameObject;
+    }
+
+    [Fact]
+    public void GiftShopShowsEachGiftAndBuyingItUnpaidCreditsNothing()
+    {
+        Role role = NewRole(100, 10);
+        MainView();
+        OpenGifts();
+        GiftManager gift = Find<GiftManager>(GiftCode);
+        Assert.Equal("Big", gift.Labels[0].text);
+        Assert.Equal("10 元", gift.Labels[1].text);
+        Assert.Equal("60", Num(gift.StringToNumimages[0]));
+        Assert.Equal("5000", Num(gift.StringToNumimages[1]));
+        Assert.Equal("s203", gift.EquitGrid.transform.GetChild(1).GetComponent<UISprite>().spriteName);
+
+        Scene.Click(Buy(GiftCode));
+        Host.Run(1);
+        Assert.Contains("com.Company.sdkdemo.GameSdk.pay(" + GiftCode + ", 1)", AndroidJavaObject.Calls);
+        Assert.Equal(100, (int)Saved(role)["money"]);
+        Assert.Equal(10, Global.CurrentRole.DiamondNum);
+        Assert.Equal(string.Empty, PlayerPrefs.GetString("haveGiftNum"));
+        Assert.Equal(2, Global.Gifts["1"].Equips.Count);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void AGiftAlreadyHadQueuesMessage12AndIsNotBilled()
+    {
+        NewRole(0, 0);
+        MainView();
+        OpenGifts();
+        Assert.False(Buy("30000824934014").GetComponent<UIImageButton>().isEnabled);
+        Scene.Click(Buy("30000824934014"));
+        Assert.Equal(new List<int> { 12 }, WindowConstans.windowList);
+        Assert.Empty(AndroidJavaObject.Calls);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void ItemWindowBuyOpensTheBuyWindowAndYesOrNoClosesIt()
+    {
+        NewRole(321, 0);
+        GameObject root = Scene.Root("006shopInterface");
+        toolInterfaceUI ui = root.AddComponent<toolInterfaceUI>();
+        foreach (string f in new[] { "BackBtn", "BuyBtn", "BuyWin", "YesBtn", "NoBtn", "ToolPanel", "Grids" })
+        {
+            typeof(toolInterfaceUI).GetField(f).SetValue(ui, Scene.Child(root, f));
+        }
+        ui.labelGold = Scene.Child<UILabel>(root, "gold");
+        ui.BuyWin.SetActive(false);
+        Scene.Start(root);
+        Assert.Equal("321", ui.labelGold.text);
+        Scene.Click(ui.BuyBtn);
+        Assert.True(ui.BuyWin.activeSelf);
+        Scene.Click(ui.YesBtn);
+        Assert.False(ui.BuyWin.activeSelf);
+        Scene.Click(ui.BuyBtn);
+        Scene.Click(ui.NoBtn);
+        Assert.False(ui.BuyWin.activeSelf);
+        Scene.Click(ui.BackBtn);
+        Assert.Equal("006shopInterface", Application.loadedLevelName);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void PaidGiftCreditsItsDiamondsAndGoldBuysItsOutfitsAndMarksItHad()
+    {
+        Role role = NewRole(100, 10);
+        MainView();
+        OpenGifts();
+        Scene.Click(Buy(GiftCode));
+        GameObject.Find("Main Camera2").SendMessage("PayReturn", GiftCode);
+        Host.Run(2);
+
+        JObject saved = Saved(role);
+        Assert.Equal(70, (int)saved["DiamondNum"]);
+        Assert.Equal(5100, (int)saved["money"]);
+        Assert.NotNull(saved["Entitys"]["201"]);
+        Assert.NotNull(saved["Entitys"]["203"]);
+        Assert.Equal(5100, Global.CurrentRole.money);
+        Assert.Equal("5100", Gold());
+        Assert.Equal("70", Diamonds());
+        Assert.Contains(GiftCode + "_", PlayerPrefs.GetString("haveGiftNum"));
+        Assert.False(Buy(GiftCode).GetComponent<UIImageButton>().isEnabled);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void EachPayCodeCreditsItsDiamondsAndGoldAndUnpaidClearsThePendingGift()
+    {
+        Role role = NewRole(0, 0);
+        MainView();
+        GameObject cam = GameObject.Find("Main Camera2");
+        string[,] answers =
+        {
+            { "PayReturn", "30000824934007", "20", "0" }, { "PayReturn", "30000824934008", "45", "0" },
+            { "PayReturn", "30000824934009", "110", "0" }, { "PayReturn", "30000824934010", "190", "0" },
+            { "PayReturn", "30000824934011", "280", "0" }, { "PayReturn", "30000824934012", "420", "0" },
+            { "PayReturn", "-1", "0", "0" }, { "PayReturn", "PAYCODE_PLACEHOLDER", "0", "0" },
+            { "appChinaBuyCallback", "2", "20", "0" }, { "appChinaBuyCallback", "4", "50", "0" },
+            { "appChinaBuyCallback", "6", "80", "0" }, { "appChinaBuyCallback", "5", "70", "5000" },
+            { "appChinaBuyCallback", "0", "0", "0" }
+        };
+        for (int i = 0; i < answers.GetLength(0); i++)
+        {
+            Global.GiftFashionId = new List<int> { 201 };
+            int diamonds = Global.CurrentRole.DiamondNum;
+            int gold = Global.CurrentRole.money;
+            cam.SendMessage(answers[i, 0], answers[i, 1]);
+            Host.Run(0.5f);
+            Assert.Equal(diamonds + int.Parse(answers[i, 2]), (int)Saved(role)["DiamondNum"]);
+            Assert.Equal(gold + int.Parse(answers[i, 3]), (int)Saved(role)["money"]);
+            Assert.Equal(Saved(role)["DiamondNum"].ToString(), Diamonds());
+            if (answers[i, 0] == "PayReturn")
+            {
+                Assert.Empty(Global.GiftFashionId);
+            }
+        }
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void ShareAnswerHidesTheShareButtonOnSuccessAndEndsTheShare()
+    {
+        NewRole(0, 0);
+        MainView();
+        gunshiTest pay = mMain.mGunshiTest;
+        GameObject result = new GameObject("gameStart_001_Win_Scoring(Clone)");
+        GameObject share = Scene.Child(result, "007_Btn_Share");
+        for (int i = 0; i < 2; i++)
+        {
+            pay.StartCoroutine(pay.ShareSina());
+            Host.Run(1);
+            Assert.NotNull(result.transform.FindChild("Loading"));
+            GameObject.Find("Main Camera2").SendMessage("SinaWeiboCallback", i.ToString());
+            Host.Frame();
+            Assert.Null(result.transform.FindChild("Loading"));
+            Assert.Equal(i == 0, share.activeSelf);
+        }
+        Assert.Equal(2, AndroidJavaObject.Calls.FindAll(c => c.Contains("sinaweiboShare")).Count);
+        Scene.NoErrors();
+    }
+
+    #endregion
+}
