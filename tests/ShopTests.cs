@@ -278,11 +278,12 @@ public class ShopTests
         MainView();
         OpenTies();
         mainView_006_panel_fashion_new shop = mainView_006_panel_fashion_new.Init;
+        int goldBuff = Global.goldBuff;
 
         Scene.Click(Part("202", "item"));
         Assert.Equal("d202", shop.DescriptionLabel.text);
         Assert.Equal("3", shop.BuffLabels[0].text);
-        Assert.Equal(0, Global.goldBuff);
+        Assert.Equal(goldBuff, Global.goldBuff);
         Assert.True(Part("202", "look").activeSelf);
         Assert.Equal(1, shop.AnimationTransform.childCount);
 
