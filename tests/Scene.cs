@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -16,13 +18,31 @@ public static class Scene
     public static void Reset()
     {
         Host.Reset();
-        typeof(Global).TypeInitializer.Invoke(null, null);
-        typeof(WindowConstans).TypeInitializer.Invoke(null, null);
+        Rerun(typeof(Global));
+        Rerun(typeof(WindowConstans));
         AudioController.Played.Clear();
         if (mServerUrl != null)
         {
             Global.ServerSource = mServerUrl;
         }
+    }
+
+    // Clears a type's static fields and runs its static initializers again (TypeInitializer.Invoke
+    // only runs them once).
+    static void Rerun(Type type)
+    {
+        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            if (!f.IsLiteral && !f.IsInitOnly)
+            {
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+        }
+        DynamicMethod method = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
     }
 
     // Starts the game server stand-in once per test run on a free port and points Global at it.
