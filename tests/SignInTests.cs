@@ -29,6 +29,10 @@ public class SignInTests
     // The loader scene as the example builds it.
     void StartLoader()
     {
+        if (Directory.Exists("Assetbundles"))
+        {
+            Directory.Delete("Assetbundles", true);
+        }
         GameObject root = Scene.Root("UI Root");
         GameObject camera = Scene.Child(root, "Main Camera2");
         camera.AddComponent<gunshiTest>();
