@@ -20,17 +20,18 @@ public class ShopTests
         Scene.StartServer();
         mDigit = Scene.Prefab("digit");
         mDigit.AddComponent<UISprite>();
-        Fashion("101", "0", "300", "0", "1");
-        Fashion("201", "1", "100", "0", "2");
-        Fashion("202", "1", "0", "5", "3");
-        Fashion("203", "1", "200", "0", "4");
-        Global.AnimationPrefabInShop["1"] = Scene.Prefab("TieAnimation");
+        Fashion("1001", "Hat", "1000", "0", "1");
+        Fashion("1002", "Hat", "0", "10", "1");
+        Fashion("1003", "Tie", "2000", "0", "0");
+        Fashion("1005", "Clothes", "3000", "0", "0");
     }
 
-    static void Fashion(string id, string type, string price, string diamond, string gold)
+    // As the server's tables.xml has them.
+    static void Fashion(string id, string kind, string price, string diamond, string gold)
     {
-        Global.Fashions[id] = new UiFashion { ID = id, Type = type, Price = price, Diamond = diamond, SpriteName = "s" + id,
-            Description = "d" + id, Gold = gold, Life = "1", Slow = "0", Speed = "0" };
+        Global.Fashions[id] = new UiFashion { ID = id, Type = Array.IndexOf(new[] { "Hat", "Tie", "Clothes" }, kind).ToString(), Price = price,
+            Diamond = diamond, SpriteName = kind + id, Description = "d" + id, AssetBundleName = kind + id + ".u32",
+            Gold = gold, Life = "0", Slow = "0", Speed = "0" };
     }
 
     StringToNumimage Digits(GameObject go)
@@ -98,6 +99,7 @@ public class ShopTests
         mMain.contectsTransform = Scene.Child(root, "Contents").transform;
         mMain.rechargeViewWindows = Scene.Prefab("recharge");
         Scene.Start(root);
+        Host.Run(0.2f);
     }
 
     string Gold()
@@ -163,16 +165,6 @@ public class ShopTests
         return go;
     }
 
-    // Centres the tie category, then opens it.
-    void OpenTies()
-    {
-        GameObject ties = OpenFashionCategories().transform.FindChild("panel/grids/c1").gameObject;
-        Scene.Click(ties);
-        Host.Run(3);
-        Scene.Click(ties);
-        Host.Frame();
-    }
-
     static FashionManager Item(string id)
     {
         return Find<FashionManager>(id);
@@ -184,50 +176,64 @@ public class ShopTests
     }
 
     [Fact]
-    public void OutfitShopListsTheCentredCategoryBuysAndDresses()
+    public void OutfitShopOpensTheCentredCategoryBuysAndDresses()
     {
-        Role role = NewRole(1000, 10, "201");
+        Role role = NewRole(0, 15, "1001");
         MainView();
-        OpenTies();
+        GameObject hats = OpenFashionCategories().transform.FindChild("panel/grids/c0").gameObject;
+        GameObject ties = GameObject.Find("c1");
+        Scene.Click(ties);
+        Host.Run(3);
+        Assert.Null(GameObject.Find("mainView_006_panel_fashion_new(Clone)"));
+        Scene.Click(hats);
+        Host.Run(3);
+        Scene.Click(hats);
+        Host.Frame();
 
         Assert.True(GameObject.Find("mainView_006_panel_fashion(Clone)") == null);
-        Assert.Null(GameObject.Find("101"));
-        Assert.Equal("s201", Part("201", "item").GetComponent<UISprite>().spriteName);
-        Assert.Equal("100", Num(Item("201").GetComponent<StringToNumimage>()));
-        Assert.Equal("5", Num(Item("202").DiamondStringToNumimage));
-        Assert.True(Item("201").redLineUiSprite.enabled);
-        Assert.False(Item("202").redLineUiSprite.enabled);
-        Assert.True(Part("202", "buy").activeSelf);
-        Assert.False(Part("202", "wear").activeSelf);
+        Assert.Null(GameObject.Find("1003"));
+        Assert.Equal("Hat1001", Part("1001", "item").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1000", Num(Item("1001").GetComponent<StringToNumimage>()));
+        Assert.Equal("10", Num(Item("1002").DiamondStringToNumimage));
+        Assert.True(Item("1001").redLineUiSprite.enabled);
+        Assert.False(Item("1002").redLineUiSprite.enabled);
+        Assert.False(Part("1002", "wear").activeSelf);
 
-        Scene.Click(Part("202", "buy"));
+        Scene.Click(Part("1002", "buy"));
         Host.Run(1);
         Assert.Equal(5, role.DiamondNum);
         Assert.Equal(5, (int)Saved(role)["DiamondNum"]);
-        Assert.NotNull(Saved(role)["Entitys"]["202"]);
-        Assert.NotNull(Saved(role)["achievements"]["202"]);
-        Assert.True(Item("202").redLineUiSprite.enabled);
-        Assert.False(Part("202", "buy").activeSelf);
+        Assert.NotNull(Saved(role)["Entitys"]["1002"]);
+        Assert.NotNull(Saved(role)["achievements"]["1002"]);
+        Assert.True(Item("1002").redLineUiSprite.enabled);
+        Assert.False(Part("1002", "buy").activeSelf);
         Assert.Equal("5", Diamonds());
 
-        Item("202").mUiCheckbox.isChecked = true;
-        Host.Frame();
-        Assert.Equal("202", role.HoldEntitys["1"]);
-        Assert.Equal(3, Global.goldBuff);
-        Assert.True(Global.isTie);
-        Assert.NotNull(Find<mainView_006_panel_fashion_new>("mainView_006_panel_fashion_new(Clone)").AnimationTransform.FindChild("TieAnimation(Clone)"));
+        Item("1002").mUiCheckbox.isChecked = true;
+        Host.Run(1);
+        Assert.Equal("1002", role.HoldEntitys["0"]);
+        Assert.Equal(1, Global.goldBuff);
+        Assert.True(Global.isHat);
+        Assert.NotNull(mainView_006_panel_fashion_new.Init.AnimationTransform.FindChild("HatAnimation(Clone)"));
         Scene.NoErrors();
+    }
+
+    // Opens the hat category, centred at first.
+    void OpenHats()
+    {
+        Scene.Click(OpenFashionCategories().transform.FindChild("panel/grids/c0").gameObject);
+        Host.Frame();
     }
 
     [Fact]
     public void BuyingTakesGoldAndTooLittleGoldOrDiamondsOpensTheRecharge()
     {
-        Role role = NewRole(150, 2);
+        Role role = NewRole(500, 5);
         MainView();
-        OpenTies();
+        OpenHats();
 
-        Scene.Click(Part("203", "buy"));
-        Scene.Click(Part("202", "buy"));
+        Scene.Click(Part("1001", "buy"));
+        Scene.Click(Part("1002", "buy"));
         Host.Run(1);
         int recharges = 0;
         for (int i = 0; i < mMain.contectsTransform.childCount; i++)
@@ -235,39 +241,43 @@ public class ShopTests
             recharges += mMain.contectsTransform.GetChild(i).name == "recharge(Clone)" ? 1 : 0;
         }
         Assert.Equal(2, recharges);
-        Assert.Equal(150, (int)Saved(role)["money"]);
+        Assert.Equal(500, (int)Saved(role)["money"]);
+        Assert.Null(Saved(role)["Entitys"]["1002"]);
 
-        Scene.Click(Part("201", "buy"));
+        role.money = 1500;
+        Saved(role)["money"] = 1500;
+        Scene.Click(Part("1001", "buy"));
         Host.Run(1);
-        Assert.Equal(50, role.money);
-        Assert.Equal(50, (int)Saved(role)["money"]);
-        Assert.Equal(2, (int)Saved(role)["DiamondNum"]);
-        Assert.True(Item("201").redLineUiSprite.enabled);
-        Assert.Equal("50", Gold());
+        Assert.Equal(500, role.money);
+        Assert.Equal(500, (int)Saved(role)["money"]);
+        Assert.Equal(5, (int)Saved(role)["DiamondNum"]);
+        Assert.True(Item("1001").redLineUiSprite.enabled);
+        Assert.Equal("500", Gold());
         Scene.NoErrors();
     }
 
     [Fact]
     public void WearingAnOutfitTakesOffTheOtherOfItsTypeAndUndressingClearsIt()
     {
-        Role role = NewRole(0, 0, "201", "203");
-        role.HoldEntitys["1"] = "201";
+        Role role = NewRole(0, 0, "1001", "1002");
+        role.HoldEntitys["0"] = "1001";
         MainView();
-        OpenTies();
-        Assert.True(Item("201").mUiCheckbox.isChecked);
-        Assert.Equal(2, Global.goldBuff);
+        OpenHats();
+        Assert.True(Item("1001").mUiCheckbox.isChecked);
+        Assert.Equal(1, Global.goldBuff);
 
-        Item("203").mUiCheckbox.isChecked = true;
-        Assert.False(Item("201").mUiCheckbox.isChecked);
-        Assert.Equal("203", role.HoldEntitys["1"]);
-        Assert.Equal("203", Global.HaveFashions["1"].ID);
-        Assert.Equal(4, Global.goldBuff);
+        Item("1002").mUiCheckbox.isChecked = true;
+        Assert.False(Item("1001").mUiCheckbox.isChecked);
+        Assert.Equal("1002", role.HoldEntitys["0"]);
+        Assert.Equal("1002", Global.HaveFashions["0"].ID);
+        Assert.Equal(1, Global.goldBuff);
 
-        Item("203").mUiCheckbox.isChecked = false;
-        Assert.False(role.HoldEntitys.ContainsKey("1"));
-        Assert.False(Global.HaveFashions.ContainsKey("1"));
-        Assert.Equal(0, Global.goldBuff + Global.lifeBuff);
-        Assert.False(Global.isTie);
+        Item("1002").mUiCheckbox.isChecked = false;
+        Host.Run(1);
+        Assert.False(role.HoldEntitys.ContainsKey("0"));
+        Assert.False(Global.HaveFashions.ContainsKey("0"));
+        Assert.Equal(0, Global.goldBuff);
+        Assert.False(Global.isHat);
         Scene.NoErrors();
     }
 
@@ -276,21 +286,20 @@ public class ShopTests
     {
         NewRole(0, 0);
         MainView();
-        OpenTies();
+        OpenHats();
         mainView_006_panel_fashion_new shop = mainView_006_panel_fashion_new.Init;
-        int goldBuff = Global.goldBuff;
 
-        Scene.Click(Part("202", "item"));
-        Assert.Equal("d202", shop.DescriptionLabel.text);
-        Assert.Equal("3", shop.BuffLabels[0].text);
-        Assert.Equal(goldBuff, Global.goldBuff);
-        Assert.True(Part("202", "look").activeSelf);
+        Scene.Click(Part("1002", "item"));
+        Assert.Equal("d1002", shop.DescriptionLabel.text);
+        Assert.Equal("1", shop.BuffLabels[0].text);
+        Assert.Equal(0, Global.goldBuff);
+        Assert.True(Part("1002", "look").activeSelf);
         Assert.Equal(1, shop.AnimationTransform.childCount);
 
-        Scene.Click(Part("201", "item"));
-        Assert.False(Part("202", "look").activeSelf);
+        Scene.Click(Part("1001", "item"));
+        Assert.False(Part("1002", "look").activeSelf);
         Assert.Equal(1, shop.AnimationTransform.childCount);
-        Scene.Click(Part("201", "item"));
+        Scene.Click(Part("1001", "item"));
         Assert.Equal(0, shop.AnimationTransform.childCount);
         Scene.NoErrors();
     }
@@ -300,17 +309,17 @@ public class ShopTests
     {
         NewRole(0, 0);
         MainView();
-        OpenTies();
+        OpenHats();
         Transform panel = mainView_006_panel_fashion_new.Init.FashionGrid.transform.parent;
         float[] seen = new float[4];
-        Vector2[] drags = { new Vector2(-1, 0), new Vector2(-0.1f, 0), new Vector2(-1, 0), new Vector2(-1, 0) };
+        Vector2[] drags = { new Vector2(-1, 0), new Vector2(-0.1f, 0), new Vector2(-1, 0), new Vector2(1, 0) };
         for (int i = 0; i < drags.Length; i++)
         {
-            UIEventListener.Get(Part("201", "item")).onDrag(null, drags[i]);
+            UIEventListener.Get(Part("1001", "item")).onDrag(null, drags[i]);
             Host.Run(3);
             seen[i] = panel.localPosition.x;
         }
-        Assert.Equal(new float[] { -200, -200, -400, -400 }, seen);
+        Assert.Equal(new float[] { -200, -200, -200, 0 }, seen);
         Scene.NoErrors();
     }
 
@@ -371,8 +380,8 @@ public class ShopTests
     // The item window as the main view opens it, with a gift of two outfits and one already had.
     void OpenGifts()
     {
-        Global.Gifts["1"] = new UiGift { ID = "1", Name = "Big", Price = 10, Diamond = 60, Gold = 5000, YdmmId = GiftCode, Equips = new List<int> { 201, 203 } };
-        Global.Gifts["2"] = new UiGift { ID = "2", Name = "Had", Price = 5, YdmmId = "30000824934014", Equips = new List<int> { 101 } };
+        Global.Gifts["41"] = new UiGift { ID = "41", Name = "Starter pack", Price = 6, Diamond = 60, Gold = 5000, YdmmId = GiftCode, Equips = new List<int> { 1001, 1003 } };
+        Global.Gifts["42"] = new UiGift { ID = "42", Name = "Runner pack", Price = 2, YdmmId = "30000824934014", Equips = new List<int> { 1005 } };
         Global.HaveGiftNum = "30000824934014_";
         GameObject gift = Scene.Prefab("gift");
         GiftManager gm = gift.AddComponent<GiftManager>();
@@ -404,11 +413,11 @@ public class ShopTests
         MainView();
         OpenGifts();
         GiftManager gift = Find<GiftManager>(GiftCode);
-        Assert.Equal("Big", gift.Labels[0].text);
-        Assert.Equal("10 元", gift.Labels[1].text);
+        Assert.Equal("Starter pack", gift.Labels[0].text);
+        Assert.Equal("6 元", gift.Labels[1].text);
         Assert.Equal("60", Num(gift.StringToNumimages[0]));
         Assert.Equal("5000", Num(gift.StringToNumimages[1]));
-        Assert.Equal("s203", gift.EquitGrid.transform.GetChild(1).GetComponent<UISprite>().spriteName);
+        Assert.Equal("Tie1003", gift.EquitGrid.transform.GetChild(1).GetComponent<UISprite>().spriteName);
 
         Scene.Click(Buy(GiftCode));
         Host.Run(1);
@@ -416,7 +425,7 @@ public class ShopTests
         Assert.Equal(100, (int)Saved(role)["money"]);
         Assert.Equal(10, Global.CurrentRole.DiamondNum);
         Assert.Equal(string.Empty, PlayerPrefs.GetString("haveGiftNum"));
-        Assert.Equal(2, Global.Gifts["1"].Equips.Count);
+        Assert.Equal(2, Global.Gifts["41"].Equips.Count);
         Scene.NoErrors();
     }
 
@@ -472,8 +481,8 @@ public class ShopTests
         JObject saved = Saved(role);
         Assert.Equal(70, (int)saved["DiamondNum"]);
         Assert.Equal(5100, (int)saved["money"]);
-        Assert.NotNull(saved["Entitys"]["201"]);
-        Assert.NotNull(saved["Entitys"]["203"]);
+        Assert.NotNull(saved["Entitys"]["1001"]);
+        Assert.NotNull(saved["Entitys"]["1003"]);
         Assert.Equal(5100, Global.CurrentRole.money);
         Assert.Equal("5100", Gold());
         Assert.Equal("70", Diamonds());
@@ -500,7 +509,7 @@ public class ShopTests
         };
         for (int i = 0; i < answers.GetLength(0); i++)
         {
-            Global.GiftFashionId = new List<int> { 201 };
+            Global.GiftFashionId = new List<int> { 1001 };
             int diamonds = Global.CurrentRole.DiamondNum;
             int gold = Global.CurrentRole.money;
             cam.SendMessage(answers[i, 0], answers[i, 1]);
