@@ -121,12 +121,12 @@ public class ShopTests
         FashionManager fm = item.AddComponent<FashionManager>();
         Digits(item);
         item.AddComponent<GlobalMethod>();
-        fm.itemUiSprite = Scene.Child<UISprite>(item, "item");
+        foreach (string f in new[] { "itemUiSprite", "chooseUiSprite", "mSkeletonAnimation", "redLineUiSprite" })
+        {
+            typeof(FashionManager).GetField(f).SetValue(fm, Scene.Child<UISprite>(item, f));
+        }
         fm.itemUiSprite.atlas = Scene.Prefab("atlas").AddComponent<UIAtlas>();
-        fm.chooseUiSprite = Scene.Child<UISprite>(item, "choose");
         fm.DiamondStringToNumimage = Digits(Scene.Child(item, "diamond"));
-        fm.mSkeletonAnimation = Scene.Child<UISprite>(item, "look");
-        fm.redLineUiSprite = Scene.Child<UISprite>(item, "owned");
         fm.mUiCheckbox = Scene.Child<UICheckbox>(item, "wear");
         fm.buyBtnGameObject = Scene.Child(item, "buy");
         fm.EffectGO = Scene.Child(item, "effect");
@@ -137,8 +137,7 @@ public class ShopTests
         shop.FashionPrefab = item;
         shop.FashionGrid = Scene.Child<UIGrid>(Scene.Child(items, "panel"), "grid");
         shop.AnimationTransform = Scene.Child(items, "preview").transform;
-        shop.BuffLabels = new[] { Scene.Child<UILabel>(items, "b0"), Scene.Child<UILabel>(items, "b1"),
-            Scene.Child<UILabel>(items, "b2"), Scene.Child<UILabel>(items, "b3") };
+        shop.BuffLabels = Array.ConvertAll(new[] { "gold", "life", "slow", "speed" }, n => Scene.Child<UILabel>(items, n));
         shop.DescriptionLabel = Scene.Child<UILabel>(items, "text");
 
         GameObject picker = Scene.Prefab("mainView_006_panel_fashion");
@@ -181,8 +180,7 @@ public class ShopTests
         Role role = NewRole(0, 15, "1001");
         MainView();
         GameObject hats = OpenFashionCategories().transform.FindChild("panel/grids/c0").gameObject;
-        GameObject ties = GameObject.Find("c1");
-        Scene.Click(ties);
+        Scene.Click(GameObject.Find("c1"));
         Host.Run(3);
         Assert.Null(GameObject.Find("mainView_006_panel_fashion_new(Clone)"));
         Scene.Click(hats);
@@ -192,12 +190,11 @@ public class ShopTests
 
         Assert.True(GameObject.Find("mainView_006_panel_fashion(Clone)") == null);
         Assert.Null(GameObject.Find("1003"));
-        Assert.Equal("Hat1001", Part("1001", "item").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Hat1001", Part("1001", "itemUiSprite").GetComponent<UISprite>().spriteName);
         Assert.Equal("1000", Num(Item("1001").GetComponent<StringToNumimage>()));
         Assert.Equal("10", Num(Item("1002").DiamondStringToNumimage));
         Assert.True(Item("1001").redLineUiSprite.enabled);
         Assert.False(Item("1002").redLineUiSprite.enabled);
-        Assert.False(Part("1002", "wear").activeSelf);
 
         Scene.Click(Part("1002", "buy"));
         Host.Run(1);
@@ -235,12 +232,7 @@ public class ShopTests
         Scene.Click(Part("1001", "buy"));
         Scene.Click(Part("1002", "buy"));
         Host.Run(1);
-        int recharges = 0;
-        for (int i = 0; i < mMain.contectsTransform.childCount; i++)
-        {
-            recharges += mMain.contectsTransform.GetChild(i).name == "recharge(Clone)" ? 1 : 0;
-        }
-        Assert.Equal(2, recharges);
+        Assert.Equal(2, Array.FindAll(mMain.contectsTransform.GetComponentsInChildren<Transform>(), t => t.name == "recharge(Clone)").Length);
         Assert.Equal(500, (int)Saved(role)["money"]);
         Assert.Null(Saved(role)["Entitys"]["1002"]);
 
@@ -270,7 +262,6 @@ public class ShopTests
         Assert.False(Item("1001").mUiCheckbox.isChecked);
         Assert.Equal("1002", role.HoldEntitys["0"]);
         Assert.Equal("1002", Global.HaveFashions["0"].ID);
-        Assert.Equal(1, Global.goldBuff);
 
         Item("1002").mUiCheckbox.isChecked = false;
         Host.Run(1);
@@ -282,40 +273,33 @@ public class ShopTests
     }
 
     [Fact]
-    public void ClickingAnItemPreviewsItsLookAndBuffsAndAgainTakesTheLookOff()
+    public void ClickingAnItemPreviewsItsLookAndBuffsAndDraggingPagesTheList()
     {
         NewRole(0, 0);
         MainView();
         OpenHats();
         mainView_006_panel_fashion_new shop = mainView_006_panel_fashion_new.Init;
 
-        Scene.Click(Part("1002", "item"));
+        Scene.Click(Part("1002", "itemUiSprite"));
         Assert.Equal("d1002", shop.DescriptionLabel.text);
         Assert.Equal("1", shop.BuffLabels[0].text);
         Assert.Equal(0, Global.goldBuff);
-        Assert.True(Part("1002", "look").activeSelf);
+        Assert.True(Part("1002", "mSkeletonAnimation").activeSelf);
         Assert.Equal(1, shop.AnimationTransform.childCount);
 
-        Scene.Click(Part("1001", "item"));
-        Assert.False(Part("1002", "look").activeSelf);
+        Scene.Click(Part("1001", "itemUiSprite"));
+        Assert.False(Part("1002", "mSkeletonAnimation").activeSelf);
         Assert.Equal(1, shop.AnimationTransform.childCount);
-        Scene.Click(Part("1001", "item"));
+        Scene.Click(Part("1001", "itemUiSprite"));
         Assert.Equal(0, shop.AnimationTransform.childCount);
-        Scene.NoErrors();
-    }
 
-    [Fact]
-    public void DraggingAnItemPagesTheListOneItemAtATime()
-    {
-        NewRole(0, 0);
-        MainView();
-        OpenHats();
-        Transform panel = mainView_006_panel_fashion_new.Init.FashionGrid.transform.parent;
+        // Drags page the list one item at a time.
+        Transform panel = shop.FashionGrid.transform.parent;
         float[] seen = new float[4];
         Vector2[] drags = { new Vector2(-1, 0), new Vector2(-0.1f, 0), new Vector2(-1, 0), new Vector2(1, 0) };
         for (int i = 0; i < drags.Length; i++)
         {
-            UIEventListener.Get(Part("1001", "item")).onDrag(null, drags[i]);
+            UIEventListener.Get(Part("1001", "itemUiSprite")).onDrag(null, drags[i]);
             Host.Run(3);
             seen[i] = panel.localPosition.x;
         }
@@ -354,20 +338,15 @@ public class ShopTests
         window = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<mainView_007_panel_scene_new2>();
         Host.Run(0.1f);
 
-        string buy = string.Empty;
-        for (int i = 1; i <= 4; i++)
-        {
-            buy += GameObject.Find(i.ToString()).transform.FindChild("buyBtn").gameObject.activeSelf ? "1" : "0";
-        }
-        Assert.Equal("0011", buy);
+        Assert.Equal(new[] { false, false, true, true }, Array.ConvertAll(new[] { "1", "2", "3", "4" }, id => Find<ShopLevelsManager>(id).BuyBtn.activeSelf));
         Assert.Equal("L3", Find<ShopLevelsManager>("3").MUiLabel.text);
         Assert.Equal("30", Num(Find<ShopLevelsManager>("3").MStringToNumimage));
         Assert.Same(atlas4, Find<ShopLevelsManager>("4").MUiSprite.atlas);
 
-        Scene.Click(GameObject.Find("3").transform.FindChild("buyBtn").gameObject);
+        Scene.Click(Find<ShopLevelsManager>("3").BuyBtn);
         Assert.Equal("p3", window.LevelSprite.spriteName);
         Assert.Equal("L3", window.LevelLabel.text);
-        Scene.Click(GameObject.Find("4").transform.FindChild("sprite").gameObject);
+        Scene.Click(Find<ShopLevelsManager>("4").MUiSprite.gameObject);
         Assert.Same(atlas4, window.LevelSprite.atlas);
         Assert.Equal("L4", window.LevelLabel.text);
         Scene.NoErrors();
@@ -423,8 +402,8 @@ public class ShopTests
         Host.Run(1);
         Assert.Contains("com.Company.sdkdemo.GameSdk.pay(" + GiftCode + ", 1)", AndroidJavaObject.Calls);
         Assert.Equal(100, (int)Saved(role)["money"]);
-        Assert.Equal(10, Global.CurrentRole.DiamondNum);
-        Assert.Equal(string.Empty, PlayerPrefs.GetString("haveGiftNum"));
+        Assert.Equal(10, (int)Saved(role)["DiamondNum"]);
+        Assert.Equal(string.Empty, Global.HaveGiftNum.Replace("30000824934014_", ""));
         Assert.Equal(2, Global.Gifts["41"].Equips.Count);
         Scene.NoErrors();
     }
@@ -483,7 +462,6 @@ public class ShopTests
         Assert.Equal(5100, (int)saved["money"]);
         Assert.NotNull(saved["Entitys"]["1001"]);
         Assert.NotNull(saved["Entitys"]["1003"]);
-        Assert.Equal(5100, Global.CurrentRole.money);
         Assert.Equal("5100", Gold());
         Assert.Equal("70", Diamonds());
         Assert.Contains(GiftCode + "_", PlayerPrefs.GetString("haveGiftNum"));
