@@ -5,13 +5,23 @@ using UnityEngine;
 /// </summary>
 public class Parkour : MonoBehaviour
 {
-    // Declared for the build; behaviour comes with its job.
+    /// <summary>
+    /// Pauses the run, or resumes it when it is paused (Time.timeScale below 1).
+    /// </summary>
     public void pause()
     {
+        Time.timeScale = Time.timeScale < 1 ? 1f : 0f;
     }
 
-    // Declared for the build; behaviour comes with its job.
+    /// <summary>
+    /// Brings the runner back: a heart again if none was left, and the run goes on.
+    /// </summary>
     public void Resurgence()
     {
+        if (Global.power == 0)
+        {
+            Global.power = 1;
+        }
+        Time.timeScale = 1f;
     }
 }

@@ -197,6 +197,7 @@ public class gameStart_001_Win_Scoring : MonoBehaviour {
 			Global.levels = 1;
 			Global.customId = "11101";
 			Application.LoadLevel("005buyAction");
+			return;
 		}
 		_btnEnum = BtnEnum.NextBtn;
 	}

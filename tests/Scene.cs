@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +13,27 @@ public static class Scene
     public static void Reset()
     {
         Host.Reset();
-        typeof(Global).TypeInitializer.Invoke(null, null);
-        typeof(WindowConstans).TypeInitializer.Invoke(null, null);
+        Rerun(typeof(Global));
+        Rerun(typeof(WindowConstans));
         AudioController.Played.Clear();
+    }
+
+    // Clears a type's static fields and runs its static initializers again (TypeInitializer.Invoke
+    // only runs them once).
+    static void Rerun(Type type)
+    {
+        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            if (!f.IsLiteral && !f.IsInitOnly)
+            {
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+        }
+        DynamicMethod method = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
     }
 
     public static GameObject Root(string name)
@@ -51,6 +71,28 @@ public static class Scene
     {
         UIEventListener.Get(button).onClick(button);
         Host.Frame();
+    }
+
+    // A StringToNumimage on go that draws digit sprites under a child "digits".
+    public static StringToNumimage Digits(GameObject go)
+    {
+        GameObject digit = Prefab("digit");
+        digit.AddComponent<UISprite>();
+        StringToNumimage s = go.AddComponent<StringToNumimage>();
+        s.PrefabGameObject = digit;
+        s.TargeTransform = Child(go, "digits").transform;
+        return s;
+    }
+
+    // The number a StringToNumimage shows.
+    public static string Number(StringToNumimage s)
+    {
+        string text = string.Empty;
+        for (int i = 0; i < s.TargeTransform.childCount; i++)
+        {
+            text += s.TargeTransform.GetChild(i).GetComponent<UISprite>().spriteName;
+        }
+        return text;
     }
 
     public static void NoErrors()
