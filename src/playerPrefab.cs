@@ -106,6 +106,7 @@ public class playerPrefab : MonoBehaviour {
     void OnClick(GameObject go) {
         AudioController.Play("24001");
         Global.challengeRoleId = challengeId;
+        Global.beginChallenge = Global.CurrentRole.CompleteChallengeList[challengeId];
         if (Global.CurrentRole.AcceptedChallengeList.ContainsKey(challengeId)) {
             Global.CurrentRole.AcceptedChallengeList.Remove(challengeId);
         }
