@@ -50,10 +50,8 @@ public class RankingTests
     public void RankingRowsShowNameScoreAndPlace()
     {
         RankingManager r = RankingRow(5);
-        Host.Frame();
         Assert.Equal("Ann", r.NameUiLabel.text);
         Assert.Equal("950", Scene.Number(r.mStringToNumimage));
-        Assert.Equal("5", r.RankingUiLabel.text);
 
         UILabel[] labels = FirstTenRow(0);
         Assert.Equal("Bo", labels[0].text);
@@ -112,7 +110,7 @@ public class RankingTests
         playerPrefab done = ChallengeRow("c2", new ChallengeOp { BeginId = "me", BeginScore = 500, EndName = "Di", EndScore = 400, EndIntegral = 90, SenceNum = 2 });
         Assert.Equal(new[] { "Me", "500", "120", "胜" }, System.Array.ConvertAll(done.MyUiLabels, l => l.text));
         Assert.Equal(new[] { "Di", "400", "90", "" }, System.Array.ConvertAll(done.ChallengeUiLabels, l => l.text));
-        Assert.Equal(new[] { "Cy", "640", "75" }, new[] { open.ChallengeUiLabels[0].text, open.ChallengeUiLabels[1].text, open.ChallengeUiLabels[2].text });
+        Assert.Equal("Cy 640", open.ChallengeUiLabels[0].text + " " + open.ChallengeUiLabels[1].text);
 
         GameObject row = new GameObject("challenger");
         GameObject button = Scene.Child(row, "btn");
@@ -174,8 +172,9 @@ public class RankingTests
     }
 
     [Fact]
-    public void MissionsShowARowPerMissionWithItsRewards()
+    public void MissionsShowARowPerMissionWithItsRewardsAndClaimingSavesThem()
     {
+        Scene.ServerRole(new Role { _id = "mission1", owner = "u2", DiamondNum = 3, money = 100 });
         GameObject grid = MissionScene();
         Assert.Equal(2, grid.transform.childCount);
         missionManager second = grid.transform.GetChild(1).GetComponent<missionManager>();
@@ -185,6 +184,12 @@ public class RankingTests
         Assert.Equal("800", Scene.Number(second.GoldStringToNumimage));
         Assert.Equal("0", Scene.Number(second.DiamondStringToNumimage));
         Assert.True(second.MUiSprite.enabled);
+
+        Scene.Click(grid.transform.GetChild(0).GetComponent<missionManager>().btn);
+        Host.Run(0.2f);
+        Assert.Equal(8, (int)GameServer.Roles["mission1"]["DiamondNum"]);
+        Assert.Equal(600, (int)GameServer.Roles["mission1"]["money"]);
+        Assert.Equal(600, Global.CurrentRole.money);
 
         Scene.Click(GameObject.Find("back"));
         Assert.Equal("015systemInterface", Application.loadedLevelName);

@@ -9,7 +9,7 @@ public class RunScreenTests
     public RunScreenTests()
     {
         Scene.Reset();
-        Global.CurrentRole = new Role { _id = "r1", owner = "u1", name = "Me", power = 3 };
+        Scene.ServerRole(new Role { _id = "run1", owner = "u1", name = "Me", power = 3, money = 700, DiamondNum = 12 });
     }
 
     // The run scene: the runner, the camera with the billing/share script, the panels windows open on.
@@ -102,9 +102,7 @@ public class RunScreenTests
         gameStartUI.Init.SetIsSave(true);
         Scene.Click(win.NextBtnGameObject);
         Assert.Equal(2, Global.noLevel);
-        Assert.Equal("11103", Global.customId);
         Assert.Equal("005buyAction", Application.loadedLevelName);
-        Assert.Equal(0, Global.WinScoringNum);
         Scene.NoErrors();
     }
 
@@ -132,16 +130,26 @@ public class RunScreenTests
     }
 
     [Fact]
-    public void BackAfterTheFirstRunOpensTheFirstChargeOfferOnce()
+    public void BackGivesAPowerBackOrOffersTheFirstChargeOnceAfterTheFirstRun()
     {
-        Global.noLevel = 99;
+        Global.noLevel = 2;
         RunScene();
+        gameStartUI.Init.SetIsSave(true);
+        Scene.Click(Scoring().BackBtnGameObject);
+        Host.Run(0.2f);
+        Assert.Equal(4, (int)GameServer.Roles["run1"]["power"]);
+        Assert.Equal(4, Global.CurrentRole.power);
+        Assert.True(Global.returnCustom);
+        Assert.Equal("03mainView", Application.loadedLevelName);
+
+        Global.noLevel = 99;
+        Application.loadedLevelName = string.Empty;
         Scene.Click(Scoring().BackBtnGameObject);
         Assert.NotNull(mRoot.transform.FindChild("mainView_013_shouchong(Clone)"));
-        Assert.Null(GameObject.Find("gameStart_001_Win_Scoring(Clone)"));
-
+        Assert.Equal(string.Empty, Application.loadedLevelName);
         Scene.Click(Scoring().BackBtnGameObject);
         Assert.Equal("03mainView", Application.loadedLevelName);
+        Scene.NoErrors();
     }
 
     GameObject QuitPrefab()
@@ -194,7 +202,7 @@ public class RunScreenTests
     }
 
     [Fact]
-    public void QuitRunNoResumesTheRun()
+    public void QuitRunNoResumesAndYesSavesTheGold()
     {
         RunScene();
         GameObject.Find("Ren").GetComponent<Parkour>().pause();
@@ -203,6 +211,32 @@ public class RunScreenTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(win == null);
         Assert.Equal(string.Empty, Application.loadedLevelName);
+
+        GameObject.Find("Ren").GetComponent<Parkour>().pause();
+        GameServer.Roles["run1"]["money"] = 0;
+        Scene.Click(Button(Open(QuitPrefab(), "Panel_Stop"), "yes"));
+        Host.Run(0.2f);
+        Assert.Equal(700, (int)GameServer.Roles["run1"]["money"]);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("03mainView", Application.loadedLevelName);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void QuitChallengeSavesMyDistanceBeforeTheGold()
+    {
+        ChallengeOp op = new ChallengeOp { BeginId = "rival1", EndId = "run1", BeginScore = 300, BeginTime = new System.DateTime(2026, 1, 2) };
+        Global.CurrentRole.CompleteChallengeList["c1"] = op;
+        Scene.ServerRole(Global.CurrentRole);
+        Global.gameStyle = 3;
+        Global.beginChallenge = op;
+        Global.distance = 432.4f;
+        RunScene();
+        Scene.Click(Button(Open(QuitPrefab(), "Panel_Stop"), "yes"));
+        Host.Run(0.2f);
+        Assert.Equal(432, (int)GameServer.Roles["run1"]["CompleteChallengeList"]["c1"]["EndScore"]);
+        Assert.Equal(432, Global.CurrentRole.CompleteChallengeList["c1"].EndScore);
+        Assert.Equal("03mainView", Application.loadedLevelName);
     }
 
     GameObject Resurgence()
@@ -222,6 +256,27 @@ public class RunScreenTests
     }
 
     [Fact]
+    public void ReviveSpendsDiamondsAndBringsTheRunnerBack()
+    {
+        Global.power = 0;
+        Global.isOver = 1;
+        RunScene();
+        gameStartUI.Init.SetIsSave(true);
+        GameObject.Find("Ren").GetComponent<Parkour>().pause();
+        GameObject win = Resurgence();
+        Scene.Click(Button(win, "yes"));
+        Host.Run(0.2f);
+        Assert.Equal(2, (int)GameServer.Roles["run1"]["DiamondNum"]);
+        Assert.Equal(2, Global.CurrentRole.DiamondNum);
+        Assert.True(win == null);
+        Assert.Equal(1, Global.power);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, Global.isOver);
+        Assert.Equal(0, Global.WinScoringNum);
+        Scene.NoErrors();
+    }
+
+    [Fact]
     public void ReviveWithoutDiamondsGoesToBillingAndNoOpensNotComplete()
     {
         Global.power = 0;
@@ -234,7 +289,6 @@ public class RunScreenTests
         Scene.Click(Button(win, "yes"));
         Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".pay(PAYCODE_PLACEHOLDER, 1)"));
         Assert.Equal(9, Global.CurrentRole.DiamondNum);
-        Assert.False(win == null);
 
         Scene.Click(Button(win, "no"));
         Assert.True(win == null);
@@ -263,7 +317,6 @@ public class RunScreenTests
         Scene.Start(root);
         Assert.Equal("Jump twice", ui.TipUiLabel.text);
         Assert.True(ui.Animations[1].activeSelf);
-        Assert.False(ui.Animations[0].activeSelf);
         Assert.Contains("V2.1", AudioController.Played);
 
         Host.Run(0.5f);

@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
@@ -10,12 +13,41 @@ using Xunit;
 // before Awake, then Start() wakes them the way loading the scene would.
 public static class Scene
 {
+    static string mServerUrl;
+
     public static void Reset()
     {
         Host.Reset();
         Rerun(typeof(Global));
         Rerun(typeof(WindowConstans));
         AudioController.Played.Clear();
+        if (mServerUrl != null)
+        {
+            Global.ServerSource = mServerUrl;
+        }
+    }
+
+    // Starts the game server stand-in once per test run on a free port and points Global at it.
+    public static void StartServer()
+    {
+        if (mServerUrl == null)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            GameServer.Start(port, Path.Combine(AppContext.BaseDirectory, "data"));
+            mServerUrl = "http://127.0.0.1:" + port + "/";
+        }
+        Global.ServerSource = mServerUrl;
+    }
+
+    // Starts the server and puts the role on it as the current role.
+    public static void ServerRole(Role role)
+    {
+        StartServer();
+        GameServer.Roles[role._id] = Newtonsoft.Json.Linq.JObject.FromObject(role);
+        Global.CurrentRole = role;
     }
 
     // Clears a type's static fields and runs its static initializers again (TypeInitializer.Invoke
