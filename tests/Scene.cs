@@ -68,24 +68,6 @@ public static class Scene
         Global.CurrentRole = role;
     }
 
-    // Clears a type's static fields and runs its static initializers again (TypeInitializer.Invoke
-    // only runs them once).
-    static void Rerun(Type type)
-    {
-        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-        {
-            if (!f.IsLiteral && !f.IsInitOnly)
-            {
-                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            }
-        }
-        DynamicMethod method = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
-        ILGenerator il = method.GetILGenerator();
-        il.Emit(OpCodes.Call, type.TypeInitializer);
-        il.Emit(OpCodes.Ret);
-        ((Action)method.CreateDelegate(typeof(Action)))();
-    }
-
     public static GameObject Root(string name)
     {
         GameObject go = new GameObject(name);
