@@ -1,4 +1,5 @@
 using System;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +12,19 @@ public static class Scene
     public static void Reset()
     {
         Host.Reset();
-        typeof(Global).TypeInitializer.Invoke(null, null);
-        typeof(WindowConstans).TypeInitializer.Invoke(null, null);
+        Rerun(typeof(Global));
+        Rerun(typeof(WindowConstans));
         AudioController.Played.Clear();
+    }
+
+    // Runs a static class's initializer again; TypeInitializer.Invoke does not run it twice.
+    static void Rerun(Type type)
+    {
+        DynamicMethod method = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
     }
 
     public static GameObject Root(string name)
