@@ -122,11 +122,11 @@ public class mainView_012_award : MonoBehaviour {
 		//得到的结果
 		long result=0;
 		//根据概率抽取资源
-		long rd = ToolMethods.GetRandomNumber(random, 1, iBase);
+		long rd = ToolMethods.GetRandomNumber(random, 1, iBase + 1);
 		long start = 0;
 		for(int i=0; i<elements.Count; i++)
 		{
-			start +=(long)(elements[i].Value*iBase);
+			start +=(long)Math.Round(elements[i].Value*iBase);
 			//因为概率是一种区间概率的模式，抽取的时候只要判断随机数落到的区间就可以知道中的是什么	
 			if (rd <= start)
 			{

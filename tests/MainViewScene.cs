@@ -122,7 +122,13 @@ public static class MainViewScene
         picker.startSpringPanelNor = panel.AddComponent<SpringPanel>();
         Scene.Child<UIGrid>(panel, "grids").cellWidth = 320;
         picker.GridTransform = panel.transform.Find("grids");
+        picker.LevelPrefab = ChapterTile();
+        return p;
+    }
 
+    // A chapter tile, locked as the editor leaves it.
+    public static GameObject ChapterTile()
+    {
         GameObject tile = Scene.Prefab("level");
         LevelsManager level = tile.AddComponent<LevelsManager>();
         level.MUiSprite = Scene.Child<UISprite>(tile, "001_image_background");
@@ -131,8 +137,7 @@ public static class MainViewScene
         level.MUiLabel = Scene.Child<UILabel>(tile, "name");
         level.BlackGameObject = Scene.Child(tile, "black");
         level.LockUiSprite = Scene.Child<UISprite>(tile, "lock");
-        picker.LevelPrefab = tile;
-        return p;
+        return tile;
     }
 
     static GameObject StagePicker()

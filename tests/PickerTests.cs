@@ -127,4 +127,76 @@ public class PickerTests
         Assert.True(ui.mainviewPanel.activeSelf);
         Scene.NoErrors();
     }
+
+    static LevelsManager Chapter(GameObject prefab, string name, Transform parent)
+    {
+        GameObject tile = (GameObject)Object.Instantiate(prefab);
+        tile.name = name;
+        tile.transform.parent = parent;
+        return tile.GetComponent<LevelsManager>();
+    }
+
+    static bool Open(string stage)
+    {
+        CustomManager tile = new GameObject(stage).AddComponent<CustomManager>();
+        tile.MUiCustom = Global.Customs[stage];
+        return tile.GetOpen();
+    }
+
+    [Fact]
+    public void ChaptersOpenAfterThreeStagesOfTheOneBeforeAndStagesInTurn()
+    {
+        Global.Levels["4"] = new UiLevel { ID = "4", Level = 4 };
+        Global.LevelCustomAtlases["4"] = Scene.Prefab("atlas4").AddComponent<UIAtlas>();
+        Global.CurrentRole.completeList["2"] = new List<int> { 1, 2 };
+        Global.CurrentRole.completeList["3"] = new List<int> { 1, 2, 3 };
+        GameObject prefab = MainViewScene.ChapterTile();
+        LevelsManager[] tiles = new[] { "1", "2", "3", "4" }.Select(n => Chapter(prefab, n, null)).ToArray();
+        Host.Frame();
+        Assert.Equal(new[] { true, false, false, true }, tiles.Select(t => t.MUiSprite.color == Color.white));
+        Assert.Equal(new[] { false, true, true, false }, tiles.Select(t => t.BlackGameObject.activeSelf));
+        Assert.Same(Global.LevelCustomAtlases["4"], tiles[3].MUiSprite.atlas);
+
+        Assert.Equal(new[] { true, true, false, false }, new[] { "11101", "11102", "11103", "11104" }.Select(Open));
+        Assert.Equal(new[] { true, true }, new[] { "12101", "12102" }.Select(Open));
+        Global.CurrentRole.completeList["2"].Clear();
+        Assert.Equal(new[] { true, false }, new[] { "12101", "12102" }.Select(Open));
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void PagedChaptersGrowAndAnimateTheCentredOne()
+    {
+        GameObject panel = Scene.Root("panel");
+        UIDraggablePanel drag = panel.AddComponent<UIDraggablePanel>();
+        panel.AddComponent<SpringPanel>();
+        GameObject grids = Scene.Child(panel, "grids");
+        grids.AddComponent<UIGrid>().cellWidth = 320;
+        grids.GetComponent<UIGrid>().repositionNow = true;
+        GameObject prefab = MainViewScene.ChapterTile();
+        string[] names = { "DiYiZhang", "DiErZhang", "DiSanZhang" };
+        LevelsManager[] pages = names.Select((n, i) => Chapter(prefab, (i + 1).ToString(), grids.transform)).ToArray();
+        GameObject[] animations = names.Select((n, i) => Scene.Child(pages[i].gameObject, n)).ToArray();
+        panel.AddComponent<MyCenter>().NorGameUiDraggablePanel = drag;
+        panel.AddComponent<LevelAnimation>().NorGameUiDraggablePanel = drag;
+        Scene.Start(panel);
+
+        for (int page = 0; page < 3; page++)
+        {
+            Host.Run(1.5f);
+            Assert.Equal(-320f * page, panel.transform.localPosition.x);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal(i == page ? 1.6f : 1f, pages[i].transform.localScale.x, 2);
+                Assert.Equal(i == page ? 1.5f : 1f, pages[i].transform.localScale.y, 2);
+                Assert.Equal(i == page, animations[i].activeSelf);
+                Assert.Equal(i != page, pages[i].MUiSprite.enabled);
+            }
+            Host.KeyDown(page < 2 ? KeyCode.E : KeyCode.Q);
+        }
+        Host.Run(1.5f);
+        Assert.Equal(-320f, panel.transform.localPosition.x);
+        Assert.True(animations[1].activeSelf);
+        Scene.NoErrors();
+    }
 }
