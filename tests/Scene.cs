@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
@@ -9,22 +13,51 @@ using Xunit;
 // before Awake, then Start() wakes them the way loading the scene would.
 public static class Scene
 {
+    static string mServerUrl;
+
     public static void Reset()
     {
         Host.Reset();
         Rerun(typeof(Global));
         Rerun(typeof(WindowConstans));
         AudioController.Played.Clear();
+        if (mServerUrl != null)
+        {
+            Global.ServerSource = mServerUrl;
+        }
     }
 
-    // Runs a static class's initializer again; TypeInitializer.Invoke does not run it twice.
+    // Clears a type's static fields and runs its static initializers again (TypeInitializer.Invoke
+    // only runs them once).
     static void Rerun(Type type)
     {
+        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            if (!f.IsLiteral && !f.IsInitOnly)
+            {
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+        }
         DynamicMethod method = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
         ILGenerator il = method.GetILGenerator();
         il.Emit(OpCodes.Call, type.TypeInitializer);
         il.Emit(OpCodes.Ret);
         ((Action)method.CreateDelegate(typeof(Action)))();
+    }
+
+    // Starts the game server stand-in once per test run on a free port and points Global at it.
+    public static void StartServer()
+    {
+        if (mServerUrl == null)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            GameServer.Start(port, Path.Combine(AppContext.BaseDirectory, "data"));
+            mServerUrl = "http://127.0.0.1:" + port + "/";
+        }
+        Global.ServerSource = mServerUrl;
     }
 
     public static GameObject Root(string name)
