@@ -1,18 +1,19 @@
-using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 // The main view scene (03mainView) as the editor holds it: the hub and, as prefabs, the windows it
-// opens. Chapters 1-3, four stages in chapter 1 (the first-run one first), two in chapter 2;
-// signed in today.
+// opens. Chapters 1-3; four stages in chapter 1 (the first-run one first), two in chapter 2.
 public static class MainViewScene
 {
+    // The tables and a role signed in today.
     public static void Tables()
     {
         for (int level = 1; level <= 3; level++)
         {
             string id = level.ToString();
-            Global.Levels[id] = new UiLevel { ID = id, Name = "chapter" + id, Level = level, AtlasName = "atlas" + id, SpriteName = "level" + id, Sdscene = "scene" + id };
+            Global.Levels[id] = new UiLevel { ID = id, Name = "chapter" + id, Level = level, SpriteName = "level" + id, Sdscene = "Scene" + id + ".u32" };
         }
         for (int i = 1; i <= 6; i++)
         {
@@ -20,8 +21,30 @@ public static class MainViewScene
             string id = "1" + level + "10" + (level == 1 ? i : i - 4);
             Global.Customs[id] = new UiCustom { ID = id, Name = "stage" + id, Level = level, Customs = (i - 1).ToString(), SceneName = "run" + id };
         }
-        Global.CurrentRole = new Role { _id = "r1", owner = "u1", money = 1250, DiamondNum = 30, power = 5 };
+        Global.Fashions["1001"] = new UiFashion { ID = "1001", Type = "0", Gold = "2", Life = "1", Slow = "0", Speed = "3", AssetBundleName = "Hat1001.u32" };
+        Global.CurrentRole = new Role { _id = "me", owner = "u1", money = 1250, DiamondNum = 30, power = 5, Score = 40 };
         PlayerPrefs.SetInt("date", System.DateTime.Now.DayOfYear);
+    }
+
+    // The server stand-in holding the current role and a rival.
+    public static void Serve()
+    {
+        Scene.StartServer();
+        GameServer.Roles["me"] = JObject.FromObject(Global.CurrentRole);
+        GameServer.Roles["rival"] = JObject.FromObject(new Role { _id = "rival", owner = "u2", Score = 50 });
+    }
+
+    // Gives each unset GameObject field a child of parent named after the field, as the editor wires it.
+    public static T Wire<T>(T c, GameObject parent) where T : Component
+    {
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (f.FieldType == typeof(GameObject) && f.GetValue(c) == null)
+            {
+                f.SetValue(c, Scene.Child(parent, f.Name));
+            }
+        }
+        return c;
     }
 
     public static StringToNumimage Number(GameObject go)
@@ -39,11 +62,6 @@ public static class MainViewScene
     public static string Digits(StringToNumimage number)
     {
         return string.Concat(number.TargeTransform.Cast<Transform>().Select(t => t.GetComponent<UISprite>().spriteName.Replace("point", ".")));
-    }
-
-    static GameObject[] Buttons(GameObject parent, params string[] names)
-    {
-        return names.Select(n => Scene.Child(parent, n)).ToArray();
     }
 
     public static mainviewUI Build()
@@ -64,19 +82,6 @@ public static class MainViewScene
         panel_mainview panel = ui.mainviewPanel.AddComponent<panel_mainview>();
         panel.TipGameObject = Scene.Child(ui.mainviewPanel, "tip");
         panel.TipGameObject.SetActive(false);
-        GameObject[] b = Buttons(ui.mainviewPanel, "start", "shop", "challenge", "system", "money", "ranking", "addPower", "addDiamond", "addGold");
-        ui.btnMainViewStart = b[0];
-        ui.btnMainviewShop = b[1];
-        ui.btnMainviewChallenge = b[2];
-        ui.btnMainSystem = b[3];
-        ui.btnMoney = b[4];
-        ui.btnRanking = b[5];
-        ui.btnAddPower = b[6];
-        ui.btnAddDiamond = b[7];
-        ui.btnAddGold = b[8];
-        ui.ExpectWindows = Scene.Child(root, "expect");
-        ui.ExpectWindowsYesBtn = Scene.Child(ui.ExpectWindows, "yes");
-        ui.NewGiftTip = Scene.Child(root, "newGift");
         ui.CountdownLabel = Scene.Child<UILabel>(ui.mainviewPanel, "countdown");
         ui.DiamondStringToNumimage = Number(Scene.Child(ui.mainviewPanel, "diamond"));
         ui.DiamondStringToNumimage_PK = Number(Scene.Child(ui.mainviewPanel, "pk"));
@@ -93,6 +98,7 @@ public static class MainViewScene
         ui.mainViewStartWindows = ChapterPicker();
         ui.mainViewStartLevelsWindows = StagePicker();
         ui.mainViewShopWindows = Shop();
+        Wire(ui, ui.mainviewPanel);
         Scene.Start(root);
         return ui;
     }
@@ -113,16 +119,14 @@ public static class MainViewScene
     {
         GameObject p = Scene.Prefab("mainView_003_panel_start_new");
         mainView_003_panel_start_new picker = p.AddComponent<mainView_003_panel_start_new>();
-        picker.btnStartBack = Scene.Child(p, "back");
-        picker.btnStartNext = Scene.Child(p, "next");
-        picker.dragNor = Scene.Child(p, "drag");
-        picker.ControlsGameObjects = Buttons(p, "left", "center", "right");
+        picker.ControlsGameObjects = new[] { "left", "center", "right" }.Select(n => Scene.Child(p, n)).ToArray();
         picker.MUiSlider = Scene.Child<UISlider>(p, "slider");
         GameObject panel = Scene.Child(p, "panel");
         picker.startSpringPanelNor = panel.AddComponent<SpringPanel>();
-        Scene.Child<UIGrid>(panel, "grids").cellWidth = 320;
-        picker.GridTransform = panel.transform.Find("grids");
+        picker.GridTransform = Scene.Child<UIGrid>(panel, "grids").transform;
+        picker.GridTransform.GetComponent<UIGrid>().cellWidth = 320;
         picker.LevelPrefab = ChapterTile();
+        Wire(picker, p);
         return p;
     }
 
@@ -130,12 +134,11 @@ public static class MainViewScene
     public static GameObject ChapterTile()
     {
         GameObject tile = Scene.Prefab("level");
-        LevelsManager level = tile.AddComponent<LevelsManager>();
+        LevelsManager level = Wire(tile.AddComponent<LevelsManager>(), tile);
         level.MUiSprite = Scene.Child<UISprite>(tile, "001_image_background");
         level.MUiSprite.color = Color.gray;
         level.MUiSprite.atlas = Scene.Prefab("atlas").AddComponent<UIAtlas>();
         level.MUiLabel = Scene.Child<UILabel>(tile, "name");
-        level.BlackGameObject = Scene.Child(tile, "black");
         level.LockUiSprite = Scene.Child<UISprite>(tile, "lock");
         return tile;
     }
@@ -144,12 +147,6 @@ public static class MainViewScene
     {
         GameObject p = Scene.Prefab("mainView_004_panel_start_levels_new2");
         mainView_004_panel_start_levels_new2 picker = p.AddComponent<mainView_004_panel_start_levels_new2>();
-        picker.nextBtnGameObject = Scene.Child(p, "next");
-        picker.backBtnGameObject = Scene.Child(p, "back");
-        picker.mUiDragPanelContents = Scene.Child(p, "drag");
-        picker.LeftBtnGameObject = Scene.Child(p, "left");
-        picker.RightGameObject = Scene.Child(p, "right");
-        picker.CenterBtnGameObject = Scene.Child(p, "center");
         picker.levelUiLabel = Scene.Child<UILabel>(p, "chapter");
         GameObject panel = Scene.Child(p, "panel");
         panel.AddComponent<SpringPanel>();
@@ -158,36 +155,29 @@ public static class MainViewScene
         picker.CustomPrefab = Scene.Prefab("custom");
         picker.CustomPrefab.AddComponent<CustomManager>();
         picker.CustomTipPrefab = Scene.Prefab("customTip");
+        Wire(picker, p);
         return p;
     }
 
     static GameObject Shop()
     {
         GameObject p = Scene.Prefab("mainView_005_panel_shop");
-        mainView_005_panel_shop shop = p.AddComponent<mainView_005_panel_shop>();
-        shop.btnShopBack = Scene.Child(p, "back");
-        shop.btnShopLeft = Scene.Child(p, "left");
-        shop.btnShopRight = Scene.Child(p, "right");
+        mainView_005_panel_shop shop = Wire(p.AddComponent<mainView_005_panel_shop>(), p);
         GameObject panel = Scene.Child(p, "panel");
         shop.shopSpringPanel = panel.AddComponent<SpringPanel>();
         ShopClick cards = Scene.Child<ShopClick>(p, "cards");
         cards.DraggablePanel = panel.AddComponent<UIDraggablePanel>();
-        cards.GameObjects = Buttons(panel, "fashion", "scene", "tool");
-        foreach (GameObject card in cards.GameObjects)
-        {
-            card.AddComponent<UISprite>();
-        }
+        cards.GameObjects = new[] { "fashion", "scene", "tool" }.Select(n => Scene.Child<UISprite>(panel, n).gameObject).ToArray();
         cards.gameObjUiSprites = new UISprite[3];
         return p;
     }
 
     static UISprite[] Sprites(GameObject parent, string name)
     {
-        UISprite[] sprites = new UISprite[7];
-        for (int i = 0; i < 7; i++)
+        UISprite[] sprites = Enumerable.Range(0, 7).Select(i => Scene.Child<UISprite>(parent, name + i)).ToArray();
+        foreach (UISprite sprite in sprites)
         {
-            sprites[i] = Scene.Child<UISprite>(parent, name + i);
-            sprites[i].enabled = false;
+            sprite.enabled = false;
         }
         return sprites;
     }
@@ -197,11 +187,11 @@ public static class MainViewScene
         GameObject p = Scene.Prefab("mainView_010_day");
         p.AddComponent<GlobalMethod>();
         mainView_010_day day = p.AddComponent<mainView_010_day>();
-        day.GetBtn = Scene.Child(p, "get");
+        day.AwardGameObject = award;
         day.UiSprites = Sprites(p, "day");
         day.GetUiSprites = Sprites(p, "got");
         day.CurrentUiSprites = Sprites(p, "current");
-        day.AwardGameObject = award;
+        Wire(day, p);
         return p;
     }
 
@@ -210,14 +200,10 @@ public static class MainViewScene
         GameObject p = Scene.Prefab("mainView_012_award");
         p.AddComponent<GlobalMethod>();
         mainView_012_award award = p.AddComponent<mainView_012_award>();
-        award.BtnBackGO = Scene.Child(p, "back");
-        award.BtnOpenGO = Scene.Child(p, "open");
-        award.BtnGetGO = Scene.Child(p, "get");
-        award.giftboxGO = Scene.Child(p, "giftbox");
-        award.AwardGO = Scene.Child(p, "award");
+        award.NotiPanel = noti;
+        Wire(award, p);
         award.AwardGO.SetActive(false);
         award.AwardUiLabel = Scene.Child<UILabel>(award.AwardGO, "label");
-        award.NotiPanel = noti;
         return p;
     }
 
@@ -225,10 +211,8 @@ public static class MainViewScene
     {
         GameObject p = Scene.Prefab("mainView_011_noti");
         p.AddComponent<GlobalMethod>();
-        mainView_011_noti noti = p.AddComponent<mainView_011_noti>();
-        noti.updateBtn = Scene.Child(p, "update");
+        mainView_011_noti noti = Wire(p.AddComponent<mainView_011_noti>(), p);
         noti.updateBtn.AddComponent<BoxCollider>();
-        noti.cancelBtn = Scene.Child(p, "cancel");
         noti.cancelBtn.AddComponent<BoxCollider>();
         noti.MUiLabel = Scene.Child<UILabel>(p, "text");
         noti.MUiSlider = Scene.Child<UISlider>(p, "slider");

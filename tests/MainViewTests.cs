@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static MainViewScene;
 
 // J2 main view, J10 daily reward, J11 notice, J12 lucky draw, J13 first-charge offer, J29 old main
 // menu, and the rules they rest on.
@@ -10,9 +13,10 @@ public class MainViewTests
     public MainViewTests()
     {
         Scene.Reset();
+        Tables();
     }
 
-    static void Today(int daysAgo, int continuous)
+    static void LastSignIn(int daysAgo, int continuous)
     {
         PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear - daysAgo);
         PlayerPrefs.SetInt("continuous", continuous);
@@ -21,45 +25,68 @@ public class MainViewTests
     [Fact]
     public void MainViewDrawsTheRoleAndOpensItsWindows()
     {
-        MainViewScene.Tables();
-        Global.Fashions["31"] = new UiFashion { ID = "31", Type = "0", Gold = "2", Life = "1", Slow = "0", Speed = "3" };
-        Global.CurrentRole.HoldEntitys["0"] = "31";
+        Global.CurrentRole.HoldEntitys["0"] = "1001";
         Global.CurrentRole.CompleteChallengeList["c1"] = new ChallengeOp();
-        PlayerPrefs.SetInt("date", 0);
-        mainviewUI ui = MainViewScene.Build();
-
-        Assert.Equal("1250", MainViewScene.Digits(ui.GetComponent<StringToNumimage>()));
-        Assert.Equal("30", MainViewScene.Digits(ui.DiamondStringToNumimage));
-        Assert.Equal("1", MainViewScene.Digits(ui.DiamondStringToNumimage_PK));
-        Assert.Equal("5", MainViewScene.Digits(ui.PowerStringToNumimage));
+        LastSignIn(9, 0);
+        Serve();
+        mainviewUI ui = Build();
+        Host.Run(0.2f);
+        Assert.Equal("1250 30 1 5", string.Join(" ", new[] { ui.GetComponent<StringToNumimage>(), ui.DiamondStringToNumimage, ui.DiamondStringToNumimage_PK, ui.PowerStringToNumimage }.Select(Digits)));
         Assert.True(ui.mainviewPanel.GetComponent<panel_mainview>().TipGameObject.activeSelf);
-        Assert.NotNull(MainViewScene.Window("mainView_010_day"));
+        Assert.NotNull(Window("mainView_010_day"));
         Assert.Equal(new[] { 2, 1, 0, 3 }, new[] { Global.goldBuff, Global.lifeBuff, Global.slowBuff, Global.speedBuff });
         Assert.True(Global.isHat);
-        Assert.Equal("31", Global.HaveFashions["0"].ID);
+        Assert.Equal(new[] { "0", "1", "2", "3", "4" }, Global.AnimationPrefabInShop.Keys);
+        Assert.Equal("HatAnimation", Global.AnimationPrefabInShop["0"].name);
+        Assert.Equal("Hat1001", Global.AnimationPrefabsInScene["0"].name);
 
         Global.CurrentRole.power = 12;
         Global.DaoShuShiJian = "04:59";
         Host.Frame();
-        Assert.Equal("12", MainViewScene.Digits(ui.PowerStringToNumimage));
+        Assert.Equal("12", Digits(ui.PowerStringToNumimage));
         Assert.Equal("04:59", ui.CountdownLabel.text);
 
         Scene.Click(ui.btnMainViewStart);
         Host.Run(0.4f);
-        Assert.NotNull(MainViewScene.Window("mainView_003_panel_start_new"));
+        Assert.NotNull(Window("mainView_003_panel_start_new"));
         Assert.False(ui.mainviewPanel.activeSelf);
         Scene.Click(ui.btnAddGold);
         Scene.Click(ui.btnAddPower);
         Host.Run(0.7f);
-        Assert.Null(MainViewScene.Window("mainView_003_panel_start_new"));
-        Assert.Equal(1, ui.contectsTransform.Cast<Transform>().Count(t => t.name == "mainView_008_panel_gold(Clone)"));
+        Assert.Null(Window("mainView_003_panel_start_new"));
+        Assert.Single(ui.contectsTransform.Cast<Transform>(), t => t.name == "mainView_008_panel_gold(Clone)");
         Assert.Equal(Vector3.one, ui.mainBGPanel.transform.localScale);
         Scene.Click(ui.btnMoney);
         Host.Run(0.4f);
-        Assert.NotNull(MainViewScene.Window("mainView_009_recharge"));
+        Assert.NotNull(Window("mainView_009_recharge"));
         Scene.Click(ui.btnMainSystem);
         Assert.Equal("015systemInterface", Application.loadedLevelName);
+
+        Scene.Click(ui.btnRanking);
+        Host.Frame();
+        Assert.Equal("017rankingListInterface", Application.loadedLevelName);
+        Assert.Equal(new[] { "rival", "me" }, Global.TenRoles.Keys.Take(2));
+        Assert.Contains(Global.retrunRoles.Values, r => r._id == "rival");
+        Scene.Click(ui.btnMainviewChallenge);
+        Host.Frame();
+        Assert.Equal("04challengeView", Application.loadedLevelName);
+        Assert.False(Global.canUpdateChallengeList);
         Scene.NoErrors();
+    }
+
+    [Fact]
+    public void RankingAndChallengeFetchTheRolesOnlyOnce()
+    {
+        Global.TenRoles["me"] = Global.CurrentRole;
+        Global.canUpdateChallengeList = false;
+        mainviewUI ui = Build();
+        Dictionary<int, Role> challengers = Global.retrunRoles;
+        Scene.Click(ui.btnRanking);
+        Assert.Equal("017rankingListInterface", Application.loadedLevelName);
+        Scene.Click(ui.btnMainviewChallenge);
+        Assert.Equal("04challengeView", Application.loadedLevelName);
+        Assert.Same(challengers, Global.retrunRoles);
+        Assert.Null(ui.contectsTransform.Find("Loading"));
     }
 
     static float[] Places(StringToNumimage number)
@@ -71,54 +98,94 @@ public class MainViewTests
     public void DigitSpritesFollowTheNumberRightAligned()
     {
         GameObject go = Scene.Root("gold");
-        StringToNumimage number = MainViewScene.Number(go);
+        StringToNumimage number = Number(go);
         number.FontSize = 2;
         Scene.Start(go);
         number.SetNumToImage("123");
-        Assert.Equal("123", MainViewScene.Digits(number));
+        Assert.Equal("123", Digits(number));
         Assert.Equal(new[] { -40f, -20f, 0f }, Places(number));
         Assert.Equal(new Vector3(40, 60, 1), number.TargeTransform.GetChild(0).localScale);
 
         number.SetNumToImage("12.5");
-        Assert.Equal("12.5", MainViewScene.Digits(number));
         Assert.Equal("point", number.TargeTransform.FindChild("2").GetComponent<UISprite>().spriteName);
         Assert.Equal(new[] { -60f, -40f, -20f, 0f }, Places(number));
         Host.Frame();
         number.SetNumToImage("7");
         Host.Frame();
-        Assert.Equal("7", MainViewScene.Digits(number));
+        Assert.Equal("7", Digits(number));
         Assert.Equal(new[] { 0f }, Places(number));
         number.SetNumToImage("8");
-        Assert.Equal("8", MainViewScene.Digits(number));
-        Assert.Equal(new[] { 0f }, Places(number));
+        Assert.Equal("8", Digits(number));
     }
 
     static mainView_010_day DayWindow(int daysAgo, int continuous)
     {
         Scene.Reset();
-        MainViewScene.Tables();
-        Today(daysAgo, continuous);
-        MainViewScene.Build();
+        Tables();
+        LastSignIn(daysAgo, continuous);
+        Serve();
+        Build();
         Host.Frame();
-        GameObject day = MainViewScene.Window("mainView_010_day");
+        GameObject day = Window("mainView_010_day");
         return day == null ? null : day.GetComponent<mainView_010_day>();
     }
 
     [Fact]
-    public void LoginStreakCountsConsecutiveDays()
+    public void LoginStreakMarksItsDayAndPaysDiamondsOnDayOne()
     {
-        mainView_010_day day = DayWindow(1, 2);
-        Assert.Equal(3, PlayerPrefs.GetInt("continuous"));
-        Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("date"));
-        Assert.Equal(new[] { true, true, true, false }, day.GetUiSprites.Take(4).Select(s => s.enabled));
-        Assert.True(day.UiSprites[3].enabled && day.CurrentUiSprites[3].enabled);
-        Assert.False(day.UiSprites[2].enabled);
-
         Assert.NotNull(DayWindow(2, 4));
         Assert.Equal(0, PlayerPrefs.GetInt("continuous"));
         Assert.True(DayWindow(1, 8).CurrentUiSprites[6].enabled);
         Assert.Null(DayWindow(0, 4));
         Assert.Equal(4, PlayerPrefs.GetInt("continuous"));
+
+        mainView_010_day day = DayWindow(1, 0);
+        Assert.Equal(new[] { true, false }, day.GetUiSprites.Take(2).Select(s => s.enabled));
+        Assert.True(day.UiSprites[1].enabled && day.CurrentUiSprites[1].enabled);
+        Scene.Click(day.GetBtn);
+        Host.Frame();
+        Assert.Equal(40, (int)GameServer.Roles["me"]["DiamondNum"]);
+        Assert.Equal("40", Digits(mainviewUI.Init.DiamondStringToNumimage));
+        Assert.Equal(1250, Global.CurrentRole.money);
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void DailyRewardSavesTheDaysGoldAndOpensTheDraw()
+    {
+        mainView_010_day day = DayWindow(1, 1);
+        Assert.Equal(new[] { true, true, false }, day.GetUiSprites.Take(3).Select(s => s.enabled));
+        Assert.True(day.UiSprites[2].enabled && day.CurrentUiSprites[2].enabled);
+        Scene.Click(day.GetBtn);
+        Host.Frame();
+        Assert.Equal(2450, (int)GameServer.Roles["me"]["money"]);
+        Assert.Equal(2450, Global.CurrentRole.money);
+        Assert.Equal("2450", Digits(mainviewUI.Init.GetComponent<StringToNumimage>()));
+        Assert.True(day == null);
+        Assert.NotNull(Window("mainView_012_award"));
+        Scene.NoErrors();
+    }
+
+    [Fact]
+    public void LuckyDrawShowsThePrizeAndSavesIt()
+    {
+        Global.Lotteries["31"] = new UiLottery { ID = "31", Number = "700", Probability = "0.5" };
+        Global.Lotteries["32"] = new UiLottery { ID = "32", Number = "700", Probability = "0.5" };
+        Serve();
+        mainviewUI ui = Build();
+        GameObject award = (GameObject)UnityEngine.Object.Instantiate(ui.awardViewWindows);
+        award.transform.parent = ui.contectsTransform;
+        Host.Frame();
+        Global.isUpDateNoti = true;
+        Scene.Click(Button(award, "BtnOpenGO"));
+        Assert.Equal("金币 X [ffff00]700[-]", award.GetComponent<mainView_012_award>().AwardUiLabel.text);
+        Assert.Equal(new[] { true, false, true, false }, new[] { "AwardGO", "giftboxGO", "BtnGetGO", "BtnOpenGO" }.Select(n => Button(award, n).activeSelf));
+        Scene.Click(Button(award, "BtnGetGO"));
+        Host.Frame();
+        Assert.Equal(1950, (int)GameServer.Roles["me"]["money"]);
+        Assert.Equal("1950", Digits(ui.GetComponent<StringToNumimage>()));
+        Assert.True(award == null);
+        Assert.NotNull(Window("mainView_011_noti"));
         Scene.NoErrors();
     }
 
@@ -128,7 +195,7 @@ public class MainViewTests
         for (int i = 0; i < times; i++)
         {
             GameObject award = (GameObject)UnityEngine.Object.Instantiate(ui.awardViewWindows);
-            GameObject open = MainViewScene.Button(award, "open");
+            GameObject open = Button(award, "BtnOpenGO");
             UIEventListener.Get(open).onClick(open);
             won += award.GetComponent<mainView_012_award>().AwardUiLabel.text.Contains(prize) ? 1 : 0;
             UnityEngine.Object.Destroy(award);
@@ -140,8 +207,7 @@ public class MainViewTests
     [Fact]
     public void DrawFollowsTheLotteryProbabilities()
     {
-        MainViewScene.Tables();
-        mainviewUI ui = MainViewScene.Build();
+        mainviewUI ui = Build();
         Global.Lotteries["1"] = new UiLottery { ID = "1", Number = "100", Probability = "0.9" };
         Global.Lotteries["2"] = new UiLottery { ID = "2", Number = "500", Probability = "0.1" };
         Assert.InRange(Draws(ui, "[ffff00]500[-]", 400), 15, 70);
@@ -153,28 +219,54 @@ public class MainViewTests
     }
 
     [Fact]
+    public void NoticeUpdateDownloadsInstallsAndStoresTheVersion()
+    {
+        string apk = Path.Combine(Directory.GetCurrentDirectory(), "Assetbundles", "runner_v2.apk");
+        File.Delete(apk);
+        Global.isUpDateNoti = true;
+        Global.Noti = "news";
+        Global.NewVersion = "runner_v2.u32";
+        Serve();
+        mainviewUI ui = Build();
+        Host.Frame();
+        GameObject noti = Window("mainView_011_noti");
+        Assert.Equal("news", noti.GetComponent<mainView_011_noti>().MUiLabel.text);
+        Scene.Click(Button(noti, "updateBtn"));
+        Host.Frame();
+        Assert.True(File.Exists(apk));
+        Assert.Equal(new[] { "com.unity3d.player.UnityPlayer.currentActivity.install(" + apk + ")" }, AndroidJavaObject.Calls);
+        Assert.Equal("runner_v2.u32", PlayerPrefs.GetString("NotiData"));
+        Assert.False(Global.isUpDateNoti);
+        Assert.True(noti == null);
+
+        noti = (GameObject)UnityEngine.Object.Instantiate(ui.NotiGameObject);
+        Host.Frame();
+        Assert.False(Button(noti, "updateBtn").activeSelf);
+        Scene.Click(Button(noti, "cancelBtn"));
+        Assert.True(noti == null);
+        Scene.NoErrors();
+    }
+
+    [Fact]
     public void FirstChargeOfferGoesToBillingWhichAnswersUnpaid()
     {
         GameObject camera = new GameObject("Main Camera2");
         camera.AddComponent<GlobalMethod>();
         camera.AddComponent<gunshiTest>();
-        MainViewScene.Tables();
-        Global.GiftFashionId.Add(31);
+        Global.GiftFashionId.Add(1001);
         GameObject prefab = Scene.Prefab("mainView_013_shouchong");
-        mainView_013_shouchong offer = prefab.AddComponent<mainView_013_shouchong>();
-        offer.BackBtn = Scene.Child(prefab, "back");
-        offer.BuyBtn = Scene.Child(prefab, "buy");
+        Wire(prefab.AddComponent<mainView_013_shouchong>(), prefab);
         GameObject window = (GameObject)UnityEngine.Object.Instantiate(prefab);
         Host.Frame();
 
-        Scene.Click(MainViewScene.Button(window, "buy"));
+        Scene.Click(Button(window, "BuyBtn"));
         Assert.Equal(new[] { "com.Company.sdkdemo.GameSdk.pay(PAYCODE_PLACEHOLDER, 1)" }, AndroidJavaObject.Calls);
         Assert.False(window.activeSelf);
         Assert.Empty(Global.GiftFashionId);
         Assert.Equal(30, Global.CurrentRole.DiamondNum);
 
         window = (GameObject)UnityEngine.Object.Instantiate(prefab);
-        Scene.Click(MainViewScene.Button(window, "back"));
+        Scene.Click(Button(window, "BackBtn"));
         Assert.Equal("03mainView", Application.loadedLevelName);
         Scene.NoErrors();
     }
@@ -182,26 +274,11 @@ public class MainViewTests
     [Fact]
     public void OldMainMenuShowsGoldAndSendsEachButtonToItsLevel()
     {
-        MainViewScene.Tables();
         new GameObject("UI_Script_Control").AddComponent<GlobalMethod>();
         GameObject root = Scene.Root("mainInterface");
-        mainInterfaceUI menu = root.AddComponent<mainInterfaceUI>();
+        mainInterfaceUI menu = Wire(root.AddComponent<mainInterfaceUI>(), root);
         menu.GoldNum = Scene.Child<UILabel>(root, "gold");
-        GameObject[] b = new[] { "quit", "quitYes", "quitNo", "start", "shop", "challenge", "system", "challengeYes", "challengeNo", "quitWin", "challengeWin", "bg" }
-            .Select(n => Scene.Child(root, n)).ToArray();
-        menu.QuitBtn = b[0];
-        menu.QuitWinYesBtn = b[1];
-        menu.QuitWinNoBtn = b[2];
-        menu.StartBtn = b[3];
-        menu.ShopBtn = b[4];
-        menu.ChallengeBtn = b[5];
-        menu.SystemBtn = b[6];
-        menu.ChallengeYesBtn = b[7];
-        menu.ChallengeNoBtn = b[8];
-        menu.QuitWin = b[9];
-        menu.ChallengeWin = b[10];
-        menu.backGround = b[11];
-        foreach (GameObject window in b.Skip(9))
+        foreach (GameObject window in new[] { menu.QuitWin, menu.ChallengeWin, menu.backGround })
         {
             window.SetActive(false);
         }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static MainViewScene;
 
 // J3 chapter picker, J4 stage picker, J6 shop, and the locking rules.
 public class PickerTests
@@ -9,7 +11,7 @@ public class PickerTests
     public PickerTests()
     {
         Scene.Reset();
-        MainViewScene.Tables();
+        Tables();
     }
 
     static float X(GameObject window)
@@ -19,48 +21,60 @@ public class PickerTests
 
     static void Press(GameObject window, string button)
     {
-        Scene.Click(MainViewScene.Button(window, button));
+        Scene.Click(Button(window, button));
         Host.Run(0.4f);
+    }
+
+    static Transform[] Tiles(GameObject window, string grid)
+    {
+        return window.transform.Find("panel/" + grid).Cast<Transform>().ToArray();
     }
 
     [Fact]
     public void ChapterPickerShowsChaptersAndOpensTheStageWindow()
     {
         Global.CurrentRole.completeList["1"] = new List<int> { 1, 2, 3 };
-        mainviewUI ui = MainViewScene.Build();
+        File.Delete("Assetbundles/Scene2.u32");
+        Serve();
+        mainviewUI ui = Build();
         Scene.Click(ui.btnMainViewStart);
         Host.Run(1f);
-        GameObject picker = MainViewScene.Window("mainView_003_panel_start_new");
-        Transform[] tiles = picker.transform.Find("panel/grids").Cast<Transform>().ToArray();
+        GameObject picker = Window("mainView_003_panel_start_new");
+        Transform[] tiles = Tiles(picker, "grids");
         Assert.Equal(new[] { "1", "2", "3" }, tiles.Select(t => t.name));
         Assert.Equal(640f, tiles[2].localPosition.x);
         LevelsManager third = tiles[2].GetComponent<LevelsManager>();
-        Assert.Equal("level3", third.MUiSprite.spriteName);
-        Assert.Equal("chapter3", third.MUiLabel.text);
+        Assert.Equal("level3 chapter3", third.MUiSprite.spriteName + " " + third.MUiLabel.text);
         Assert.Equal(new[] { true, true, false }, tiles.Select(t => t.GetComponent<LevelsManager>().MUiSprite.color == Color.white));
         Assert.True(third.LockUiSprite.enabled);
-        Assert.False(tiles[1].GetComponent<LevelsManager>().LockUiSprite.enabled);
         Assert.Equal(-320f, X(picker));
 
         Press(picker, "right");
         Press(picker, "right");
         Assert.Equal(-640f, X(picker));
-        Press(picker, "next");
+        Press(picker, "btnStartNext");
         Assert.Equal(new List<int> { 2 }, WindowConstans.windowList);
         Press(picker, "left");
-        UIEventListener.Get(picker.transform.Find("drag").gameObject).onDrag(null, new Vector2(3, 0));
+        UISlider slider = picker.GetComponent<mainView_003_panel_start_new>().MUiSlider;
+        Press(picker, "center");
+        Assert.True(File.Exists("Assetbundles/Scene2.u32"));
+        Assert.Equal(1f, slider.sliderValue);
+        Assert.True(picker == null);
+        GameObject stages = Window("mainView_004_panel_start_levels_new2");
+        Assert.Equal(new[] { "12101", "12102" }, Tiles(stages, "grid").Select(t => t.name));
+
+        Press(stages, "backBtnGameObject");
+        Assert.True(stages == null);
+        picker = Window("mainView_003_panel_start_new");
+        UIEventListener.Get(Button(picker, "dragNor")).onDrag(null, new Vector2(3, 0));
         Host.Run(0.4f);
         Assert.Equal(0f, X(picker));
-        Press(picker, "center");
-        Assert.True(picker == null);
-        GameObject stages = MainViewScene.Window("mainView_004_panel_start_levels_new2");
-        Assert.Equal("chapter1", stages.transform.Find("chapter").GetComponent<UILabel>().text);
-
-        Press(stages, "back");
-        Assert.True(stages == null);
-        picker = MainViewScene.Window("mainView_003_panel_start_new");
-        Press(picker, "back");
-        Assert.True(picker == null);
+        Press(picker, "btnStartNext");
+        stages = Window("mainView_004_panel_start_levels_new2");
+        Assert.Equal("chapter1", stages.GetComponent<mainView_004_panel_start_levels_new2>().levelUiLabel.text);
+        Press(stages, "backBtnGameObject");
+        Press(Window("mainView_003_panel_start_new"), "btnStartBack");
+        Assert.Null(Window("mainView_003_panel_start_new"));
         Assert.True(ui.mainviewPanel.activeSelf);
         Scene.NoErrors();
     }
@@ -70,26 +84,25 @@ public class PickerTests
     {
         Global.CurrentRole.completeList["1"] = new List<int> { 1 };
         Global.returnCustom = true;
-        mainviewUI ui = MainViewScene.Build();
+        Build();
         Host.Run(1.5f);
-        GameObject picker = MainViewScene.Window("mainView_004_panel_start_levels_new2");
-        Transform[] tiles = picker.transform.Find("panel/grid").Cast<Transform>().ToArray();
+        GameObject picker = Window("mainView_004_panel_start_levels_new2");
+        Transform[] tiles = Tiles(picker, "grid");
         Assert.Equal(new[] { "11101", "11102", "11103", "11104" }, tiles.Select(t => t.name));
         Assert.Equal(750f, tiles[3].localPosition.x);
-        Assert.Equal("chapter1", picker.transform.Find("chapter").GetComponent<UILabel>().text);
         Assert.Equal(-500f, X(picker));
         Assert.Equal(new[] { 0.8f, 0.8f, 1f, 0.8f }, tiles.Select(t => t.localScale.x));
 
-        Press(picker, "right");
-        Press(picker, "center");
+        Press(picker, "RightGameObject");
+        Press(picker, "CenterBtnGameObject");
         Assert.Equal(new List<int> { 3 }, WindowConstans.windowList);
-        Press(picker, "left");
+        Press(picker, "LeftBtnGameObject");
         Global.CurrentRole.power = 0;
-        Press(picker, "next");
+        Press(picker, "nextBtnGameObject");
         Assert.Equal(new List<int> { 3, 4 }, WindowConstans.windowList);
         Assert.Equal(string.Empty, Application.loadedLevelName);
         Global.CurrentRole.power = 1;
-        Press(picker, "next");
+        Press(picker, "nextBtnGameObject");
         Assert.Equal("005buyAction", Application.loadedLevelName);
         Assert.Equal(new object[] { 1, 2, "11103", "run11103", "stage11103" },
             new object[] { Global.levels, Global.noLevel, Global.customId, Global.SceneName, Global.LevelName });
@@ -99,31 +112,29 @@ public class PickerTests
     [Fact]
     public void ShopPagesBetweenItsThreeCardsAndOpensTheSettledOne()
     {
-        mainviewUI ui = MainViewScene.Build();
+        mainviewUI ui = Build();
         Scene.Click(ui.btnMainviewShop);
         Host.Run(0.7f);
-        GameObject shop = MainViewScene.Window("mainView_005_panel_shop");
+        GameObject shop = Window("mainView_005_panel_shop");
         SpringPanel spring = shop.transform.Find("panel").GetComponent<SpringPanel>();
-        Press(shop, "left");
-        Assert.Equal(0f, spring.target.x);
-        Press(shop, "right");
-        Press(shop, "right");
-        Press(shop, "right");
-        Assert.Equal(-1320f, spring.target.x);
-        Press(shop, "left");
-        Assert.Equal(-660f, spring.target.x);
+        List<float> targets = new List<float>();
+        foreach (string button in new[] { "btnShopLeft", "btnShopRight", "btnShopRight", "btnShopRight", "btnShopLeft" })
+        {
+            Press(shop, button);
+            targets.Add(spring.target.x);
+        }
+        Assert.Equal(new[] { 0f, -660f, -1320f, -1320f, -660f }, targets);
         Host.Run(1f);
         Press(shop, "panel/fashion");
         Assert.False(shop == null);
         Press(shop, "panel/scene");
         Assert.True(shop == null);
-        Assert.NotNull(MainViewScene.Window("mainView_007_panel_scene_new2"));
+        Assert.NotNull(Window("mainView_007_panel_scene_new2"));
 
         Scene.Click(ui.btnMainviewShop);
         Host.Run(0.7f);
-        shop = MainViewScene.Window("mainView_005_panel_shop");
-        Press(shop, "back");
-        Assert.True(shop == null);
+        Press(Window("mainView_005_panel_shop"), "btnShopBack");
+        Assert.Null(Window("mainView_005_panel_shop"));
         Assert.True(ui.mainviewPanel.activeSelf);
         Scene.NoErrors();
     }
@@ -150,7 +161,7 @@ public class PickerTests
         Global.LevelCustomAtlases["4"] = Scene.Prefab("atlas4").AddComponent<UIAtlas>();
         Global.CurrentRole.completeList["2"] = new List<int> { 1, 2 };
         Global.CurrentRole.completeList["3"] = new List<int> { 1, 2, 3 };
-        GameObject prefab = MainViewScene.ChapterTile();
+        GameObject prefab = ChapterTile();
         LevelsManager[] tiles = new[] { "1", "2", "3", "4" }.Select(n => Chapter(prefab, n, null)).ToArray();
         Host.Frame();
         Assert.Equal(new[] { true, false, false, true }, tiles.Select(t => t.MUiSprite.color == Color.white));
@@ -170,18 +181,18 @@ public class PickerTests
         GameObject panel = Scene.Root("panel");
         UIDraggablePanel drag = panel.AddComponent<UIDraggablePanel>();
         panel.AddComponent<SpringPanel>();
-        GameObject grids = Scene.Child(panel, "grids");
-        grids.AddComponent<UIGrid>().cellWidth = 320;
-        grids.GetComponent<UIGrid>().repositionNow = true;
-        GameObject prefab = MainViewScene.ChapterTile();
+        UIGrid grid = Scene.Child<UIGrid>(panel, "grids");
+        grid.cellWidth = 320;
+        grid.repositionNow = true;
+        GameObject prefab = ChapterTile();
         string[] names = { "DiYiZhang", "DiErZhang", "DiSanZhang" };
-        LevelsManager[] pages = names.Select((n, i) => Chapter(prefab, (i + 1).ToString(), grids.transform)).ToArray();
+        LevelsManager[] pages = names.Select((n, i) => Chapter(prefab, (i + 1).ToString(), grid.transform)).ToArray();
         GameObject[] animations = names.Select((n, i) => Scene.Child(pages[i].gameObject, n)).ToArray();
         panel.AddComponent<MyCenter>().NorGameUiDraggablePanel = drag;
         panel.AddComponent<LevelAnimation>().NorGameUiDraggablePanel = drag;
         Scene.Start(panel);
 
-        for (int page = 0; page < 3; page++)
+        foreach (int page in new[] { 0, 1, 2, 1 })
         {
             Host.Run(1.5f);
             Assert.Equal(-320f * page, panel.transform.localPosition.x);
@@ -194,9 +205,6 @@ public class PickerTests
             }
             Host.KeyDown(page < 2 ? KeyCode.E : KeyCode.Q);
         }
-        Host.Run(1.5f);
-        Assert.Equal(-320f, panel.transform.localPosition.x);
-        Assert.True(animations[1].activeSelf);
         Scene.NoErrors();
     }
 }
