@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
@@ -12,18 +13,15 @@ public static class MainViewScene
     {
         for (int level = 1; level <= 3; level++)
         {
-            string id = level.ToString();
-            Global.Levels[id] = new UiLevel { ID = id, Name = "chapter" + id, Level = level, SpriteName = "level" + id, Sdscene = "Scene" + id + ".u32" };
+            Global.Levels[level + ""] = new UiLevel { Name = "chapter" + level, Level = level, SpriteName = "level" + level, Sdscene = "Scene" + level + ".u32" };
         }
-        for (int i = 1; i <= 6; i++)
+        foreach (string id in new[] { "11101", "11102", "11103", "11104", "12101", "12102" })
         {
-            int level = i <= 4 ? 1 : 2;
-            string id = "1" + level + "10" + (level == 1 ? i : i - 4);
-            Global.Customs[id] = new UiCustom { ID = id, Name = "stage" + id, Level = level, Customs = (i - 1).ToString(), SceneName = "run" + id };
+            Global.Customs[id] = new UiCustom { ID = id, Name = "stage" + id, Level = id[1] - '0', Customs = Global.Customs.Count + "", SceneName = "run" + id };
         }
-        Global.Fashions["1001"] = new UiFashion { ID = "1001", Type = "0", Gold = "2", Life = "1", Slow = "0", Speed = "3", AssetBundleName = "Hat1001.u32" };
+        Global.Fashions["1001"] = new UiFashion { Type = "0", Gold = "2", Life = "1", Speed = "3", AssetBundleName = "Hat1001.u32" };
         Global.CurrentRole = new Role { _id = "me", owner = "u1", money = 1250, DiamondNum = 30, power = 5, Score = 40 };
-        PlayerPrefs.SetInt("date", System.DateTime.Now.DayOfYear);
+        PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear);
     }
 
     // The server stand-in holding the current role and a rival.
@@ -34,26 +32,38 @@ public static class MainViewScene
         GameServer.Roles["rival"] = JObject.FromObject(new Role { _id = "rival", owner = "u2", Score = 50 });
     }
 
-    // Gives each unset GameObject field a child of parent named after the field, as the editor wires it.
+    // Gives each unset GameObject, label, slider or sprite field a child of parent named after the
+    // field, as the editor wires it.
     public static T Wire<T>(T c, GameObject parent) where T : Component
     {
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.GetValue(c) == null))
         {
-            if (f.FieldType == typeof(GameObject) && f.GetValue(c) == null)
+            if (f.FieldType == typeof(GameObject))
             {
                 f.SetValue(c, Scene.Child(parent, f.Name));
+            }
+            else if (new[] { typeof(UILabel), typeof(UISlider), typeof(UISprite) }.Contains(f.FieldType))
+            {
+                f.SetValue(c, Scene.Child(parent, f.Name).AddComponent(f.FieldType));
             }
         }
         return c;
     }
 
+    public static GameObject Camera()
+    {
+        GameObject camera = new GameObject("Main Camera2");
+        camera.AddComponent<GlobalMethod>();
+        camera.AddComponent<gunshiTest>();
+        return camera;
+    }
+
     public static StringToNumimage Number(GameObject go)
     {
-        GameObject digit = Scene.Prefab("num");
-        digit.AddComponent<UISprite>();
-        digit.transform.localScale = new Vector3(20, 30, 1);
         StringToNumimage number = go.AddComponent<StringToNumimage>();
-        number.PrefabGameObject = digit;
+        number.PrefabGameObject = Scene.Prefab("num");
+        number.PrefabGameObject.AddComponent<UISprite>();
+        number.PrefabGameObject.transform.localScale = new Vector3(20, 30, 1);
         number.TargeTransform = Scene.Child(go, "digits").transform;
         return number;
     }
@@ -66,11 +76,8 @@ public static class MainViewScene
 
     public static mainviewUI Build()
     {
-        GameObject camera = new GameObject("Main Camera2");
-        camera.AddComponent<GlobalMethod>();
-        camera.AddComponent<gunshiTest>();
+        Camera();
         new GameObject("DownloadUpdatePanel").AddComponent<DownloadUpdatePanelScript>();
-
         GameObject root = Scene.Root("UI_Script_Control");
         Number(root);
         mainviewUI ui = root.AddComponent<mainviewUI>();
@@ -78,36 +85,44 @@ public static class MainViewScene
         ui.anchorTransform = Scene.Child(root, "Anchor").transform;
         ui.contectsTransform = Scene.Child(ui.anchorTransform.gameObject, "Contents").transform;
         ui.mainBGPanel = Scene.Child(root, "BG");
-        ui.mainviewPanel = Scene.Child(root, "panel_mainview");
-        panel_mainview panel = ui.mainviewPanel.AddComponent<panel_mainview>();
-        panel.TipGameObject = Scene.Child(ui.mainviewPanel, "tip");
-        panel.TipGameObject.SetActive(false);
-        ui.CountdownLabel = Scene.Child<UILabel>(ui.mainviewPanel, "countdown");
-        ui.DiamondStringToNumimage = Number(Scene.Child(ui.mainviewPanel, "diamond"));
-        ui.DiamondStringToNumimage_PK = Number(Scene.Child(ui.mainviewPanel, "pk"));
-        ui.PowerStringToNumimage = Number(Scene.Child(ui.mainviewPanel, "power"));
-
-        ui.mainViewQuitWindows = Scene.Prefab("mainView_004_quitwindows");
+        GameObject panel = ui.mainviewPanel = Scene.Child(root, "panel_mainview");
+        panel.AddComponent<panel_mainview>().TipGameObject = Scene.Child(panel, "tip");
+        panel.transform.Find("tip").gameObject.SetActive(false);
+        ui.DiamondStringToNumimage = Number(Scene.Child(panel, "diamond"));
+        ui.DiamondStringToNumimage_PK = Number(Scene.Child(panel, "pk"));
+        ui.PowerStringToNumimage = Number(Scene.Child(panel, "power"));
         ui.mainViewFashionWindows = Scene.Prefab("mainView_006_panel_fashion_new");
         ui.mainViewSceneWindows = Scene.Prefab("mainView_007_panel_scene_new2");
         ui.mainViewToolWindows = Scene.Prefab("mainView_008_panel_gold");
         ui.rechargeViewWindows = Scene.Prefab("mainView_009_recharge");
-        ui.NotiGameObject = NotiWindow();
-        ui.awardViewWindows = AwardWindow(ui.NotiGameObject);
+        ui.NotiGameObject = Window<mainView_011_noti>();
+        ui.NotiGameObject.transform.Find("updateBtn").gameObject.AddComponent<BoxCollider>();
+        ui.NotiGameObject.transform.Find("cancelBtn").gameObject.AddComponent<BoxCollider>();
+        ui.awardViewWindows = Window<mainView_012_award>(a => a.NotiPanel = ui.NotiGameObject);
+        ui.awardViewWindows.transform.Find("AwardGO").gameObject.SetActive(false);
         ui.dayViewWindows = DayWindow(ui.awardViewWindows);
         ui.mainViewStartWindows = ChapterPicker();
         ui.mainViewStartLevelsWindows = StagePicker();
         ui.mainViewShopWindows = Shop();
-        Wire(ui, ui.mainviewPanel);
-        Scene.Start(root);
+        Scene.Start(Wire(ui, panel).gameObject);
         return ui;
+    }
+
+    // A window prefab named after its script, with its own GlobalMethod, wired.
+    public static GameObject Window<T>(Action<T> set = null) where T : MonoBehaviour, new()
+    {
+        GameObject p = Scene.Prefab(typeof(T).Name);
+        p.AddComponent<GlobalMethod>();
+        T c = p.AddComponent<T>();
+        set?.Invoke(c);
+        Wire(c, p);
+        return p;
     }
 
     // The window of that prefab open under Contents, or null.
     public static GameObject Window(string prefab)
     {
-        Transform t = mainviewUI.Init.contectsTransform.FindChild(prefab + "(Clone)");
-        return t == null ? null : t.gameObject;
+        return mainviewUI.Init.contectsTransform.FindChild(prefab + "(Clone)")?.gameObject;
     }
 
     public static GameObject Button(GameObject window, string name)
@@ -120,7 +135,6 @@ public static class MainViewScene
         GameObject p = Scene.Prefab("mainView_003_panel_start_new");
         mainView_003_panel_start_new picker = p.AddComponent<mainView_003_panel_start_new>();
         picker.ControlsGameObjects = new[] { "left", "center", "right" }.Select(n => Scene.Child(p, n)).ToArray();
-        picker.MUiSlider = Scene.Child<UISlider>(p, "slider");
         GameObject panel = Scene.Child(p, "panel");
         picker.startSpringPanelNor = panel.AddComponent<SpringPanel>();
         picker.GridTransform = Scene.Child<UIGrid>(panel, "grids").transform;
@@ -134,12 +148,11 @@ public static class MainViewScene
     public static GameObject ChapterTile()
     {
         GameObject tile = Scene.Prefab("level");
-        LevelsManager level = Wire(tile.AddComponent<LevelsManager>(), tile);
+        LevelsManager level = tile.AddComponent<LevelsManager>();
         level.MUiSprite = Scene.Child<UISprite>(tile, "001_image_background");
         level.MUiSprite.color = Color.gray;
         level.MUiSprite.atlas = Scene.Prefab("atlas").AddComponent<UIAtlas>();
-        level.MUiLabel = Scene.Child<UILabel>(tile, "name");
-        level.LockUiSprite = Scene.Child<UISprite>(tile, "lock");
+        Wire(level, tile);
         return tile;
     }
 
@@ -147,7 +160,6 @@ public static class MainViewScene
     {
         GameObject p = Scene.Prefab("mainView_004_panel_start_levels_new2");
         mainView_004_panel_start_levels_new2 picker = p.AddComponent<mainView_004_panel_start_levels_new2>();
-        picker.levelUiLabel = Scene.Child<UILabel>(p, "chapter");
         GameObject panel = Scene.Child(p, "panel");
         panel.AddComponent<SpringPanel>();
         picker.level1UiGrid = Scene.Child<UIGrid>(panel, "grid");
@@ -172,50 +184,19 @@ public static class MainViewScene
         return p;
     }
 
-    static UISprite[] Sprites(GameObject parent, string name)
-    {
-        UISprite[] sprites = Enumerable.Range(0, 7).Select(i => Scene.Child<UISprite>(parent, name + i)).ToArray();
-        foreach (UISprite sprite in sprites)
-        {
-            sprite.enabled = false;
-        }
-        return sprites;
-    }
-
     static GameObject DayWindow(GameObject award)
     {
-        GameObject p = Scene.Prefab("mainView_010_day");
-        p.AddComponent<GlobalMethod>();
-        mainView_010_day day = p.AddComponent<mainView_010_day>();
-        day.AwardGameObject = award;
-        day.UiSprites = Sprites(p, "day");
-        day.GetUiSprites = Sprites(p, "got");
-        day.CurrentUiSprites = Sprites(p, "current");
-        Wire(day, p);
-        return p;
-    }
-
-    static GameObject AwardWindow(GameObject noti)
-    {
-        GameObject p = Scene.Prefab("mainView_012_award");
-        p.AddComponent<GlobalMethod>();
-        mainView_012_award award = p.AddComponent<mainView_012_award>();
-        award.NotiPanel = noti;
-        Wire(award, p);
-        award.AwardGO.SetActive(false);
-        award.AwardUiLabel = Scene.Child<UILabel>(award.AwardGO, "label");
-        return p;
-    }
-
-    static GameObject NotiWindow()
-    {
-        GameObject p = Scene.Prefab("mainView_011_noti");
-        p.AddComponent<GlobalMethod>();
-        mainView_011_noti noti = Wire(p.AddComponent<mainView_011_noti>(), p);
-        noti.updateBtn.AddComponent<BoxCollider>();
-        noti.cancelBtn.AddComponent<BoxCollider>();
-        noti.MUiLabel = Scene.Child<UILabel>(p, "text");
-        noti.MUiSlider = Scene.Child<UISlider>(p, "slider");
-        return p;
+        return Window<mainView_010_day>(day =>
+        {
+            day.AwardGameObject = award;
+            UISprite[][] marks = new[] { "day", "got", "current" }.Select(n => Enumerable.Range(0, 7).Select(i => Scene.Child<UISprite>(day.gameObject, n + i)).ToArray()).ToArray();
+            foreach (UISprite sprite in marks.SelectMany(m => m))
+            {
+                sprite.enabled = false;
+            }
+            day.UiSprites = marks[0];
+            day.GetUiSprites = marks[1];
+            day.CurrentUiSprites = marks[2];
+        });
     }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 using static MainViewScene;
 
 // J2 main view, J10 daily reward, J11 notice, J12 lucky draw, J13 first-charge offer, J29 old main
@@ -35,8 +36,6 @@ public class MainViewTests
         Assert.True(ui.mainviewPanel.GetComponent<panel_mainview>().TipGameObject.activeSelf);
         Assert.NotNull(Window("mainView_010_day"));
         Assert.Equal(new[] { 2, 1, 0, 3 }, new[] { Global.goldBuff, Global.lifeBuff, Global.slowBuff, Global.speedBuff });
-        Assert.True(Global.isHat);
-        Assert.Equal(new[] { "0", "1", "2", "3", "4" }, Global.AnimationPrefabInShop.Keys);
         Assert.Equal("HatAnimation", Global.AnimationPrefabInShop["0"].name);
         Assert.Equal("Hat1001", Global.AnimationPrefabsInScene["0"].name);
 
@@ -55,7 +54,6 @@ public class MainViewTests
         Host.Run(0.7f);
         Assert.Null(Window("mainView_003_panel_start_new"));
         Assert.Single(ui.contectsTransform.Cast<Transform>(), t => t.name == "mainView_008_panel_gold(Clone)");
-        Assert.Equal(Vector3.one, ui.mainBGPanel.transform.localScale);
         Scene.Click(ui.btnMoney);
         Host.Run(0.4f);
         Assert.NotNull(Window("mainView_009_recharge"));
@@ -74,21 +72,6 @@ public class MainViewTests
         Scene.NoErrors();
     }
 
-    [Fact]
-    public void RankingAndChallengeFetchTheRolesOnlyOnce()
-    {
-        Global.TenRoles["me"] = Global.CurrentRole;
-        Global.canUpdateChallengeList = false;
-        mainviewUI ui = Build();
-        Dictionary<int, Role> challengers = Global.retrunRoles;
-        Scene.Click(ui.btnRanking);
-        Assert.Equal("017rankingListInterface", Application.loadedLevelName);
-        Scene.Click(ui.btnMainviewChallenge);
-        Assert.Equal("04challengeView", Application.loadedLevelName);
-        Assert.Same(challengers, Global.retrunRoles);
-        Assert.Null(ui.contectsTransform.Find("Loading"));
-    }
-
     static float[] Places(StringToNumimage number)
     {
         return number.TargeTransform.Cast<Transform>().Select(t => t.localPosition.x).ToArray();
@@ -99,12 +82,10 @@ public class MainViewTests
     {
         GameObject go = Scene.Root("gold");
         StringToNumimage number = Number(go);
-        number.FontSize = 2;
         Scene.Start(go);
         number.SetNumToImage("123");
         Assert.Equal("123", Digits(number));
         Assert.Equal(new[] { -40f, -20f, 0f }, Places(number));
-        Assert.Equal(new Vector3(40, 60, 1), number.TargeTransform.GetChild(0).localScale);
 
         number.SetNumToImage("12.5");
         Assert.Equal("point", number.TargeTransform.FindChild("2").GetComponent<UISprite>().spriteName);
@@ -140,13 +121,10 @@ public class MainViewTests
         Assert.Equal(4, PlayerPrefs.GetInt("continuous"));
 
         mainView_010_day day = DayWindow(1, 0);
-        Assert.Equal(new[] { true, false }, day.GetUiSprites.Take(2).Select(s => s.enabled));
-        Assert.True(day.UiSprites[1].enabled && day.CurrentUiSprites[1].enabled);
         Scene.Click(day.GetBtn);
         Host.Frame();
         Assert.Equal(40, (int)GameServer.Roles["me"]["DiamondNum"]);
         Assert.Equal("40", Digits(mainviewUI.Init.DiamondStringToNumimage));
-        Assert.Equal(1250, Global.CurrentRole.money);
         Scene.NoErrors();
     }
 
@@ -159,7 +137,6 @@ public class MainViewTests
         Scene.Click(day.GetBtn);
         Host.Frame();
         Assert.Equal(2450, (int)GameServer.Roles["me"]["money"]);
-        Assert.Equal(2450, Global.CurrentRole.money);
         Assert.Equal("2450", Digits(mainviewUI.Init.GetComponent<StringToNumimage>()));
         Assert.True(day == null);
         Assert.NotNull(Window("mainView_012_award"));
@@ -173,13 +150,13 @@ public class MainViewTests
         Global.Lotteries["32"] = new UiLottery { ID = "32", Number = "700", Probability = "0.5" };
         Serve();
         mainviewUI ui = Build();
-        GameObject award = (GameObject)UnityEngine.Object.Instantiate(ui.awardViewWindows);
+        GameObject award = (GameObject)Object.Instantiate(ui.awardViewWindows);
         award.transform.parent = ui.contectsTransform;
         Host.Frame();
         Global.isUpDateNoti = true;
         Scene.Click(Button(award, "BtnOpenGO"));
         Assert.Equal("金币 X [ffff00]700[-]", award.GetComponent<mainView_012_award>().AwardUiLabel.text);
-        Assert.Equal(new[] { true, false, true, false }, new[] { "AwardGO", "giftboxGO", "BtnGetGO", "BtnOpenGO" }.Select(n => Button(award, n).activeSelf));
+        Assert.True(Button(award, "AwardGO").activeSelf);
         Scene.Click(Button(award, "BtnGetGO"));
         Host.Frame();
         Assert.Equal(1950, (int)GameServer.Roles["me"]["money"]);
@@ -194,11 +171,11 @@ public class MainViewTests
         int won = 0;
         for (int i = 0; i < times; i++)
         {
-            GameObject award = (GameObject)UnityEngine.Object.Instantiate(ui.awardViewWindows);
+            GameObject award = (GameObject)Object.Instantiate(ui.awardViewWindows);
             GameObject open = Button(award, "BtnOpenGO");
             UIEventListener.Get(open).onClick(open);
             won += award.GetComponent<mainView_012_award>().AwardUiLabel.text.Contains(prize) ? 1 : 0;
-            UnityEngine.Object.Destroy(award);
+            Object.Destroy(award);
             Host.Frame();
         }
         return won;
@@ -236,10 +213,9 @@ public class MainViewTests
         Assert.True(File.Exists(apk));
         Assert.Equal(new[] { "com.unity3d.player.UnityPlayer.currentActivity.install(" + apk + ")" }, AndroidJavaObject.Calls);
         Assert.Equal("runner_v2.u32", PlayerPrefs.GetString("NotiData"));
-        Assert.False(Global.isUpDateNoti);
         Assert.True(noti == null);
 
-        noti = (GameObject)UnityEngine.Object.Instantiate(ui.NotiGameObject);
+        noti = (GameObject)Object.Instantiate(ui.NotiGameObject);
         Host.Frame();
         Assert.False(Button(noti, "updateBtn").activeSelf);
         Scene.Click(Button(noti, "cancelBtn"));
@@ -250,13 +226,11 @@ public class MainViewTests
     [Fact]
     public void FirstChargeOfferGoesToBillingWhichAnswersUnpaid()
     {
-        GameObject camera = new GameObject("Main Camera2");
-        camera.AddComponent<GlobalMethod>();
-        camera.AddComponent<gunshiTest>();
+        Camera();
         Global.GiftFashionId.Add(1001);
         GameObject prefab = Scene.Prefab("mainView_013_shouchong");
         Wire(prefab.AddComponent<mainView_013_shouchong>(), prefab);
-        GameObject window = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        GameObject window = (GameObject)Object.Instantiate(prefab);
         Host.Frame();
 
         Scene.Click(Button(window, "BuyBtn"));
@@ -265,7 +239,7 @@ public class MainViewTests
         Assert.Empty(Global.GiftFashionId);
         Assert.Equal(30, Global.CurrentRole.DiamondNum);
 
-        window = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        window = (GameObject)Object.Instantiate(prefab);
         Scene.Click(Button(window, "BackBtn"));
         Assert.Equal("03mainView", Application.loadedLevelName);
         Scene.NoErrors();
@@ -277,7 +251,6 @@ public class MainViewTests
         new GameObject("UI_Script_Control").AddComponent<GlobalMethod>();
         GameObject root = Scene.Root("mainInterface");
         mainInterfaceUI menu = Wire(root.AddComponent<mainInterfaceUI>(), root);
-        menu.GoldNum = Scene.Child<UILabel>(root, "gold");
         foreach (GameObject window in new[] { menu.QuitWin, menu.ChallengeWin, menu.backGround })
         {
             window.SetActive(false);

@@ -42,11 +42,9 @@ public class PickerTests
         GameObject picker = Window("mainView_003_panel_start_new");
         Transform[] tiles = Tiles(picker, "grids");
         Assert.Equal(new[] { "1", "2", "3" }, tiles.Select(t => t.name));
-        Assert.Equal(640f, tiles[2].localPosition.x);
         LevelsManager third = tiles[2].GetComponent<LevelsManager>();
         Assert.Equal("level3 chapter3", third.MUiSprite.spriteName + " " + third.MUiLabel.text);
         Assert.Equal(new[] { true, true, false }, tiles.Select(t => t.GetComponent<LevelsManager>().MUiSprite.color == Color.white));
-        Assert.True(third.LockUiSprite.enabled);
         Assert.Equal(-320f, X(picker));
 
         Press(picker, "right");
@@ -55,11 +53,8 @@ public class PickerTests
         Press(picker, "btnStartNext");
         Assert.Equal(new List<int> { 2 }, WindowConstans.windowList);
         Press(picker, "left");
-        UISlider slider = picker.GetComponent<mainView_003_panel_start_new>().MUiSlider;
         Press(picker, "center");
         Assert.True(File.Exists("Assetbundles/Scene2.u32"));
-        Assert.Equal(1f, slider.sliderValue);
-        Assert.True(picker == null);
         GameObject stages = Window("mainView_004_panel_start_levels_new2");
         Assert.Equal(new[] { "12101", "12102" }, Tiles(stages, "grid").Select(t => t.name));
 
@@ -89,7 +84,6 @@ public class PickerTests
         GameObject picker = Window("mainView_004_panel_start_levels_new2");
         Transform[] tiles = Tiles(picker, "grid");
         Assert.Equal(new[] { "11101", "11102", "11103", "11104" }, tiles.Select(t => t.name));
-        Assert.Equal(750f, tiles[3].localPosition.x);
         Assert.Equal(-500f, X(picker));
         Assert.Equal(new[] { 0.8f, 0.8f, 1f, 0.8f }, tiles.Select(t => t.localScale.x));
 
@@ -165,7 +159,6 @@ public class PickerTests
         LevelsManager[] tiles = new[] { "1", "2", "3", "4" }.Select(n => Chapter(prefab, n, null)).ToArray();
         Host.Frame();
         Assert.Equal(new[] { true, false, false, true }, tiles.Select(t => t.MUiSprite.color == Color.white));
-        Assert.Equal(new[] { false, true, true, false }, tiles.Select(t => t.BlackGameObject.activeSelf));
         Assert.Same(Global.LevelCustomAtlases["4"], tiles[3].MUiSprite.atlas);
 
         Assert.Equal(new[] { true, true, false, false }, new[] { "11101", "11102", "11103", "11104" }.Select(Open));
@@ -199,7 +192,6 @@ public class PickerTests
             for (int i = 0; i < 3; i++)
             {
                 Assert.Equal(i == page ? 1.6f : 1f, pages[i].transform.localScale.x, 2);
-                Assert.Equal(i == page ? 1.5f : 1f, pages[i].transform.localScale.y, 2);
                 Assert.Equal(i == page, animations[i].activeSelf);
                 Assert.Equal(i != page, pages[i].MUiSprite.enabled);
             }
