@@ -74,7 +74,7 @@ public class SignInTests
         Assert.Equal("Atlas4", Global.LevelCustomAtlases["4"].name);
         Assert.True(File.Exists("Assetbundles/Atlas4.u32"));
         Assert.True(mLoader.inputObj.activeSelf);
-        Assert.InRange(mLoader.SectionUiSlider.sliderValue, 0.79f, 0.91f);
+        Assert.InRange(mLoader.SectionUiSlider.sliderValue, 0.89f, 0.91f);
 
         Scene.Click(mLoader.btnYes);
         Assert.Equal(new[] { 0 }, WindowConstans.windowList);
