@@ -11,15 +11,13 @@ public class ShopTests
     const string GiftCode = "30000824934006";
     static int sRoles;
 
-    GameObject mDigit;
     mainviewUI mMain;
 
     public ShopTests()
     {
         Scene.Reset();
         Scene.StartServer();
-        mDigit = Scene.Prefab("digit");
-        mDigit.AddComponent<UISprite>();
+        PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear);
         Fashion("1001", "Hat", "1000", "0", "1");
         Fashion("1002", "Hat", "0", "10", "1");
         Fashion("1003", "Tie", "2000", "0", "0");
@@ -34,22 +32,14 @@ public class ShopTests
             Gold = gold, Life = "0", Slow = "0", Speed = "0" };
     }
 
-    StringToNumimage Digits(GameObject go)
+    static StringToNumimage Digits(GameObject go)
     {
-        StringToNumimage s = go.AddComponent<StringToNumimage>();
-        s.PrefabGameObject = mDigit;
-        s.TargeTransform = Scene.Child(go, "num").transform;
-        return s;
+        return MainViewScene.Number(go);
     }
 
     static string Num(StringToNumimage s)
     {
-        string text = string.Empty;
-        for (int i = 0; i < s.TargeTransform.childCount; i++)
-        {
-            text += s.TargeTransform.GetChild(i).GetComponent<UISprite>().spriteName;
-        }
-        return text;
+        return MainViewScene.Digits(s);
     }
 
     static T Find<T>(string name) where T : Component
@@ -75,30 +65,9 @@ public class ShopTests
         return GameServer.Roles[role._id];
     }
 
-    // The main view scene: the camera the billing answers go to, the bundle loader, the main view.
     void MainView()
     {
-        PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear);
-        GameObject root = Scene.Root("03mainView");
-        GameObject cam = Scene.Child(root, "Main Camera2");
-        cam.AddComponent<GlobalMethod>();
-        Scene.Child<DownloadUpdatePanelScript>(root, "download");
-        GameObject view = Scene.Child(root, "mainview");
-        mMain = view.AddComponent<mainviewUI>();
-        mMain.mGunshiTest = cam.AddComponent<gunshiTest>();
-        Digits(view);
-        foreach (string f in new[] { "ExpectWindowsYesBtn", "btnMainViewStart", "btnMainviewShop", "btnMainviewChallenge",
-            "btnMainSystem", "btnMoney", "btnRanking", "btnAddPower", "btnAddDiamond", "btnAddGold" })
-        {
-            typeof(mainviewUI).GetField(f).SetValue(mMain, Scene.Child(view, f));
-        }
-        mMain.DiamondStringToNumimage = Digits(Scene.Child(view, "diamond"));
-        mMain.DiamondStringToNumimage_PK = Digits(Scene.Child(view, "pk"));
-        mMain.PowerStringToNumimage = Digits(Scene.Child(view, "power"));
-        mMain.CountdownLabel = Scene.Child<UILabel>(view, "countdown");
-        mMain.contectsTransform = Scene.Child(root, "Contents").transform;
-        mMain.rechargeViewWindows = Scene.Prefab("recharge");
-        Scene.Start(root);
+        mMain = MainViewScene.Build();
         Host.Run(0.2f);
     }
 
@@ -232,7 +201,7 @@ public class ShopTests
         Scene.Click(Part("1001", "buy"));
         Scene.Click(Part("1002", "buy"));
         Host.Run(1);
-        Assert.Equal(2, Array.FindAll(mMain.contectsTransform.GetComponentsInChildren<Transform>(), t => t.name == "recharge(Clone)").Length);
+        Assert.Equal(2, Array.FindAll(mMain.contectsTransform.GetComponentsInChildren<Transform>(), t => t.name == "mainView_009_recharge(Clone)").Length);
         Assert.Equal(500, (int)Saved(role)["money"]);
         Assert.Null(Saved(role)["Entitys"]["1002"]);
 
@@ -508,7 +477,7 @@ public class ShopTests
     {
         NewRole(0, 0);
         MainView();
-        gunshiTest pay = mMain.mGunshiTest;
+        gunshiTest pay = Find<gunshiTest>("Main Camera2");
         GameObject result = new GameObject("gameStart_001_Win_Scoring(Clone)");
         GameObject share = Scene.Child(result, "007_Btn_Share");
         for (int i = 0; i < 2; i++)
