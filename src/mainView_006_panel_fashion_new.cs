@@ -23,7 +23,7 @@ public class mainView_006_panel_fashion_new : MonoBehaviour
     public UILabel DescriptionLabel;
 
     private Transform mPanelTransform;
-    private bool isDrop;
+    private bool mIsDrop;
     private GameObject mCurrentItem;
 
     // Outfit type to its animation shown on the preview.
@@ -57,7 +57,7 @@ public class mainView_006_panel_fashion_new : MonoBehaviour
     // Moves the list one item per drag, as the pickers do.
     public void MovePanel(Vector2 delta, float minDelta, float strength)
     {
-        if (Mathf.Abs(delta.x) < minDelta || isDrop)
+        if (Mathf.Abs(delta.x) < minDelta || mIsDrop)
         {
             return;
         }
@@ -68,8 +68,8 @@ public class mainView_006_panel_fashion_new : MonoBehaviour
         {
             return;
         }
-        isDrop = true;
-        SpringPanel.Begin(mPanelTransform.gameObject, new Vector3(x, pos.y, pos.z), strength).onFinished = delegate() { isDrop = false; };
+        mIsDrop = true;
+        SpringPanel.Begin(mPanelTransform.gameObject, new Vector3(x, pos.y, pos.z), strength).onFinished = delegate() { mIsDrop = false; };
     }
 
     // Too little gold or diamonds: both are had from the recharge window.
