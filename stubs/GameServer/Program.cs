@@ -1,8 +1,8 @@
+// Runs the game server stand-in on 127.0.0.1:PORT until the process is stopped (Ctrl+C).
 using System;
 using System.IO;
 using System.Threading;
 
-// Runs the game server stand-in on 127.0.0.1:PORT until the process is stopped (Ctrl+C).
 internal static class Program
 {
     public static void Main(string[] args)

@@ -101,10 +101,6 @@ namespace UnityEngine
                 Host.mToDestroy.Add(obj);
             }
         }
-
-        public static void DontDestroyOnLoad(Object obj)
-        {
-        }
     }
 
     public class Component : Object
@@ -216,11 +212,6 @@ namespace UnityEngine
             mCoroutines.Clear();
         }
 
-        public void Invoke(string methodName, float time)
-        {
-            mInvokes.Add(new Host.Invocation { method = methodName, at = Time.time + time, rate = -1 });
-        }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             mInvokes.Add(new Host.Invocation { method = methodName, at = Time.time + time, rate = repeatRate });
@@ -229,11 +220,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             mInvokes.RemoveAll(i => i.method == methodName);
-        }
-
-        public void CancelInvoke()
-        {
-            mInvokes.Clear();
         }
 
         public static void print(object message)
@@ -291,12 +277,6 @@ namespace UnityEngine
             get { return mActiveSelf && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         internal bool InScene
         {
             get { return !mIsAsset && !mDestroyed; }
@@ -318,11 +298,6 @@ namespace UnityEngine
             mActiveSelf = value;
         }
 
-        public void SetActiveRecursively(bool value)
-        {
-            SetActive(value);
-        }
-
         public Component GetComponent(Type type)
         {
             foreach (Component c in mComponents)
@@ -342,18 +317,6 @@ namespace UnityEngine
                 if (c is T && !c.mDestroyed)
                 {
                     return c as T;
-                }
-            }
-            return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in mComponents)
-            {
-                if (c.GetType().Name == type && !c.mDestroyed)
-                {
-                    return c;
                 }
             }
             return null;
@@ -450,7 +413,6 @@ namespace UnityEngine
         private Transform mParent;
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent
         {
@@ -494,43 +456,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 position
-        {
-            get
-            {
-                if (mParent == null)
-                {
-                    return localPosition;
-                }
-                Vector3 s = mParent.lossyScale;
-                return mParent.position + new Vector3(localPosition.x * s.x, localPosition.y * s.y, localPosition.z * s.z);
-            }
-            set
-            {
-                if (mParent == null)
-                {
-                    localPosition = value;
-                    return;
-                }
-                Vector3 s = mParent.lossyScale;
-                Vector3 d = value - mParent.position;
-                localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
-            }
-        }
-
-        public Vector3 lossyScale
-        {
-            get
-            {
-                if (mParent == null)
-                {
-                    return localScale;
-                }
-                Vector3 p = mParent.lossyScale;
-                return new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z);
-            }
-        }
-
         public int childCount
         {
             get { return mChildren.Count; }
@@ -539,11 +464,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return mChildren[index];
-        }
-
-        public Transform root
-        {
-            get { return mParent == null ? this : mParent.root; }
         }
 
         // Child names joined by '/'.

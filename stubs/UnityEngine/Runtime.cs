@@ -12,13 +12,11 @@ namespace UnityEngine
         public static float deltaTime;
         public static float timeScale = 1;
         public static float realtimeSinceStartup;
-        public static int frameCount;
 
         internal static void Reset()
         {
             time = deltaTime = realtimeSinceStartup = 0;
             timeScale = 1;
-            frameCount = 0;
         }
 
         internal static void Advance(float seconds)
@@ -26,7 +24,6 @@ namespace UnityEngine
             deltaTime = seconds * timeScale;
             time += deltaTime;
             realtimeSinceStartup += seconds;
-            frameCount++;
         }
     }
 
@@ -59,19 +56,11 @@ namespace UnityEngine
             mValues[key] = value;
         }
 
-        public static void DeleteKey(string key)
-        {
-            mValues.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             mValues.Clear();
         }
 
-        public static void Save()
-        {
-        }
     }
 
     public static class Application
@@ -138,11 +127,6 @@ namespace UnityEngine
         static HashSet<KeyCode> mHeld = new HashSet<KeyCode>();
 
         public static Touch[] touches = new Touch[0];
-
-        public static int touchCount
-        {
-            get { return touches.Length; }
-        }
 
         internal static void Reset()
         {

@@ -88,13 +88,6 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            return m <= maxDelta || m == 0 ? target : current + d * (maxDelta / m);
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -253,11 +246,6 @@ namespace UnityEngine
             return f < 0 ? 0 : f > 1 ? 1 : f;
         }
 
-        public static float Clamp(float f, float min, float max)
-        {
-            return f < min ? min : f > max ? max : f;
-        }
-
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);
@@ -282,7 +270,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Return, Escape, Space, Q, E, Mouse0, Mouse1, LeftArrow, RightArrow
+        Return, Q, E, Mouse0
     }
 
     public enum RuntimePlatform
@@ -292,6 +280,6 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        RGB24, ARGB32
+        RGB24
     }
 }
