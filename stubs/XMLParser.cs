@@ -79,9 +79,4 @@ public class XMLNodeList
     {
         get { return mNodes.Count; }
     }
-
-    public XMLNode this[int index]
-    {
-        get { return mNodes[index]; }
-    }
 }
