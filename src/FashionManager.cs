@@ -218,6 +218,8 @@ public class FashionManager : MonoBehaviour
             {
                 Global.CurrentRole.DiamondNum -= System.Convert.ToInt32(MUiFashion.Diamond);
             }
+            //记录拥有的服饰
+            Global.CurrentRole.Entitys = mRole.Entitys;
             //设置拥有状态
             SetOwnState();
             //隐藏购买按钮

@@ -39,6 +39,7 @@ public class FrameAnimation : MonoBehaviour
     void Start()
     {
         mUiSprite.enabled = true;
+        num = starIndex;
         lastTime = Time.realtimeSinceStartup;
     }
 

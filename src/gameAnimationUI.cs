@@ -23,7 +23,7 @@ public class gameAnimationUI : MonoBehaviour {
 	}
 	
 	void Start(){
-		int randomId = Random.Range(0, Global.TipDictionary.Count - 1);
+		int randomId = Random.Range(0, Global.TipDictionary.Count);
 		randomId ++;
 		string tipIndex = "T" + randomId;
 		string tipName = Global.TipDictionary[tipIndex].Name;

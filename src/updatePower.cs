@@ -20,7 +20,8 @@ public class updatePower : MonoBehaviour
         mGlobalMethod = GetComponent<GlobalMethod>();
     }
 
-    // Starts counting for Global.CurrentRole; LastTime is written from the next frame on.
+    // Starts counting for Global.CurrentRole; LastTime is written from the next frame on. The loader
+    // calls it for a saved role; a role signed in any other way starts it from Update.
     public void SetPower()
     {
         mLastTime = DateTime.Now;
@@ -33,6 +34,10 @@ public class updatePower : MonoBehaviour
 
     void Update()
     {
+        if (!mCounting && Global.CurrentRole != null)
+        {
+            SetPower();
+        }
         if (!mCounting || mAdding)
         {
             return;

@@ -104,8 +104,8 @@ public class BasicJobsTests
         go.AddComponent<UISprite>();
         FrameAnimation anim = go.AddComponent<FrameAnimation>();
         anim.spriteName = "gold";
-        anim.starIndex = 0;
-        anim.endIndex = 1;
+        anim.starIndex = 9;
+        anim.endIndex = 10;
         anim.distance = 0.1f;
         Scene.Start(go);
         string seen = string.Empty;
@@ -114,7 +114,7 @@ public class BasicJobsTests
             Host.Frame(0.15f);
             seen += go.GetComponent<UISprite>().spriteName + " ";
         }
-        Assert.Equal("gold00 gold01 gold00 gold01 ", seen);
+        Assert.Equal("gold09 gold10 gold09 gold10 ", seen);
     }
 
     [Fact]

@@ -209,7 +209,7 @@ public class RankingTests
         Assert.Equal("helpAtlas", sprite.atlas.name);
     }
 
-    // The placeholder bundle is tests/Res/Resources/UI/Day/dayAtlas.unity3d, copied beside the
+    // The placeholder bundle is Res/Resources/UI/Day/dayAtlas.unity3d, which the game copies beside the
     // "Game_Data" folder the test runs in (the root is dataPath + "/../Res/").
     [Fact]
     public void ResourceCheckPutsTheDayAtlasOnTheSprite()

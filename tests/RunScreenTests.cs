@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -300,6 +301,7 @@ public class RunScreenTests
     public void PreRunAnimationShowsATipAndItsChapterThenStartsTheRun()
     {
         Global.TipDictionary["T1"] = new UiTip { ID = "T1", Name = "Jump twice" };
+        Global.TipDictionary["T2"] = new UiTip { ID = "T2", Name = "Slide" };
         Global.noLevel = 3;
         GameObject root = Scene.Root("06gameAnimate");
         gameAnimationUI ui = root.AddComponent<gameAnimationUI>();
@@ -315,7 +317,7 @@ public class RunScreenTests
         ui.TipUiLabel = Scene.Child<UILabel>(root, "tip");
         root.AddComponent<GlobalMethod>();
         Scene.Start(root);
-        Assert.Equal("Jump twice", ui.TipUiLabel.text);
+        Assert.Contains(ui.TipUiLabel.text, new[] { "Jump twice", "Slide" });
         Assert.True(ui.Animations[1].activeSelf);
         Assert.Contains("V2.1", AudioController.Played);
 
@@ -327,6 +329,17 @@ public class RunScreenTests
         Application.loadedLevelName = string.Empty;
         Scene.Click(ui.btnSkin);
         Assert.Equal("014gameStart", Application.loadedLevelName);
+
+        // Every tip comes up, the last one too.
+        HashSet<string> tips = new HashSet<string>();
+        for (int i = 0; i < 30; i++)
+        {
+            GameObject again = (GameObject)UnityEngine.Object.Instantiate(root);
+            Host.Frame();
+            tips.Add(again.GetComponent<gameAnimationUI>().TipUiLabel.text);
+            UnityEngine.Object.Destroy(again);
+        }
+        Assert.Equal(2, tips.Count);
         Scene.NoErrors();
     }
 

@@ -172,6 +172,7 @@ public class ShopTests
         Assert.NotNull(Saved(role)["Entitys"]["1002"]);
         Assert.NotNull(Saved(role)["achievements"]["1002"]);
         Assert.True(Item("1002").redLineUiSprite.enabled);
+        Assert.True(Global.CurrentRole.Entitys.ContainsKey("1002"));
         Assert.False(Part("1002", "buy").activeSelf);
         Assert.Equal("5", Diamonds());
 

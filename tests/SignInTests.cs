@@ -88,7 +88,36 @@ public class SignInTests
         Assert.Equal("005buyAction", Application.loadedLevelName);
         Assert.Equal(Global.myUser.name, PlayerPrefs.GetString("account"));
         Assert.Equal(Global.CurrentRole._id, (string)GameServer.Users[Global.myUser.name]["RoleList"]["1"]);
+
+        // A run spends power: the new player's timer shows the countdown and refills it.
+        Role role = Global.CurrentRole;
+        role.power = 4;
+        GameServer.Roles[role._id]["power"] = 4;
+        Host.Frame();
+        Assert.Matches("^(09:5[0-9]|10:00)$", Global.DaoShuShiJian);
+        GameObject.Find("MusicManager").GetComponent<updatePower>().PowerSeconds = 1;
+        System.Threading.Thread.Sleep(1100);
+        Host.Run(0.2f);
+        Assert.Equal(5, Global.CurrentRole.power);
+
+        Relaunch(role, PlayerPrefs.GetString("LastTime"));
+        Assert.Equal(1, Global.CurrentRole.CompleteChallengeList["c13"].EndScore);
         Scene.NoErrors();
+    }
+
+    // Adds challenges begun 13 h and 1 h ago to the saved role, then launches again with its account.
+    void Relaunch(Role role, string lastTime)
+    {
+        foreach (int hours in new[] { 13, 1 })
+        {
+            ChallengeOp op = new ChallengeOp { BeginId = role._id, EndId = "rival", BeginScore = 900, BeginTime = DateTime.Now.AddHours(-hours) };
+            GameServer.Roles[role._id]["CompleteChallengeList"]["c" + hours] = JObject.FromObject(op);
+        }
+        Scene.Reset();
+        PlayerPrefs.SetString("account", role.owner);
+        PlayerPrefs.SetInt("firstloading", 1);
+        PlayerPrefs.SetString("LastTime", lastTime);
+        StartLoader();
     }
 
     [Fact]
@@ -99,19 +128,8 @@ public class SignInTests
         Role role = Call<Role>(c => server.createRole("Back" + Global.myUser.name, c));
         Global.myUser.RoleList["1"] = role._id;
         Call<string>(c => server.SaveUser(Global.myUser, c));
-        JObject saved = GameServer.Roles[role._id];
-        saved["power"] = 2;
-        foreach (int hours in new[] { 13, 1 })
-        {
-            ChallengeOp op = new ChallengeOp { BeginId = role._id, EndId = "rival", BeginScore = 900, BeginTime = DateTime.Now.AddHours(-hours) };
-            saved["CompleteChallengeList"]["c" + hours] = JObject.FromObject(op);
-        }
-
-        Scene.Reset();
-        PlayerPrefs.SetString("account", role.owner);
-        PlayerPrefs.SetInt("firstloading", 1);
-        PlayerPrefs.SetString("LastTime", DateTime.Now.AddMinutes(-25).Ticks.ToString());
-        StartLoader();
+        GameServer.Roles[role._id]["power"] = 2;
+        Relaunch(role, DateTime.Now.AddMinutes(-25).Ticks.ToString());
 
         Assert.Equal("03mainView", Application.loadedLevelName);
         Assert.False(mLoader.inputObj.activeSelf);
