@@ -285,7 +285,7 @@ public class FashionManager : MonoBehaviour
                 //清空BUFF
                 SetBuff(tmpBuffs, true);
                 //判断当前穿戴的是否为该装备
-                bool EqusBool = Global.CurrentRole.HoldEntitys[MUiFashion.Type].Contains(MUiFashion.ID);
+                bool EqusBool = Global.CurrentRole.HoldEntitys[MUiFashion.Type].Equals(MUiFashion.ID);
                 //如果是， 则移除
                 if (EqusBool)
                 {
@@ -517,13 +517,16 @@ public class FashionManager : MonoBehaviour
         string filePath = FileLocalPath() + FileName;
         WWW www = new WWW(filePath);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
         if (www.assetBundle.mainAsset == null)
             Debug.LogError(" main asset is null");
         GameObject mGameObject = www.assetBundle.mainAsset as GameObject;
         if (mGameObject == null)
             Debug.LogError("is null");
-        Global.AnimationPrefabsInScene.Add(MUiFashion.Type, mGameObject);
+        Global.AnimationPrefabsInScene[MUiFashion.Type] = mGameObject;
         www.assetBundle.Unload(false);
+        www.Dispose();
     }
 
     //保存成就数据的回调

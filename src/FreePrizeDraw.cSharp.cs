@@ -28,7 +28,7 @@ namespace FreePrizeDraw
                 string mMaxNumber = String.Empty;
                 foreach (double tmp in array)
                 {
-                    string item = tmp.ToString();
+                    string item = tmp.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     // 是否存在点运算符.
                     if (!item.Contains('.'))
                     {
@@ -63,7 +63,8 @@ namespace FreePrizeDraw
             byte[] tmpMinBytes = BitConverter.GetBytes(min);
             int tmpMinHight = BitConverter.ToInt32(tmpMinBytes, 4);
             int tmpMinLow = BitConverter.ToInt32(new byte[] { tmpMinBytes[0], tmpMinBytes[1], tmpMinBytes[2], tmpMinBytes[3] }, 0);
-            byte[] tmpMaxBytes = BitConverter.GetBytes(max);
+            // 上限不含在内, 取 max - 1 的高低位.
+            byte[] tmpMaxBytes = BitConverter.GetBytes(max - 1);
             int tmpMaxHight = BitConverter.ToInt32(tmpMaxBytes, 4);
             int tmpMaxLow = BitConverter.ToInt32(new byte[] { tmpMaxBytes[0], tmpMaxBytes[1], tmpMaxBytes[2], tmpMaxBytes[3] }, 0);
             // 初始化随机对象.
@@ -72,15 +73,16 @@ namespace FreePrizeDraw
                 random = new Random();
             }
             // 获取随机高位和低位.
-            int hight = random.Next(tmpMinHight, tmpMaxHight);
+            // 低位按无符号数取值: 高位等于下限时从下限低位起, 等于上限时到上限低位止.
+            int hight = (int)random.NextInt64(tmpMinHight, tmpMaxHight + 1L);
             int low = 0;
             if (hight == tmpMinHight)
             {
-                low = random.Next(Math.Min(tmpMinLow, tmpMaxLow), Math.Max(tmpMinLow, tmpMaxLow));
+                low = (int)random.NextInt64((uint)tmpMinLow, (hight == tmpMaxHight ? (uint)tmpMaxLow : uint.MaxValue) + 1L);
             }
             else
             {
-                low = random.Next(0, int.MaxValue);
+                low = (int)random.NextInt64(0, (hight == tmpMaxHight ? (uint)tmpMaxLow : uint.MaxValue) + 1L);
             }
             // 计算最终随机值.
             byte[] tmpLowBytes = BitConverter.GetBytes(low);

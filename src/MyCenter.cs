@@ -8,7 +8,9 @@ public class MyCenter : MonoBehaviour
 	void Start ()
 	{
 		Initialization ();
-		SetCenter ();
+		if (_uiGrid.transform.childCount != 0) {
+			SetCenter ();
+		}
 	}
 	// Update is called once per frame
 	void Update ()

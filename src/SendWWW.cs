@@ -34,9 +34,8 @@ public class SendWWW : MonoBehaviour
         // passed to it.
         WWW wwwData = new WWW(url);
         yield return wwwData;
-        // A WWW created with new is never null here, so a failed download still reaches the
-        // texture assignment.
-        if (wwwData != null)
+        // A failed download leaves the banner's texture as it was.
+        if (string.IsNullOrEmpty(wwwData.error))
         {
             texture2DWeb = wwwData.texture;
             mGameObject.renderer.material.mainTexture = texture2DWeb;
@@ -50,6 +49,10 @@ public class SendWWW : MonoBehaviour
 
     private void GetAdConfigCallback(AdModelConfig mAdModelConfig)
     {
+        if (mAdModelConfig == null)
+        {
+            return;
+        }
         url = mAdModelConfig.url;
         StartCoroutine(loadWeb(url, adGameObject));
     }

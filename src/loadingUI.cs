@@ -532,6 +532,7 @@ public class loadingUI : MonoBehaviour
             WindowConstans.windowList.Add(1);
             yield return new WaitForSeconds(2);
             Application.Quit();
+            yield break;
         }
 
         XmlFromServer = www.text;
@@ -555,6 +556,7 @@ public class loadingUI : MonoBehaviour
                 WindowConstans.windowList.Add(1);
                 yield return new WaitForSeconds(2);
                 Application.Quit();
+                yield break;
             }
             Global.Noti = www.text;
             // The notice text is split on '#' and piece 1 is used, so it must contain at least one
@@ -586,10 +588,6 @@ public class loadingUI : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Missions are not cleared here; a second ReadServerXML run would throw on duplicate mission
-    /// ids.
-    /// </summary>
     void ClearDictionaryXML()
     {
         Global.Actions.Clear();
@@ -602,6 +600,7 @@ public class loadingUI : MonoBehaviour
         Global.TipDictionary.Clear();
         Global.Lotteries.Clear();
         Global.Gifts.Clear();
+        Global.Missions.Clear();
     }
 
     System.Collections.IEnumerator DownLoadCustomXMLFromServer()
@@ -697,13 +696,12 @@ public class loadingUI : MonoBehaviour
             else
             {
                 mAtlas = mGameObject.GetComponent<UIAtlas>();
-                // index moves on only when a bundle loads, so if one fails, the following atlases
-                // are paired with the wrong entries in UiAtlasLevelList.
-                Global.LevelCustomAtlases.Add(Global.UiAtlasLevelList[index], mAtlas);
-                index++;
-                // Unload(false) frees the bundle but keeps the loaded atlas objects alive.
-                mWWW.assetBundle.Unload(false);
+                Global.LevelCustomAtlases[Global.UiAtlasLevelList[index]] = mAtlas;
             }
+            // index follows FileName, so each atlas stays paired with its entry in UiAtlasLevelList.
+            index++;
+            // Unload(false) frees the bundle but keeps the loaded atlas objects alive.
+            mWWW.assetBundle.Unload(false);
         }
         // Clears the way for sign-in on the next Update.
         sectionState = -1;
@@ -727,6 +725,7 @@ public class loadingUI : MonoBehaviour
         if (challengeCount == 0)
         {
             Application.LoadLevel(Global.LoadOnce.Equals(0) ? "005buyAction" : "03mainView");
+            yield break;
         }
         int total = challengeCount;
         for (int j = 0; j < total; j++)

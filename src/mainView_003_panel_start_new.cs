@@ -107,7 +107,7 @@ public class mainView_003_panel_start_new : MonoBehaviour
     public void NextBtnGameObjectOnClick(GameObject go)
     {
         AudioController.Play("24001");
-        // Blocks repeated presses; note nothing shown ever sets isLoading to true.
+        // Blocks repeated presses while a chapter's download runs.
         if (isLoading)
         {
             return;
@@ -133,6 +133,7 @@ public class mainView_003_panel_start_new : MonoBehaviour
         // slider first.
         if (Global.levels != 1)
         {
+            isLoading = true;
             mDownloadUpdatePanelScript.LoadScene(Global.AssetName, MUiSlider, FinishLoadScene);
         }
         else

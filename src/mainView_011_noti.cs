@@ -73,6 +73,7 @@ public class mainView_011_noti : MonoBehaviour {
 	{
 		string[] templateString = Global.NewVersion.Split('.');
 		Debug.Log(templateString[0]);
+		System.IO.File.Delete(FileSytemPath()+ templateString[0]+".apk");
 		System.IO.File.Move(FileSytemPath()+Global.NewVersion,FileSytemPath()+ templateString[0]+".apk");
 		Global.isUpDateNoti=false;
 		isClickUpdateBtn=false;

@@ -96,7 +96,7 @@ public class mainView_012_award : MonoBehaviour {
 		
 		foreach (var item in Global.Lotteries.Values) {
 			long id = long.Parse(item.ID);
-			double per = double.Parse(item.Probability);
+			double per = double.Parse(item.Probability, System.Globalization.CultureInfo.InvariantCulture);
 			elements.Add(new KeyValuePair<long, double>(id, per));
 			dic.Add(id, item.Number);
 		}

@@ -103,11 +103,13 @@ public class mainviewUI : MonoBehaviour
     {
         Initialization();
         int lastTime = PlayerPrefs.GetInt("date");
-        bool isToday = lastTime == System.DateTime.Now.DayOfYear;
+        // The day is counted from year 1, so the streak runs on across the new year.
+        int today = (System.DateTime.Today - System.DateTime.MinValue).Days;
+        bool isToday = lastTime == today;
         if (!isToday)
         {
             int continuous = PlayerPrefs.GetInt("continuous");
-            int sub = System.DateTime.Now.DayOfYear - lastTime;
+            int sub = today - lastTime;
             if (sub == 1)
             {
                 PlayerPrefs.SetInt("continuous", continuous + 1);
@@ -117,7 +119,7 @@ public class mainviewUI : MonoBehaviour
                 PlayerPrefs.SetInt("continuous", 0);
             }
 
-            PlayerPrefs.SetInt("date", System.DateTime.Now.DayOfYear);
+            PlayerPrefs.SetInt("date", today);
             ShowDayWin();
         }
 

@@ -36,7 +36,11 @@ public class missionManager : MonoBehaviour {
 	}
 
     private void OnClick(GameObject go) {
-
+        // A reward is claimed once: the button turns off.
+        if (!uiButton.isEnabled) {
+            return;
+        }
+        uiButton.isEnabled = false;
         int gold = System.Convert.ToInt32(Mission.Gold);
         int diamond = System.Convert.ToInt32(Mission.Diamond);
         mMissionInterface.SaveGoldDiamond(gold, diamond);

@@ -21,7 +21,7 @@ public static class MainViewScene
         }
         Global.Fashions["1001"] = new UiFashion { Type = "0", Gold = "2", Life = "1", Speed = "3", AssetBundleName = "Hat1001.u32" };
         Global.CurrentRole = new Role { _id = "me", owner = "u1", money = 1250, DiamondNum = 30, power = 5, Score = 40 };
-        PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear);
+        PlayerPrefs.SetInt("date", (DateTime.Today - DateTime.MinValue).Days);
     }
 
     // The server stand-in holding the current role and a rival.

@@ -19,7 +19,7 @@ public class MainViewTests
 
     static void LastSignIn(int daysAgo, int continuous)
     {
-        PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear - daysAgo);
+        PlayerPrefs.SetInt("date", (DateTime.Today - DateTime.MinValue).Days - daysAgo);
         PlayerPrefs.SetInt("continuous", continuous);
     }
 
@@ -192,14 +192,20 @@ public class MainViewTests
         Global.Lotteries["1"].Probability = "0.57";
         Global.Lotteries["2"].Probability = "0.43";
         Assert.InRange(Draws(ui, "[ffff00]500[-]", 400), 130, 210);
+
+        // Across a 32-bit word boundary the draw gives every number from min to below max.
+        System.Random random = new System.Random(7);
+        long[] draws = Enumerable.Range(0, 300).Select(i => FreePrizeDraw.ToolMethods.GetRandomNumber(random, 4294967290L, 4294967300L)).ToArray();
+        Assert.Equal(Enumerable.Range(0, 10).Select(i => 4294967290L + i), draws.Distinct().OrderBy(d => d));
         Scene.NoErrors();
     }
 
     [Fact]
     public void NoticeUpdateDownloadsInstallsAndStoresTheVersion()
     {
-        string apk = Path.Combine(Directory.GetCurrentDirectory(), "Assetbundles", "runner_v2.apk");
-        File.Delete(apk);
+        // An installer from an earlier update is replaced.
+        string apk = Path.Combine(Directory.CreateDirectory("Assetbundles").FullName, "runner_v2.apk");
+        File.WriteAllText(apk, "old");
         Global.isUpDateNoti = true;
         Global.Noti = "news";
         Global.NewVersion = "runner_v2.u32";
@@ -210,7 +216,7 @@ public class MainViewTests
         Assert.Equal("news", noti.GetComponent<mainView_011_noti>().MUiLabel.text);
         Scene.Click(Button(noti, "updateBtn"));
         Host.Frame();
-        Assert.True(File.Exists(apk));
+        Assert.NotEqual("old", File.ReadAllText(apk));
         Assert.Equal(new[] { "com.unity3d.player.UnityPlayer.currentActivity.install(" + apk + ")" }, AndroidJavaObject.Calls);
         Assert.Equal("runner_v2.u32", PlayerPrefs.GetString("NotiData"));
         Assert.True(noti == null);

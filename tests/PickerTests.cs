@@ -53,8 +53,10 @@ public class PickerTests
         Press(picker, "btnStartNext");
         Assert.Equal(new List<int> { 2 }, WindowConstans.windowList);
         Press(picker, "left");
+        UIEventListener.Get(Button(picker, "center")).onClick(null);
         Press(picker, "center");
         Assert.True(File.Exists("Assetbundles/Scene2.u32"));
+        Assert.Single(ui.contectsTransform.Cast<Transform>(), t => t.name == "mainView_004_panel_start_levels_new2(Clone)");
         GameObject stages = Window("mainView_004_panel_start_levels_new2");
         Assert.Equal(new[] { "12101", "12102" }, Tiles(stages, "grid").Select(t => t.name));
 

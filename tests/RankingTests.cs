@@ -159,7 +159,7 @@ public class RankingTests
         missionManager m = row.AddComponent<missionManager>();
         m.GoldStringToNumimage = Scene.Digits(Scene.Child(row, "gold"));
         m.DiamondStringToNumimage = Scene.Digits(Scene.Child(row, "diamond"));
-        m.btn = Scene.Child(row, "get");
+        m.btn = Scene.Child<UIButton>(row, "get").gameObject;
         m.MUiSprite = Scene.Child<UISprite>(row, "icon");
         m.MUiSprite.enabled = false;
         m.missionContent = Scene.Child<UILabel>(row, "content");
@@ -185,8 +185,11 @@ public class RankingTests
         Assert.Equal("0", Scene.Number(second.DiamondStringToNumimage));
         Assert.True(second.MUiSprite.enabled);
 
-        Scene.Click(grid.transform.GetChild(0).GetComponent<missionManager>().btn);
+        GameObject get = grid.transform.GetChild(0).GetComponent<missionManager>().btn;
+        Scene.Click(get);
+        Scene.Click(get);
         Host.Run(0.2f);
+        Assert.False(get.GetComponent<UIButton>().isEnabled);
         Assert.Equal(8, (int)GameServer.Roles["mission1"]["DiamondNum"]);
         Assert.Equal(600, (int)GameServer.Roles["mission1"]["money"]);
         Assert.Equal(600, Global.CurrentRole.money);

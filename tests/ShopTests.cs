@@ -17,7 +17,7 @@ public class ShopTests
     {
         Scene.Reset();
         Scene.StartServer();
-        PlayerPrefs.SetInt("date", DateTime.Now.DayOfYear);
+        PlayerPrefs.SetInt("date", (DateTime.Today - DateTime.MinValue).Days);
         Fashion("1001", "Hat", "1000", "0", "1");
         Fashion("1002", "Hat", "0", "10", "1");
         Fashion("1003", "Tie", "2000", "0", "0");

@@ -102,6 +102,11 @@ public class SignInTests
 
         Relaunch(role, PlayerPrefs.GetString("LastTime"));
         Assert.Equal(1, Global.CurrentRole.CompleteChallengeList["c13"].EndScore);
+
+        // The loader scene entered again, with the tables still in Global, loads them again.
+        Host.Reset();
+        StartLoader();
+        Assert.True(mLoader.inputObj.activeSelf);
         Scene.NoErrors();
     }
 
@@ -154,7 +159,16 @@ public class SignInTests
 
         ad.BeginWWW("1");
         Host.Run(0.2f);
-        byte[] image = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data/ads/1.png"));
+        string ads = Path.Combine(AppContext.BaseDirectory, "data/ads/");
+        byte[] image = File.ReadAllBytes(ads + "1.png");
+        Assert.Equal(image, ((Texture2D)banner.renderer.material.mainTexture).data);
+
+        // An image that fails to download, or no ad config, leaves the banner as it is.
+        File.Copy(ads + "1.png", ads + "9.png", true);
+        ad.BeginWWW("9");
+        File.Delete(ads + "9.png");
+        ad.BeginWWW("2");
+        Host.Run(0.2f);
         Assert.Equal(image, ((Texture2D)banner.renderer.material.mainTexture).data);
         Scene.NoErrors();
     }

@@ -1,6 +1,7 @@
-// Stand-in for NGUI's UIButton, written from the scripts' calls: only fetched as a component.
+// Stand-in for NGUI's UIButton, written from the scripts' calls: a button that can be turned off.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
+    public bool isEnabled = true;
 }
