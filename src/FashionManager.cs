@@ -207,7 +207,7 @@ public class FashionManager : MonoBehaviour
     {
         if (mRole == null || string.IsNullOrEmpty(mRole.name))
         {
-            fashionScript.ShowRecharge(false);
+            fashionScript.ShowRecharge(MUiFashion.Price.Equals("0"));
         }
         else
         {

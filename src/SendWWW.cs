@@ -40,6 +40,7 @@ public class SendWWW : MonoBehaviour
             texture2DWeb = wwwData.texture;
             mGameObject.renderer.material.mainTexture = texture2DWeb;
         }
+        wwwData.Dispose();
     }
 
     public void BeginWWW(string id)

@@ -558,12 +558,12 @@ public class mainviewUI : MonoBehaviour
         {
             foreach (KeyValuePair<string, UiGift> kv in Global.Gifts)
             {
-                if (Global.HaveGiftNum.Contains(kv.Key))
+                if (Global.HaveGiftNum.Contains(kv.Value.YdmmId))
                 {
                     haveNum++;
                 }
             }
-            haveNewGift = haveNum == allNum ? true : false;
+            haveNewGift = haveNum != allNum;
         }
         else
         {
