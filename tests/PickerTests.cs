@@ -34,7 +34,7 @@ public class PickerTests
     public void ChapterPickerShowsChaptersAndOpensTheStageWindow()
     {
         Global.CurrentRole.completeList["1"] = new List<int> { 1, 2, 3 };
-        File.Delete("Assetbundles/Scene2.u32");
+        File.Delete(Path.Combine(Directory.CreateDirectory("Assetbundles").FullName, "Scene2.u32"));
         Serve();
         mainviewUI ui = Build();
         Scene.Click(ui.btnMainViewStart);
