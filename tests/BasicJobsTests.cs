@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J5 quit dialog, J24 run controls, J25 effects, J26 sample profiles.
+// Quit dialog, run controls, effects, sample profiles.
 public class BasicJobsTests
 {
     public BasicJobsTests()

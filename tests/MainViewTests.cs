@@ -7,7 +7,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using static MainViewScene;
 
-// J2 main view, J10 daily reward, J11 notice, J12 lucky draw, J13 first-charge offer, J29 old main
+// Main view, daily reward, notice, lucky draw, first-charge offer, old main
 // menu, and the rules they rest on.
 public class MainViewTests
 {

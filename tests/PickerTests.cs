@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static MainViewScene;
 
-// J3 chapter picker, J4 stage picker, J6 shop, and the locking rules.
+// Chapter picker, stage picker, shop, and the locking rules.
 public class PickerTests
 {
     public PickerTests()

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J18 ranking rows, J19 challenge rows, J20 missions, J21 help page, J28 resource loader check.
+// Ranking rows, challenge rows, missions, help page, resource loader check.
 public class RankingTests
 {
     public RankingTests()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J14 run result, J15 pause, J16 quit run, J17 revive, J23 pre-run animations.
+// Run result, pause, quit run, revive, pre-run animations.
 public class RunScreenTests
 {
     GameObject mRoot;

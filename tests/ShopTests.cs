@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// J7 outfit shop, J8 scene shop, J9 item and gift shop, J22 billing and share answers, and the rules
+// Outfit shop, scene shop, item and gift shop, billing and share answers, and the rules
 // they rest on.
 public class ShopTests
 {

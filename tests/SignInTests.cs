@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1 sign-in loader, J27 ad banner, and the server-call rules they rest on.
+// Sign-in loader, ad banner, and the server-call rules they rest on.
 public class SignInTests
 {
     loadingUI mLoader;
