@@ -31,8 +31,7 @@ public class AssetBundleNew : MonoBehaviour
     private void OnLoadedDay(string url, WWW wwwObj, LoadHelper self)
     {
         Debug.Log("day path: " + url);
-        WWW mWww = (WWW)wwwObj;
-        GameObject mGameObject = mWww.assetBundle.mainAsset as GameObject;
+        GameObject mGameObject = wwwObj.assetBundle.mainAsset as GameObject;
         UIAtlas uiAtlas = mGameObject.GetComponent<UIAtlas>();
         MUiSprite.atlas = uiAtlas;
         MUiSprite.spriteName = "win";
@@ -44,8 +43,7 @@ public class AssetBundleNew : MonoBehaviour
     }
     private void OnLoaded(string url, WWW wwwObj, LoadHelper self)
     {
-        WWW mWww = (WWW)wwwObj;
-        GameObject mGameObject = mWww.assetBundle.mainAsset as GameObject;
+        GameObject mGameObject = wwwObj.assetBundle.mainAsset as GameObject;
         UIAtlas uiAtlas = mGameObject.GetComponent<UIAtlas>();
         MUiSprite.atlas = uiAtlas;
         MUiSprite.spriteName = "1";

@@ -155,7 +155,7 @@ public class FashionManager : MonoBehaviour
     {
 
         chooseGameObject = chooseUiSprite.gameObject;
-        mStringToNumimage = transform.GetComponent<StringToNumimage>(); ;
+        mStringToNumimage = transform.GetComponent<StringToNumimage>();
         itemGameObject = itemUiSprite.gameObject;
         UIEventListener.Get(itemGameObject).onClick = ClickItem;
         UIEventListener.Get(itemGameObject).onDrag = OnDrag;
@@ -424,10 +424,6 @@ public class FashionManager : MonoBehaviour
     /// </summary>
     private void GetOffFashion()
     {
-        Global.goldBuff = Global.goldBuff;
-        Global.lifeBuff = Global.lifeBuff;
-        Global.slowBuff = Global.slowBuff;
-        Global.speedBuff = Global.speedBuff;
         if (MUiFashion.Type.Equals("0"))
         {
             Global.isHat = false;

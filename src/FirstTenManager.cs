@@ -37,8 +37,7 @@ public class FirstTenManager : MonoBehaviour
     /// </summary>
     void InitializeSprite()
     {
-        float i = Random.Range(0.5f,1f);
-        mSkeletonAnimation.timeScale = i;
+        mSkeletonAnimation.timeScale = Random.Range(0.5f,1f);
         string[] strs = name.Split('_');
         string sortId = strs[1];
         id = strs[2];

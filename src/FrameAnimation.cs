@@ -61,8 +61,7 @@ public class FrameAnimation : MonoBehaviour
     }
     void PlayFrameAnimation()
     {
-        string sprite2 = string.Empty;
-        sprite2 = spriteName;
+        string sprite2 = spriteName;
         if (num > endIndex)
         {
             num = starIndex;

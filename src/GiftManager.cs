@@ -57,7 +57,6 @@ public class GiftManager : MonoBehaviour
             tmpGO.transform.localScale = new Vector3(60f, 63f, 0f);
             tmpGO.SetActive(true);
             UISprite mLocalUISprite = tmpGO.GetComponent<UISprite>();
-            mLocalUISprite.spriteName = MUiGift.Equips[i].ToString();
             mLocalUISprite.spriteName = Global.Fashions[MUiGift.Equips[i].ToString()].SpriteName;
         }
         EquitGrid.repositionNow = true;
@@ -209,8 +208,7 @@ public class GiftManager : MonoBehaviour
     {
         if (!Global.HaveGiftNum.Contains(MUiGift.YdmmId))
         {
-            string mTmp = MUiGift.YdmmId+"_";
-            Global.HaveGiftNum += mTmp;
+            Global.HaveGiftNum += MUiGift.YdmmId+"_";
         }
         PlayerPrefs.SetString("haveGiftNum", Global.HaveGiftNum);
     }

@@ -13,7 +13,6 @@ public class HelpManager : MonoBehaviour
     void Start()
     {
         mName = name;
-        mUiHelp = new UiHelp();
         mUiHelp = Global.Helps[mName];
         mUiSprite.atlas.name = mUiHelp.AtlasName;
         mUiSprite.spriteName = mUiHelp.SpriteName;

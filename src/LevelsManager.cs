@@ -22,8 +22,7 @@ public class LevelsManager : MonoBehaviour
     }
     private void InitializeData()
     {
-        string mName = name;
-        MUiLevel = Global.Levels[mName];
+        MUiLevel = Global.Levels[name];
         // Levels 1 to 3 keep the atlas already assigned and only change its name. Higher levels
         // swap in an atlas from Global.LevelCustomAtlases.
         if (MUiLevel.Level > 3)

@@ -27,8 +27,7 @@ public class RankingManager : MonoBehaviour {
 		mStringToNumimage.SetNumToImage (mRole.Score.ToString());
 		// A random playback speed between 0.5 and 1, so crowns on different rows do not animate in
 		// step.
-		float mNum = UnityEngine.Random.Range(0.5f,1f);
-        mSkeletonAnimation.timeScale = mNum;
+        mSkeletonAnimation.timeScale = UnityEngine.Random.Range(0.5f,1f);
         // Ranks above 3 show the number and hide both the crown sprite and the crown animation.
         // Ranks 1 to 3 hide the number and show a crown sprite.
         if (mRole.rankings > 3)

@@ -12,7 +12,7 @@ public class ReplyPower : MonoBehaviour
     }
     void Start()
     {
-        mSkeletonAnimation.state.Complete += new System.EventHandler<Spine.CompleteArgs>(state_Complete);
+        mSkeletonAnimation.state.Complete += state_Complete;
     }
 
     /// <summary>

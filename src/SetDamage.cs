@@ -9,7 +9,7 @@ public class SetDamage : MonoBehaviour
     }
     void Start()
     {
-        mSkeletonAnimation.state.Complete += new System.EventHandler<Spine.CompleteArgs>(state_Complete);
+        mSkeletonAnimation.state.Complete += state_Complete;
     }
 
     /// <summary>

@@ -36,8 +36,7 @@ public class ShopLevelsManager : MonoBehaviour
 
     private void Initialization()
     {
-        string mName = name;
-        MUiLevel = Global.Levels[mName];
+        MUiLevel = Global.Levels[name];
         // The same atlas rule as LevelsManager: levels above 3 replace the atlas, and lower levels
         // only rename the one they share.
         if (MUiLevel.Level > 3)

@@ -14,7 +14,7 @@ public class StarState : MonoBehaviour
     }
     void Start()
     {
-        mSkeletonAnimation.state.Complete += new EventHandler<CompleteArgs>(state_Complete);
+        mSkeletonAnimation.state.Complete += state_Complete;
         starName = name;
         // Keeps the text after the first "-". Example: "anim-star2" becomes "star2", a sibling
         // that must exist. A name with no "-" keeps the whole name.

@@ -365,9 +365,7 @@ public class gunshiTest : MonoBehaviour
 			    yield return new WaitForSeconds(0.5f);
 			}
 			
-			string mId = ydmmId.ToString() + "_";
-			
-			Global.HaveGiftNum += mId;
+			Global.HaveGiftNum += ydmmId + "_";
 			
 			PlayerPrefs.SetString("haveGiftNum", Global.HaveGiftNum);
 			

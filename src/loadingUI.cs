@@ -684,10 +684,6 @@ public class loadingUI : MonoBehaviour
             mWWW = new WWW(filePath);
             yield return mWWW;
             GameObject mGameObject = mWWW.assetBundle.mainAsset as GameObject;
-            if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXEditor)
-            {
-                mGameObject = mWWW.assetBundle.mainAsset as GameObject;
-            }
 
             if (mGameObject == null)
             {

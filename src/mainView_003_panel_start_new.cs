@@ -261,10 +261,9 @@ public class mainView_003_panel_start_new : MonoBehaviour
         }
         for (int i = 0; i < moveTime; i++)
         {
-            Vector2 mVector2 = new Vector2(-0.5f, 0);
             // Strength 200 makes each step snap quickly; the 0.1 s wait lets the spring finish and
             // clear isDrop.
-            MovePanel(mVector2, 200);
+            MovePanel(new Vector2(-0.5f, 0), 200);
             yield return new WaitForSeconds(.1f);
         }
     }

@@ -128,10 +128,9 @@ public class mainView_004_panel_start_levels_new2 : MonoBehaviour
     // !触发next按钮事件
     private void ClickNext(GameObject go)
     {        
-        CustomManager customManager = null;
         AudioController.Play("24001");
 
-        customManager = currentTransform.GetComponent<CustomManager>();
+        CustomManager customManager = currentTransform.GetComponent<CustomManager>();
         bool isOpen = customManager.GetOpen();
         if (isOpen)
         {
@@ -338,8 +337,7 @@ public class mainView_004_panel_start_levels_new2 : MonoBehaviour
     {
         for (int i = 0; i < count; i++)
         {
-            Vector2 mVector2 = new Vector2(-0.5f, 0);
-            MovePanel(mVector2, 200);
+            MovePanel(new Vector2(-0.5f, 0), 200);
             yield return new WaitForSeconds(.1f);
         }
     }

@@ -27,8 +27,7 @@ public class mainView_010_day : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		int a = PlayerPrefs.GetInt("continuous");
-		Global.CurrentRole.LoadNum = a;
+		Global.CurrentRole.LoadNum = PlayerPrefs.GetInt("continuous");
 		goldInts = new int[]{600,10,1200,1500,5000,2500,20};
 		ShowGet(Global.CurrentRole.LoadNum);
 	}

@@ -35,7 +35,6 @@ public class mainView_012_award : MonoBehaviour {
 	
 	void ClickGet(GameObject go)
 	{
-		int num =  reward;
 		SaveGoldConfig mSaveGold = new SaveGoldConfig ();
 		mSaveGold.Num = Global.CurrentRole.money+reward;
 		mSaveGold.RoleId = Global.CurrentRole._id;
@@ -101,7 +100,6 @@ public class mainView_012_award : MonoBehaviour {
 			dic.Add(id, item.Number);
 		}
 		
-		long iBase = 0;
 		double[] values = new double[elements.Count];
 		int elementIndex =0;
 		foreach (var element in elements)
@@ -109,7 +107,7 @@ public class mainView_012_award : MonoBehaviour {
 			values[elementIndex] = element.Value;
 			elementIndex++;
 		}
-		iBase = ToolMethods.GetBaseNumber(values);			
+		long iBase = ToolMethods.GetBaseNumber(values);			
 		
 		double sum = 0;
 		foreach (var element in elements)

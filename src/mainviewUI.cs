@@ -171,10 +171,8 @@ public class mainviewUI : MonoBehaviour
         string n = Global.CurrentRole == null ? "0" : System.Convert.ToString(Global.CurrentRole.money);
         mStringToNumimage.SetNumToImage(n);
 
-        string strNum = Global.CurrentRole.DiamondNum.ToString();
-        DiamondStringToNumimage.SetNumToImage(strNum);
-        string strNum1 = Global.CurrentRole.CompleteChallengeList.Count.ToString();
-        DiamondStringToNumimage_PK.SetNumToImage(strNum1);
+        DiamondStringToNumimage.SetNumToImage(Global.CurrentRole.DiamondNum.ToString());
+        DiamondStringToNumimage_PK.SetNumToImage(Global.CurrentRole.CompleteChallengeList.Count.ToString());
 
         if (Global.CurrentRole != null)
         {

@@ -91,12 +91,9 @@ public class playerPrefab : MonoBehaviour {
     }
 
     string GetMyScore(int myRanking, int challengeRanking) {
-        Scores mScores = new Scores();
-        mScores = Global.returnScore(myRanking, challengeRanking);
+        Scores mScores = Global.returnScore(myRanking, challengeRanking);
 
-        string strScore =  "+" + mScores.WinScore +" / "+ mScores.LoseScore;
-
-       return strScore;
+        return "+" + mScores.WinScore +" / "+ mScores.LoseScore;
     }
 
     void InitializeEvent() {
