@@ -93,7 +93,7 @@ public class FashionManager : MonoBehaviour
     /// <summary>
     /// 穿戴复选框的GameObject实体
     /// </summary>
-    private GameObject checkboxObjectm;
+    private GameObject checkboxObject;
 
     /// <summary>
     /// 购买按钮
@@ -159,7 +159,7 @@ public class FashionManager : MonoBehaviour
         itemGameObject = itemUiSprite.gameObject;
         UIEventListener.Get(itemGameObject).onClick = ClickItem;
         UIEventListener.Get(itemGameObject).onDrag = OnDrag;
-        checkboxObjectm = mUiCheckbox.gameObject;
+        checkboxObject = mUiCheckbox.gameObject;
         mUiCheckbox.onStateChange = OnStateChange;
         UIEventListener.Get(buyBtnGameObject).onClick = ClickBuy;
         mGlobalMethod = GetComponent<GlobalMethod>();
@@ -225,7 +225,7 @@ public class FashionManager : MonoBehaviour
             //隐藏购买按钮
             NGUITools.SetActive(buyBtnGameObject, !MUiFashion.Own);
             //显示穿戴复选框
-            NGUITools.SetActive(checkboxObjectm, MUiFashion.Own);
+            NGUITools.SetActive(checkboxObject, MUiFashion.Own);
             //更新货币数量
             mainView_006_panel_fashion_new.Init.SetCurrentMoney();
             //播放购买成功的声音
@@ -252,7 +252,7 @@ public class FashionManager : MonoBehaviour
         MUiFashion.Dress = state;
         NGUITools.SetActive(chooseGameObject, state);
         //是否已穿戴同类型的装备
-        bool exitKey = Global.CurrentRole.HoldEntitys.ContainsKey(MUiFashion.Type);
+        bool hasType = Global.CurrentRole.HoldEntitys.ContainsKey(MUiFashion.Type);
         if (state)
         {
             //加Buff
@@ -260,7 +260,7 @@ public class FashionManager : MonoBehaviour
             //加载动画
             mainView_006_panel_fashion_new.Init.SetCurrentAnimation(MUiFashion, MUiFashion.Dress);
             //判断是否已有同类型装备
-            if (!exitKey)
+            if (!hasType)
             {
                 //添加装备
                 Global.CurrentRole.HoldEntitys.Add(MUiFashion.Type, MUiFashion.ID);
@@ -279,15 +279,15 @@ public class FashionManager : MonoBehaviour
         else
         {
             //判断是否已有同类型装备
-            if (exitKey)
+            if (hasType)
             {
                 int[] tmpBuffs = new int[4];
                 //清空BUFF
                 SetBuff(tmpBuffs, true);
                 //判断当前穿戴的是否为该装备
-                bool EqusBool = Global.CurrentRole.HoldEntitys[MUiFashion.Type].Equals(MUiFashion.ID);
+                bool isWorn = Global.CurrentRole.HoldEntitys[MUiFashion.Type].Equals(MUiFashion.ID);
                 //如果是， 则移除
-                if (EqusBool)
+                if (isWorn)
                 {
                     Global.CurrentRole.HoldEntitys.Remove(MUiFashion.Type);
                 }
@@ -327,9 +327,9 @@ public class FashionManager : MonoBehaviour
         //获取服饰数据
         MUiFashion = Global.Fashions[fashionName];
         //判断是否已穿戴同类型装备
-        bool yesExitKey = Global.CurrentRole.HoldEntitys.ContainsKey(MUiFashion.Type);
+        bool hasType = Global.CurrentRole.HoldEntitys.ContainsKey(MUiFashion.Type);
         //如果已穿戴该装备， 默认选中
-        if (yesExitKey && Global.CurrentRole.HoldEntitys[MUiFashion.Type].Equals(MUiFashion.ID))
+        if (hasType && Global.CurrentRole.HoldEntitys[MUiFashion.Type].Equals(MUiFashion.ID))
         {
             mUiCheckbox.startsChecked = true;
         }
@@ -357,7 +357,7 @@ public class FashionManager : MonoBehaviour
         radioButtonRootTransform = transform.parent;
         mUiCheckbox.radioButtonRoot = radioButtonRootTransform;
         NGUITools.SetActive(buyBtnGameObject, !MUiFashion.Own);
-        NGUITools.SetActive(checkboxObjectm, MUiFashion.Own);
+        NGUITools.SetActive(checkboxObject, MUiFashion.Own);
         //buff数组赋值
         buffs = new int[]{System.Convert.ToInt32(MUiFashion.Gold),
                           System.Convert.ToInt32(MUiFashion.Life),
@@ -438,7 +438,7 @@ public class FashionManager : MonoBehaviour
         }
         else if (MUiFashion.Type.Equals("3"))
         {
-            Global.isShose = false;
+            Global.isShoes = false;
         }
         else if (MUiFashion.Type.Equals("4"))
         {
@@ -506,9 +506,9 @@ public class FashionManager : MonoBehaviour
     /// </summary>
     public void AddFashionGO(string FileName)
     {
-        StartCoroutine(openLevel(FileName));
+        StartCoroutine(LoadFashionGO(FileName));
     }
-    IEnumerator openLevel(string FileName)
+    IEnumerator LoadFashionGO(string FileName)
     {
         string filePath = FileLocalPath() + FileName;
         WWW www = new WWW(filePath);

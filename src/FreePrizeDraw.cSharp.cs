@@ -61,11 +61,11 @@ namespace FreePrizeDraw
         {
             // 获得上下限的高低位值.
             byte[] tmpMinBytes = BitConverter.GetBytes(min);
-            int tmpMinHight = BitConverter.ToInt32(tmpMinBytes, 4);
+            int tmpMinHigh = BitConverter.ToInt32(tmpMinBytes, 4);
             int tmpMinLow = BitConverter.ToInt32(new byte[] { tmpMinBytes[0], tmpMinBytes[1], tmpMinBytes[2], tmpMinBytes[3] }, 0);
             // 上限不含在内, 取 max - 1 的高低位.
             byte[] tmpMaxBytes = BitConverter.GetBytes(max - 1);
-            int tmpMaxHight = BitConverter.ToInt32(tmpMaxBytes, 4);
+            int tmpMaxHigh = BitConverter.ToInt32(tmpMaxBytes, 4);
             int tmpMaxLow = BitConverter.ToInt32(new byte[] { tmpMaxBytes[0], tmpMaxBytes[1], tmpMaxBytes[2], tmpMaxBytes[3] }, 0);
             // 初始化随机对象.
             if (random == null)
@@ -74,24 +74,24 @@ namespace FreePrizeDraw
             }
             // 获取随机高位和低位.
             // 低位按无符号数取值: 高位等于下限时从下限低位起, 等于上限时到上限低位止.
-            int hight = (int)random.NextInt64(tmpMinHight, tmpMaxHight + 1L);
+            int high = (int)random.NextInt64(tmpMinHigh, tmpMaxHigh + 1L);
             int low = 0;
-            if (hight == tmpMinHight)
+            if (high == tmpMinHigh)
             {
-                low = (int)random.NextInt64((uint)tmpMinLow, (hight == tmpMaxHight ? (uint)tmpMaxLow : uint.MaxValue) + 1L);
+                low = (int)random.NextInt64((uint)tmpMinLow, (high == tmpMaxHigh ? (uint)tmpMaxLow : uint.MaxValue) + 1L);
             }
             else
             {
-                low = (int)random.NextInt64(0, (hight == tmpMaxHight ? (uint)tmpMaxLow : uint.MaxValue) + 1L);
+                low = (int)random.NextInt64(0, (high == tmpMaxHigh ? (uint)tmpMaxLow : uint.MaxValue) + 1L);
             }
             // 计算最终随机值.
             byte[] tmpLowBytes = BitConverter.GetBytes(low);
-            byte[] tmpHightBytes = BitConverter.GetBytes(hight);
+            byte[] tmpHighBytes = BitConverter.GetBytes(high);
             byte[] tmpResultBytes = new byte[8];
             for (int i = 0; i < tmpLowBytes.Length; i++)
             {
                 tmpResultBytes[i] = tmpLowBytes[i];
-                tmpResultBytes[i + 4] = tmpHightBytes[i];
+                tmpResultBytes[i + 4] = tmpHighBytes[i];
             }
             return BitConverter.ToInt64(tmpResultBytes, 0);
         }

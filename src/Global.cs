@@ -79,7 +79,7 @@ public static class Global
 
     // The top ten by role id, and the challengers by ranking.
     public static Dictionary<string, Role> TenRoles = new Dictionary<string, Role>();
-    public static Dictionary<int, Role> retrunRoles = new Dictionary<int, Role>();
+    public static Dictionary<int, Role> returnRoles = new Dictionary<int, Role>();
 
     // The challenge being played, its rival, and whether the lists above need fetching again.
     public static ChallengeOp beginChallenge;
@@ -125,7 +125,7 @@ public static class Global
     public static bool isHat;
     public static bool isTie;
     public static bool isClothes;
-    public static bool isShose;
+    public static bool isShoes;
     public static bool isUmbrella;
 
     #endregion
@@ -152,7 +152,7 @@ public static class Global
     public static bool returnCustom;
 
     // Results of the run just ended.
-    public static int playingGlod;
+    public static int playingGold;
     public static int RewardGold;
     public static int starNum;
     public static int power;

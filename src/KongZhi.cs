@@ -7,8 +7,8 @@ public class KongZhi : MonoBehaviour
 	/// <summary>
 	/// Latch so holding Return toggles pause only once per press; it is cleared on key release.
 	/// </summary>
-	bool Stop_Loap = false;
-	float TimeScale = 0;
+	bool returnKeyHeld = false;
+	float resumeTimeScale = 0;
 
 	public bool isLeft = false;
 	public bool isRight = false;
@@ -20,22 +20,22 @@ public class KongZhi : MonoBehaviour
 	void Start () {
 		m_Camera2 = GameObject.Find("Camera2");
 		ControlPattern = Global.showKeys;
-		TimeScale = 1.25f;
+		resumeTimeScale = 1.25f;
 	}
 	
 	public void ZanTing()
 	{
 		if (Input.GetKeyDown(KeyCode.Return))
 		{
-			if (!Stop_Loap)
+			if (!returnKeyHeld)
 			{
-				Stop_Loap = true;
+				returnKeyHeld = true;
 				pause();
 			}
 		}
 		else if (Input.GetKeyUp(KeyCode.Return))
 		{
-			Stop_Loap = false;
+			returnKeyHeld = false;
 		}
 	}
 
@@ -44,7 +44,7 @@ public class KongZhi : MonoBehaviour
 		if (Time.timeScale == 0)
 		{	
 			// Resuming sets 1.25 from Start, not 1, so play runs faster than real time.
-			Time.timeScale = TimeScale;
+			Time.timeScale = resumeTimeScale;
 			m_Camera2.camera.enabled = true;
 		}
 		else
@@ -68,8 +68,8 @@ public class KongZhi : MonoBehaviour
 			if(touch.position.x < Screen.width/2)
 			{
 				// Touches in the top fifth are ignored; with height 1000, only y up to 800 counts.
-				double heigth = Screen.height * 0.8;
-				if(touch.position.y <= heigth)
+				double height = Screen.height * 0.8;
+				if(touch.position.y <= height)
 				{
            		     return true;
 				}

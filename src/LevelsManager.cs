@@ -40,7 +40,7 @@ public class LevelsManager : MonoBehaviour
     private void SetOpenLevel()
     {
         int level = MUiLevel.Level;
-        string leveString = (level - 1).ToString();
+        string levelString = (level - 1).ToString();
         // Level 1 is always unlocked. Any other level needs more than 2 entries in the previous
         // level's completeList entry, for example 3. Locked tiles keep their look from the editor.
         if (level == 1)
@@ -49,9 +49,9 @@ public class LevelsManager : MonoBehaviour
             NGUITools.SetActive(BlackGameObject, false);
             LockUiSprite.enabled = false;
         }
-        else if (Global.CurrentRole.completeList.ContainsKey(leveString)
-                 && Global.CurrentRole.completeList[leveString] != null
-                 && Global.CurrentRole.completeList[leveString].Count > 2)
+        else if (Global.CurrentRole.completeList.ContainsKey(levelString)
+                 && Global.CurrentRole.completeList[levelString] != null
+                 && Global.CurrentRole.completeList[levelString].Count > 2)
         {
             MUiSprite.color = Color.white;
             NGUITools.SetActive(BlackGameObject, false);

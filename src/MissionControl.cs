@@ -6,9 +6,9 @@ public class MissionControl : MonoBehaviour
 {
 	public GameObject prefab;
 	public UIGrid ParentGrid;
-	private Transform parenTransform;
+	private Transform parentTransform;
 	void Awake(){
-		parenTransform=ParentGrid.transform;
+		parentTransform=ParentGrid.transform;
 	}
 
 	void Start ()
@@ -18,7 +18,7 @@ public class MissionControl : MonoBehaviour
 			// Makes one row per mission and names it with the mission key, so the row can find its
 			// own data later.
 			go=Instantiate(prefab)as GameObject;
-			go.transform.parent=parenTransform;
+			go.transform.parent=parentTransform;
 			go.name=item.Key;
 			go.transform.localPosition=Vector3.zero;
 			go.transform.localScale=Vector3.one;

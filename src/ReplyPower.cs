@@ -23,13 +23,13 @@ public class ReplyPower : MonoBehaviour
     {
         Transform mTransform = GameObject.Find("006_Image_heart").transform;
         UIGrid mUiGrid = mTransform.GetComponent<UIGrid>();
-        GameObject moObject = Instantiate(IdleLifeGameObject) as GameObject;
+        GameObject heart = Instantiate(IdleLifeGameObject) as GameObject;
         // The name is childCount minus i, read before the new heart is parented. Example: 2 hearts
         // and i=0 gives "2_life".
-        moObject.name = (mTransform.childCount - i)+"_life";
-        moObject.transform.parent = mTransform;
-        moObject.transform.localPosition = Vector3.zero;
-        moObject.transform.localScale = Vector3.one;
+        heart.name = (mTransform.childCount - i)+"_life";
+        heart.transform.parent = mTransform;
+        heart.transform.localPosition = Vector3.zero;
+        heart.transform.localScale = Vector3.one;
         mUiGrid.repositionNow = true;
         Destroy(gameObject);
     }

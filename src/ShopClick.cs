@@ -6,7 +6,7 @@ public class ShopClick : MonoBehaviour
 	public UIDraggablePanel DraggablePanel;
 	private SpringPanel _springPanel;
 	public UISprite[] gameObjUiSprites;
-	private mainView_005_panel_shop _shopSprite;
+	private mainView_005_panel_shop _shopPanel;
 	// Use this for initialization
 	void Start ()
 	{
@@ -23,7 +23,7 @@ public class ShopClick : MonoBehaviour
 		UIEventListener.Get(GameObjects[1]).onClick = NoGameObjects1OnClick;
 		UIEventListener.Get(GameObjects[2]).onClick = NoGameObjects2OnClick;
 		_springPanel = DraggablePanel.transform.GetComponent<SpringPanel>();
-		_shopSprite=transform.parent.GetComponent<mainView_005_panel_shop>();
+		_shopPanel=transform.parent.GetComponent<mainView_005_panel_shop>();
 		gameObjUiSprites [0] = GameObjects [0].GetComponent<UISprite> ();
 		gameObjUiSprites [1] = GameObjects [1].GetComponent<UISprite> ();
 		gameObjUiSprites [2] = GameObjects [2].GetComponent<UISprite> ();
@@ -40,7 +40,7 @@ public class ShopClick : MonoBehaviour
 					return;
 				}
 				// Passes this controller's GameObject, not the card that was clicked.
-				_shopSprite.onBtnShopNext(gameObject);
+				_shopPanel.onBtnShopNext(gameObject);
 			}
 		}
 	}
@@ -52,7 +52,7 @@ public class ShopClick : MonoBehaviour
 				if (gameObjUiSprites [1].color != Color.white) {
 					return;
 				}
-				_shopSprite.onBtnShopNext(gameObject);
+				_shopPanel.onBtnShopNext(gameObject);
 			}
 		}
 	}
@@ -64,7 +64,7 @@ public class ShopClick : MonoBehaviour
 				if (gameObjUiSprites [0].color != Color.white) {
 					return;
 				}
-				_shopSprite.onBtnShopNext(gameObject);
+				_shopPanel.onBtnShopNext(gameObject);
 			}
 		}
 	}

@@ -59,16 +59,16 @@ public class ShopLevelsManager : MonoBehaviour
     private void SetOpenLevel()
     {
         int level = MUiLevel.Level;
-        string leveString = (level - 1).ToString();
+        string levelString = (level - 1).ToString();
         // Open levels hide the buy button. A level is open if it is level 1 or the previous level
         // has more than 2 completion entries. Locked levels keep the button.
         if (level == 1)
         {
             NGUITools.SetActive(BuyBtn, false);
         }
-        else if (Global.CurrentRole.completeList.ContainsKey(leveString)
-                 && Global.CurrentRole.completeList[leveString] != null
-                 && Global.CurrentRole.completeList[leveString].Count > 2)
+        else if (Global.CurrentRole.completeList.ContainsKey(levelString)
+                 && Global.CurrentRole.completeList[levelString] != null
+                 && Global.CurrentRole.completeList[levelString].Count > 2)
         {
             NGUITools.SetActive(BuyBtn, false);
         }

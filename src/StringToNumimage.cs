@@ -23,11 +23,11 @@ public class StringToNumimage : MonoBehaviour
         mInterval = Interval;
     }
     /// <summary>
-    /// Draws mNum as one digit sprite per character, named "0", "1" and so on, and right-aligned so
+    /// Draws num as one digit sprite per character, named "0", "1" and so on, and right-aligned so
     /// the last character sits at x=0. "." uses the "point" sprite, and every other character must
     /// match a sprite name. Example: "123" with Interval 20 puts children at x = -40, -20, 0.
     /// </summary>
-    public void SetNumToImage(string mNum)
+    public void SetNumToImage(string num)
     {
         if (TargeTransform == null)
         {
@@ -39,20 +39,20 @@ public class StringToNumimage : MonoBehaviour
         }
         if (TargeTransform.childCount.Equals(0))
         {
-            for (int i = 0, length = mNum.Length; i < length; i++)
+            for (int i = 0, length = num.Length; i < length; i++)
             {
-                GameObject mPrefabGameObject = Instantiate(PrefabGameObject) as GameObject;
-                mPrefabGameObject.name = i.ToString();
-                mPrefabGameObject.transform.parent = TargeTransform;
-                float _positionX = -(mNum.Length - 1 - i) * Interval;
-                mPrefabGameObject.transform.localPosition = new Vector3(_positionX, 0, 0);
-                mPrefabGameObject.transform.localScale = new Vector3(_fontSizeX * FontSize, _fontSizeY * FontSize, 1);
-                UISprite temporary_UiSprite = mPrefabGameObject.GetComponent<UISprite>();
-                temporary_UiSprite.spriteName = mNum[i].ToString().Equals(".") ? "point" : mNum[i].ToString();
-                temporary_UiSprite.MakePixelPerfect();
+                GameObject digit = Instantiate(PrefabGameObject) as GameObject;
+                digit.name = i.ToString();
+                digit.transform.parent = TargeTransform;
+                float positionX = -(num.Length - 1 - i) * Interval;
+                digit.transform.localPosition = new Vector3(positionX, 0, 0);
+                digit.transform.localScale = new Vector3(_fontSizeX * FontSize, _fontSizeY * FontSize, 1);
+                UISprite digitSprite = digit.GetComponent<UISprite>();
+                digitSprite.spriteName = num[i].ToString().Equals(".") ? "point" : num[i].ToString();
+                digitSprite.MakePixelPerfect();
             }
         }
-        else if (TargeTransform.childCount > mNum.Length)
+        else if (TargeTransform.childCount > num.Length)
         {
             for (int i = 0, length = TargeTransform.childCount; i < length; i++)
             {
@@ -61,49 +61,49 @@ public class StringToNumimage : MonoBehaviour
                 Destroy(go);
             }
             Interval = mInterval;
-            for (int i = 0, length = mNum.Length; i < length; i++)
+            for (int i = 0, length = num.Length; i < length; i++)
             {
-                GameObject mPrefabGameObject = Instantiate(PrefabGameObject) as GameObject;
-                mPrefabGameObject.name = i.ToString();
-                mPrefabGameObject.transform.parent = TargeTransform;
-                float _positionX = -(mNum.Length - 1 - i) * Interval;
-                mPrefabGameObject.transform.localPosition = new Vector3(_positionX, 0, 0);
-                mPrefabGameObject.transform.localScale = new Vector3(_fontSizeX * FontSize, _fontSizeY * FontSize, 1);
-                UISprite temporary_UiSprite = mPrefabGameObject.GetComponent<UISprite>();
-                temporary_UiSprite.spriteName = mNum[i].ToString().Equals(".") ? "point" : mNum[i].ToString();
-                temporary_UiSprite.MakePixelPerfect();
+                GameObject digit = Instantiate(PrefabGameObject) as GameObject;
+                digit.name = i.ToString();
+                digit.transform.parent = TargeTransform;
+                float positionX = -(num.Length - 1 - i) * Interval;
+                digit.transform.localPosition = new Vector3(positionX, 0, 0);
+                digit.transform.localScale = new Vector3(_fontSizeX * FontSize, _fontSizeY * FontSize, 1);
+                UISprite digitSprite = digit.GetComponent<UISprite>();
+                digitSprite.spriteName = num[i].ToString().Equals(".") ? "point" : num[i].ToString();
+                digitSprite.MakePixelPerfect();
             }
         }
-        else if (TargeTransform.childCount < mNum.Length)
+        else if (TargeTransform.childCount < num.Length)
         {
             for (int i = 0; i < TargeTransform.childCount; i++)
             {
-                var temporary_UiSprite = TargeTransform.FindChild(i.ToString()).GetComponent<UISprite>();
-                float _positionX = -(mNum.Length - 1 - i) * Interval;
-                temporary_UiSprite.transform.localPosition = new Vector3(_positionX, 0, 0);
-                temporary_UiSprite.spriteName = mNum[i].ToString().Equals(".") ? "point" : mNum[i].ToString();
-                temporary_UiSprite.MakePixelPerfect();
+                var digitSprite = TargeTransform.FindChild(i.ToString()).GetComponent<UISprite>();
+                float positionX = -(num.Length - 1 - i) * Interval;
+                digitSprite.transform.localPosition = new Vector3(positionX, 0, 0);
+                digitSprite.spriteName = num[i].ToString().Equals(".") ? "point" : num[i].ToString();
+                digitSprite.MakePixelPerfect();
             }
-            for (int i = TargeTransform.childCount; i < mNum.Length; i++)
+            for (int i = TargeTransform.childCount; i < num.Length; i++)
             {
-                GameObject mPrefabGameObject = Instantiate(PrefabGameObject) as GameObject;
-                mPrefabGameObject.name = i.ToString();
-                mPrefabGameObject.transform.parent = TargeTransform;
-                float _positionX = -(mNum.Length - 1 - i) * Interval;
-                mPrefabGameObject.transform.localPosition = new Vector3(_positionX, 0, 0);
-                mPrefabGameObject.transform.localScale = new Vector3(_fontSizeX * FontSize, _fontSizeY * FontSize, 1);
-                UISprite temporary_UiSprite = mPrefabGameObject.GetComponent<UISprite>();
-                temporary_UiSprite.spriteName = mNum[i].ToString().Equals(".") ? "point" : mNum[i].ToString();
-                temporary_UiSprite.MakePixelPerfect();
+                GameObject digit = Instantiate(PrefabGameObject) as GameObject;
+                digit.name = i.ToString();
+                digit.transform.parent = TargeTransform;
+                float positionX = -(num.Length - 1 - i) * Interval;
+                digit.transform.localPosition = new Vector3(positionX, 0, 0);
+                digit.transform.localScale = new Vector3(_fontSizeX * FontSize, _fontSizeY * FontSize, 1);
+                UISprite digitSprite = digit.GetComponent<UISprite>();
+                digitSprite.spriteName = num[i].ToString().Equals(".") ? "point" : num[i].ToString();
+                digitSprite.MakePixelPerfect();
             }
         }
-        else if (TargeTransform.childCount == mNum.Length)
+        else if (TargeTransform.childCount == num.Length)
         {
-            for (int i = 0; i < mNum.Length; i++)
+            for (int i = 0; i < num.Length; i++)
             {
-                var temporary_UiSprite = TargeTransform.FindChild(i.ToString()).GetComponent<UISprite>();
-                temporary_UiSprite.spriteName = mNum[i].ToString().Equals(".") ? "point" : mNum[i].ToString();
-                temporary_UiSprite.MakePixelPerfect();
+                var digitSprite = TargeTransform.FindChild(i.ToString()).GetComponent<UISprite>();
+                digitSprite.spriteName = num[i].ToString().Equals(".") ? "point" : num[i].ToString();
+                digitSprite.MakePixelPerfect();
             }
         }
     }

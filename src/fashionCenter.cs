@@ -17,14 +17,14 @@ public class fashionCenter : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.E))
 		{
-			float a = _norGameSpringPanel.target.x - 280;
-			_norGameSpringPanel.target = new Vector3(a, _norGameSpringPanel.target.y, _norGameSpringPanel.target.z);
+			float x = _norGameSpringPanel.target.x - 280;
+			_norGameSpringPanel.target = new Vector3(x, _norGameSpringPanel.target.y, _norGameSpringPanel.target.z);
 			_norGameSpringPanel.enabled = true;
 		}
 		if (Input.GetKeyDown(KeyCode.Q))
 		{
-			float b = _norGameSpringPanel.target.x + 280;
-			_norGameSpringPanel.target = new Vector3(b, _norGameSpringPanel.target.y, _norGameSpringPanel.target.z);
+			float x = _norGameSpringPanel.target.x + 280;
+			_norGameSpringPanel.target = new Vector3(x, _norGameSpringPanel.target.y, _norGameSpringPanel.target.z);
 			_norGameSpringPanel.enabled = true;
 		}
 	}

@@ -52,7 +52,7 @@ public class gameStart_001_Win_Scoring : MonoBehaviour {
 	public GameObject Tips;
 	void Start () {
 		
-		_goldNum = Global.playingGlod;
+		_goldNum = Global.playingGold;
 		_totalGold = _goldNum + Global.RewardGold;
 
 		CompleteStarAnimation();
@@ -94,7 +94,7 @@ public class gameStart_001_Win_Scoring : MonoBehaviour {
 			return;
 		}
 
-		StartCoroutine(ActviteStars());
+		StartCoroutine(ActivateStars());
 		
 		TweenAlpha.Begin(Tips, 0.5f, 1f).onFinished = delegate(UITweener tween) {
 			TweenAlpha.Begin(Tips, 1f, 0f);
@@ -172,7 +172,7 @@ public class gameStart_001_Win_Scoring : MonoBehaviour {
 				break;
 		}
 	}
-	IEnumerator ActviteStars(){
+	IEnumerator ActivateStars(){
 		for(int i= 0; i < Global.starNum; i ++){
 			NGUITools.SetActive(StarAnimations[i].gameObject, true);
 			yield return new WaitForSeconds(.5f);

@@ -591,11 +591,11 @@ public class gunshiTest : MonoBehaviour
 	{
 		if(data == "1")
 		{
-			GameObject gameObject01 = GameObject.Find("007_Btn_Share");
+			GameObject shareButton = GameObject.Find("007_Btn_Share");
 			
-			if(gameObject01 != null)
+			if(shareButton != null)
 			{
-				NGUITools.SetActive(gameObject01, false);
+				NGUITools.SetActive(shareButton, false);
 			}
 		}
 		

@@ -188,8 +188,8 @@ public class loadingUI : MonoBehaviour
                 Global.levels = 1;
                 Global.noLevel = 99;
             }
-            updatePower mUdateP = GameObject.Find("MusicManager").GetComponent<updatePower>();
-            mUdateP.SetPower();
+            updatePower mUpdatePower = GameObject.Find("MusicManager").GetComponent<updatePower>();
+            mUpdatePower.SetPower();
             // The scene change happens at the end of CompareChallengeList, after old challenges
             // are closed.
             StartCoroutine(CompareChallengeList(Global.CurrentRole));

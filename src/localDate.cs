@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Seeds sample player profiles into Global on Start: ids 01–10 go to TenRoles, 11–20 and 22–30 to
-/// retrunRoles keyed by ranking, and 21 becomes CurrentRole.
+/// returnRoles keyed by ranking, and 21 becomes CurrentRole.
 /// </summary>
 public class localDate : MonoBehaviour
 {
@@ -80,7 +80,7 @@ public class localDate : MonoBehaviour
         Global.TenRoles.Add(role._id, role);
       }
       if(i>10 && i<=20){
-        Global.retrunRoles.Add(role.rankings, role);
+        Global.returnRoles.Add(role.rankings, role);
       }
       if(i==21){
         Global.CurrentRole = role;
@@ -88,7 +88,7 @@ public class localDate : MonoBehaviour
       // This branch needs CurrentRole already set, which holds only because role 21 is assigned
       // before i reaches 22.
       if(i>21 && i<31){
-        Global.retrunRoles.Add(role.rankings, role);
+        Global.returnRoles.Add(role.rankings, role);
 
         if(i>=22 && i<=24){
           // Keys are the list's current count as text, giving "0","1","2" in insertion order.

@@ -194,11 +194,11 @@ public class mainView_003_panel_start_new : MonoBehaviour
         {
             isDrop = true;
             // Leftmost allowed x: with cell 200 and 5 children this is 800, so x stops at -800.
-            float resultvalue = GridCell * (mUiGrid.transform.childCount - 1);
+            float scrollLimit = GridCell * (mUiGrid.transform.childCount - 1);
 
             if (delta.x < 0)
             {
-                if (dragVector3.x <= -resultvalue)
+                if (dragVector3.x <= -scrollLimit)
                 {
                     isDrop = false;
                     return;

@@ -117,11 +117,11 @@ public class mainView_004_panel_start_levels_new2 : MonoBehaviour
     {
         AudioController.Play("24001");
 
-        GameObject go1 = GameObject.Instantiate(mainViewStartWindows) as GameObject;
-        go1.transform.parent = contentsTransform;
+        GameObject window = GameObject.Instantiate(mainViewStartWindows) as GameObject;
+        window.transform.parent = contentsTransform;
         // z of 1 places the chapter window behind siblings at z 0.
-        go1.transform.localPosition = new Vector3(0, 0, 1);
-        go1.transform.localScale = Vector3.one;
+        window.transform.localPosition = new Vector3(0, 0, 1);
+        window.transform.localScale = Vector3.one;
         Destroy(this.gameObject);
     }
 
@@ -230,11 +230,11 @@ public class mainView_004_panel_start_levels_new2 : MonoBehaviour
             isDrop = true;
             // Uses childCount rather than the array length, because the array holds null slots
             // past the last stage.
-            float resultvalue = level1CellWidth * (level1UiGrid.transform.childCount - 1);
+            float scrollLimit = level1CellWidth * (level1UiGrid.transform.childCount - 1);
 
             if (delta.x < 0)
             {
-                if (dragVector3.x <= -resultvalue)
+                if (dragVector3.x <= -scrollLimit)
                 {
                     isDrop = false;
                     return;
@@ -295,45 +295,45 @@ public class mainView_004_panel_start_levels_new2 : MonoBehaviour
             // Creates an empty completion list for this chapter so later reads never miss the key.
             Global.CurrentRole.completeList[mLevel] = new List<int>();
         }
-        int mCcount = Global.CurrentRole.completeList[mLevel].Count;
+        int completeCount = Global.CurrentRole.completeList[mLevel].Count;
         if (Global.levels == 1)
         {
             // Chapter 1 shifts by one extra, so three completed stages give 4 and a single step
             // right is taken.
-            mCcount += 1;
-            if (Global.CurrentRole.completeList.Count == 0 || mCcount == 4)
+            completeCount += 1;
+            if (Global.CurrentRole.completeList.Count == 0 || completeCount == 4)
             {
                 ClickRight(this.gameObject);
             }
             else
             {
                 // Caps at three steps.
-                if (mCcount > 3)
+                if (completeCount > 3)
                 {
-                    mCcount = 3;
+                    completeCount = 3;
                 }
-                StartCoroutine(MoveCuston(mCcount));
+                StartCoroutine(MoveCustom(completeCount));
             }
         }
         else
         {
             // Other chapters stay on the first stage when nothing or exactly three stages are
             // done.
-            if (mCcount == 0 || mCcount == 3)
+            if (completeCount == 0 || completeCount == 3)
             {
             }
             else
             {
-                if (mCcount > 3)
+                if (completeCount > 3)
                 {
-                    mCcount = 3;
+                    completeCount = 3;
                 }
-                StartCoroutine(MoveCuston(mCcount));
+                StartCoroutine(MoveCustom(completeCount));
             }
         }
     }
 
-    IEnumerator MoveCuston(int count)
+    IEnumerator MoveCustom(int count)
     {
         for (int i = 0; i < count; i++)
         {

@@ -67,24 +67,24 @@ public class mainView_005_panel_shop : MonoBehaviour
         // matches.
         if (shopSpringPanel.target.x >= -10 && shopSpringPanel.target.x <= 10)
         {
-            GameObject mGameObject2 = GameObject.Instantiate(mainViewFashionWindows) as GameObject;
-            mGameObject2.transform.parent = contentsTransform;
-            mGameObject2.transform.localPosition = Vector3.zero;
-            mGameObject2.transform.localScale = Vector3.one;
+            GameObject window = GameObject.Instantiate(mainViewFashionWindows) as GameObject;
+            window.transform.parent = contentsTransform;
+            window.transform.localPosition = Vector3.zero;
+            window.transform.localScale = Vector3.one;
         }
         else if (shopSpringPanel.target.x >= -670 && shopSpringPanel.target.x <= -650)
         {
-            GameObject mGameObject2 = GameObject.Instantiate(mainViewSceneWindows) as GameObject;
-            mGameObject2.transform.parent = contentsTransform;
-            mGameObject2.transform.localPosition = Vector3.zero;
-            mGameObject2.transform.localScale = Vector3.one;
+            GameObject window = GameObject.Instantiate(mainViewSceneWindows) as GameObject;
+            window.transform.parent = contentsTransform;
+            window.transform.localPosition = Vector3.zero;
+            window.transform.localScale = Vector3.one;
         }
         else if (shopSpringPanel.target.x >= -1330 && shopSpringPanel.target.x <= -1310)
         {
-            GameObject mGameObject2 = GameObject.Instantiate(mainViewToolWindows) as GameObject;
-            mGameObject2.transform.parent = contentsTransform;
-            mGameObject2.transform.localPosition = Vector3.zero;
-            mGameObject2.transform.localScale = Vector3.one;
+            GameObject window = GameObject.Instantiate(mainViewToolWindows) as GameObject;
+            window.transform.parent = contentsTransform;
+            window.transform.localPosition = Vector3.zero;
+            window.transform.localScale = Vector3.one;
         }
         // The shop is destroyed even when no section matched, leaving no window.
         Destroy(this.gameObject);

@@ -13,7 +13,7 @@ public class mainView_010_day : MonoBehaviour {
 	/// </summary>
 	public UISprite[] CurrentUiSprites;
 	public GameObject GetBtn;
-	int[] goldInts;
+	int[] dayRewards;
 	bool isGet;
 	void Awake(){
 		mGlobalMethod = GetComponent<GlobalMethod>();
@@ -28,7 +28,7 @@ public class mainView_010_day : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Global.CurrentRole.LoadNum = PlayerPrefs.GetInt("continuous");
-		goldInts = new int[]{600,10,1200,1500,5000,2500,20};
+		dayRewards = new int[]{600,10,1200,1500,5000,2500,20};
 		ShowGet(Global.CurrentRole.LoadNum);
 	}
 	/// <summary>
@@ -40,7 +40,7 @@ public class mainView_010_day : MonoBehaviour {
 			day=6;
 		}
 		if(day==1||day==6){
-			Global.CurrentRole.DiamondNum += goldInts[day];
+			Global.CurrentRole.DiamondNum += dayRewards[day];
 			mGlobalMethod.CreateLoading(transform);
 			SaveGoldConfig mSaveGold = new SaveGoldConfig ();
 			mSaveGold.RoleId = Global.CurrentRole._id;
@@ -59,7 +59,7 @@ public class mainView_010_day : MonoBehaviour {
 			});
 		}
 		else{
-			Global.CurrentRole.money += goldInts[day];
+			Global.CurrentRole.money += dayRewards[day];
 			SaveGoldConfig mSaveGold = new SaveGoldConfig ();
 			mSaveGold.Num = Global.CurrentRole.money;
 			mSaveGold.RoleId = Global.CurrentRole._id;

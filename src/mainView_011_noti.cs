@@ -71,35 +71,35 @@ public class mainView_011_noti : MonoBehaviour {
 	}
 	public void FinishLoadScene()
 	{
-		string[] templateString = Global.NewVersion.Split('.');
-		Debug.Log(templateString[0]);
-		System.IO.File.Delete(FileSytemPath()+ templateString[0]+".apk");
-		System.IO.File.Move(FileSytemPath()+Global.NewVersion,FileSytemPath()+ templateString[0]+".apk");
+		string[] nameParts = Global.NewVersion.Split('.');
+		Debug.Log(nameParts[0]);
+		System.IO.File.Delete(FileSystemPath()+ nameParts[0]+".apk");
+		System.IO.File.Move(FileSystemPath()+Global.NewVersion,FileSystemPath()+ nameParts[0]+".apk");
 		Global.isUpDateNoti=false;
 		isClickUpdateBtn=false;
-		mGunshiTest.install(FileSytemPath()+templateString[0]+".apk");
+		mGunshiTest.install(FileSystemPath()+nameParts[0]+".apk");
 
 		SaveVersion();
 
 	}
 	
-	private string FileSytemPath()
+	private string FileSystemPath()
 	{
 		//文件系统路径
-		string Path = System.IO.Directory.GetCurrentDirectory() 
+		string path = System.IO.Directory.GetCurrentDirectory() 
 			+ System.IO.Path.DirectorySeparatorChar+"Assetbundles"
 				+System.IO.Path.DirectorySeparatorChar;
 		
 		if (Application.platform == RuntimePlatform.Android) 
 		{			
-			Path = "/mnt/sdcard/Assetbundles/" ;
+			path = "/mnt/sdcard/Assetbundles/" ;
 		}
 		if (Application.platform == RuntimePlatform.IPhonePlayer) 
 		{			
-			Path = Application.persistentDataPath + "/Assetbundles/" ;
+			path = Application.persistentDataPath + "/Assetbundles/" ;
 		}
 		
-		return Path;
+		return path;
 	}
 	void SaveVersion()
 	{

@@ -18,7 +18,7 @@ public class mainView_012_award : MonoBehaviour {
 	/// <summary>
 	/// 父对象的transform
 	/// </summary>
-	Transform parenTransform;
+	Transform parentTransform;
 	int reward;
 	
 	StringToNumimage goldStringToNumimage;
@@ -70,7 +70,7 @@ public class mainView_012_award : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		parenTransform = mainviewUI.Init.contectsTransform;
+		parentTransform = mainviewUI.Init.contectsTransform;
 		goldStringToNumimage = mainviewUI.Init.GetComponent<StringToNumimage>();
 		NGUITools.SetActive(BtnGetGO,false);
 	}
@@ -85,7 +85,7 @@ public class mainView_012_award : MonoBehaviour {
 			return;
 		}
 		GameObject mNoti = Instantiate (NotiPanel) as GameObject;
-		mNoti.transform.parent = parenTransform;
+		mNoti.transform.parent = parentTransform;
 		mNoti.transform.localPosition=  new Vector3(0,0,-50f);
 		mNoti.transform.localScale = Vector3.one;
 	}

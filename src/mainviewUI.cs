@@ -70,7 +70,7 @@ public class mainviewUI : MonoBehaviour
 
     private int indexScene;
     private string[] nameScenes;
-    private string[] typeSenes;
+    private string[] typeScenes;
 
     //有新皮肤的时候就显示标签
     public GameObject NewGiftTip;
@@ -190,7 +190,7 @@ public class mainviewUI : MonoBehaviour
 
     private void getChallengeFriendsRankingCallback(Dictionary<int, Role> mDic)
     {
-        Global.retrunRoles = mDic;
+        Global.returnRoles = mDic;
         Application.LoadLevelAsync("017rankingListInterface");
     }
 
@@ -204,7 +204,7 @@ public class mainviewUI : MonoBehaviour
 
     private void getChallengeFriendsCallback(Dictionary<int, Role> mDic)
     {
-        Global.retrunRoles = mDic;
+        Global.returnRoles = mDic;
 
         isGetChallengeList = true;
 
@@ -293,10 +293,10 @@ public class mainviewUI : MonoBehaviour
         TweenScale tsc = TweenScale.Begin(mainBGPanel, tweenDuation, new Vector3(0.01f, 1, 1));
         tsc.onFinished += delegate (UITweener tween)
         {
-            GameObject mainviewWindow1 = Object.Instantiate(rechargeViewWindows) as GameObject;
-            mainviewWindow1.transform.parent = contectsTransform;
-            mainviewWindow1.transform.localPosition = new Vector3(0, 0, 1);
-            mainviewWindow1.transform.localScale = Vector3.one;
+            GameObject window = Object.Instantiate(rechargeViewWindows) as GameObject;
+            window.transform.parent = contectsTransform;
+            window.transform.localPosition = new Vector3(0, 0, 1);
+            window.transform.localScale = Vector3.one;
 
             NGUITools.SetActive(mainviewPanel, false);
             TweenScale.Begin(mainBGPanel, tweenDuation, Vector3.one);
@@ -305,10 +305,10 @@ public class mainviewUI : MonoBehaviour
     void onBtnMainviewBack(GameObject mGameObject)
     {
         AudioController.Play("24001");
-        GameObject mainviewWindow1 = Object.Instantiate(mainViewQuitWindows) as GameObject;
-        mainviewWindow1.transform.parent = anchorTransform;
-        mainviewWindow1.transform.localPosition = new Vector3(0, 0, -50);
-        mainviewWindow1.transform.localScale = Vector3.one;
+        GameObject window = Object.Instantiate(mainViewQuitWindows) as GameObject;
+        window.transform.parent = anchorTransform;
+        window.transform.localPosition = new Vector3(0, 0, -50);
+        window.transform.localScale = Vector3.one;
     }
 
     void onBtnMainviewStart(GameObject mGameObject)
@@ -371,12 +371,12 @@ public class mainviewUI : MonoBehaviour
     {
 
         Global.goldBuff = Global.lifeBuff = Global.slowBuff = Global.speedBuff = 0;
-        foreach (int[] i in fashionType.Values)
+        foreach (int[] buffs in fashionType.Values)
         {
-            Global.goldBuff += i[0];
-            Global.lifeBuff += i[1];
-            Global.slowBuff += i[2];
-            Global.speedBuff += i[3];
+            Global.goldBuff += buffs[0];
+            Global.lifeBuff += buffs[1];
+            Global.slowBuff += buffs[2];
+            Global.speedBuff += buffs[3];
         }
         if (fashionType.ContainsKey("0"))
         {
@@ -392,7 +392,7 @@ public class mainviewUI : MonoBehaviour
         }
         if (fashionType.ContainsKey("3"))
         {
-            Global.isShose = true;
+            Global.isShoes = true;
         }
     }
 
@@ -450,20 +450,20 @@ public class mainviewUI : MonoBehaviour
         string filePath = FileLocalPath() + FileName;
         WWW www = new WWW(filePath);
         yield return www;
-        GameObject HatAnimagtion = www.assetBundle.Load("HatAnimation") as GameObject;
-        GameObject TieAnimagtion = www.assetBundle.Load("TieAnimation") as GameObject;
+        GameObject HatAnimation = www.assetBundle.Load("HatAnimation") as GameObject;
+        GameObject TieAnimation = www.assetBundle.Load("TieAnimation") as GameObject;
         GameObject ClothesAnimation = www.assetBundle.Load("ClothesAnimation") as GameObject;
         GameObject ShoseAnimation = www.assetBundle.Load("ShoseAnimation") as GameObject;
         GameObject UmbrellaAnimation = www.assetBundle.Load("UmbrellaAnimation") as GameObject;
 
-        Global.AnimationPrefabInShop.Add("0", HatAnimagtion);
-        Global.AnimationPrefabInShop.Add("1", TieAnimagtion);
+        Global.AnimationPrefabInShop.Add("0", HatAnimation);
+        Global.AnimationPrefabInShop.Add("1", TieAnimation);
         Global.AnimationPrefabInShop.Add("2", ClothesAnimation);
         Global.AnimationPrefabInShop.Add("3", ShoseAnimation);
         Global.AnimationPrefabInShop.Add("4", UmbrellaAnimation);
 
-        HatAnimagtion = null;
-        TieAnimagtion = null;
+        HatAnimation = null;
+        TieAnimation = null;
         ClothesAnimation = null;
         ShoseAnimation = null;
         UmbrellaAnimation = null;
@@ -502,12 +502,12 @@ public class mainviewUI : MonoBehaviour
         indexScene = 0;
         nameScenes = new string[num];
 
-        typeSenes = new string[num];
+        typeScenes = new string[num];
         int i = 0;
         foreach (KeyValuePair<string, UiFashion> kv in Global.HaveFashions)
         {
             nameScenes[i] = kv.Value.AssetBundleName;
-            typeSenes[i] = kv.Value.Type;
+            typeScenes[i] = kv.Value.Type;
             i++;
         }
         if (num != 0)
@@ -540,7 +540,7 @@ public class mainviewUI : MonoBehaviour
             WWW www = new WWW(filePath);
             yield return www;
             GameObject _go = www.assetBundle.mainAsset as GameObject;
-            Global.AnimationPrefabsInScene.Add(typeSenes[i], _go);
+            Global.AnimationPrefabsInScene.Add(typeScenes[i], _go);
             _go = null;
             www.assetBundle.Unload(false);
             www = null;
@@ -590,10 +590,10 @@ public class mainviewUI : MonoBehaviour
         TweenScale tsc = TweenScale.Begin(mainBGPanel, tweenDuation, new Vector3(0.01f, 1, 1));
         tsc.onFinished += delegate (UITweener tween)
         {
-            GameObject mainviewWindow1 = Object.Instantiate(viewGo) as GameObject;
-            mainviewWindow1.transform.parent = contectsTransform;
-            mainviewWindow1.transform.localPosition = new Vector3(0, 0, 1);
-            mainviewWindow1.transform.localScale = Vector3.one;
+            GameObject window = Object.Instantiate(viewGo) as GameObject;
+            window.transform.parent = contectsTransform;
+            window.transform.localPosition = new Vector3(0, 0, 1);
+            window.transform.localScale = Vector3.one;
 
             NGUITools.SetActive(mainviewPanel, false);
             TweenScale.Begin(mainBGPanel, tweenDuation, Vector3.one);

@@ -115,17 +115,17 @@ public class toolInterfaceUI : MonoBehaviour {
 		Application.LoadLevel("006shopInterface");
 	}
 	
-	void BtnBuy(GameObject buyBty)
+	void BtnBuy(GameObject buyBtn)
 	{
 		NGUITools.SetActive(BuyWin, true);			
 	}
 	
-	void BtnYes(GameObject yesBty)
+	void BtnYes(GameObject yesBtn)
 	{
 		NGUITools.SetActive(BuyWin, false);	
 	}
 	
-	void BtnNo(GameObject noBty)
+	void BtnNo(GameObject noBtn)
 	{
 		NGUITools.SetActive(BuyWin, false);		
 	} 

@@ -167,9 +167,9 @@ public class BasicJobsTests
 
         Assert.Equal(10, Global.TenRoles.Count);
         Assert.Equal("01-RoleName", Global.TenRoles["01"].name);
-        Assert.Equal(19, Global.retrunRoles.Count);
-        Assert.Equal("11", Global.retrunRoles[11]._id);
-        Assert.False(Global.retrunRoles.ContainsKey(21));
+        Assert.Equal(19, Global.returnRoles.Count);
+        Assert.Equal("11", Global.returnRoles[11]._id);
+        Assert.False(Global.returnRoles.ContainsKey(21));
         Assert.Equal("21", Global.CurrentRole._id);
         Assert.Equal(new[] { "22", "23", "24" }, Global.CurrentRole.ChallengeList.Values);
         Assert.Equal(new[] { "25", "26", "27" }, Global.CurrentRole.WaitForAcceptChallenge.Values);

@@ -64,7 +64,7 @@ public class MainViewTests
         Host.Frame();
         Assert.Equal("017rankingListInterface", Application.loadedLevelName);
         Assert.Equal(new[] { "rival", "me" }, Global.TenRoles.Keys.Take(2));
-        Assert.Contains(Global.retrunRoles.Values, r => r._id == "rival");
+        Assert.Contains(Global.returnRoles.Values, r => r._id == "rival");
         Scene.Click(ui.btnMainviewChallenge);
         Host.Frame();
         Assert.Equal("04challengeView", Application.loadedLevelName);

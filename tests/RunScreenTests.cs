@@ -75,7 +75,7 @@ public class RunScreenTests
     [Fact]
     public void RunResultShowsTheRunLightsItsStarsAndNextGoesToTheNextStage()
     {
-        Global.playingGlod = 120;
+        Global.playingGold = 120;
         Global.RewardGold = 30;
         Global.starNum = 2;
         Global.power = 2;
